@@ -181,9 +181,9 @@ namespace UI
             }
             if (verificationCode != verifyCode)
             {
-                dxErrorProvider.SetError(textUserTel, "验证码不正确");
-                textUserTel.Focus();
-                textUserTel.SelectAll();
+                dxErrorProvider.SetError(textVerificationCode, "验证码不正确");
+                textVerificationCode.Focus();
+                textVerificationCode.SelectAll();
                 return;
             }
             var password = ValidateHelper.ValidateEditNullError(dxErrorProvider, textPassword);
@@ -215,9 +215,9 @@ namespace UI
             }
             if (userTel != registerTel)
             {
-                dxErrorProvider.SetError(textShopTel, "店员手机与获取验证手机不一致");
-                textShopTel.Focus();
-                textShopTel.SelectAll();
+                dxErrorProvider.SetError(textUserTel, "店员手机与获取验证手机不一致");
+                textUserTel.Focus();
+                textUserTel.SelectAll();
                 return;
             }
             DataManager.shardedInstance.UpdateUserPassWord(dtUser.Rows[0]["UserID".ToUpper()] + "", password);
