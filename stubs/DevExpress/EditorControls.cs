@@ -1,0 +1,121 @@
+// Stand-in for DevExpress.XtraEditors.Controls (DevExpress WinForms 16.1): editor buttons, item collections, change events.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum ButtonPredefines { Ellipsis, Delete, Glyph, Close, Right, Left, Up, Down, OK, Plus, Minus, Redo, Undo, Combo, Clear, Search }
+    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum CameraMenuItemVisibility { Auto, Always, Never }
+    public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
+
+    public class ChangingEventArgs : CancelEventArgs
+    {
+        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
+        public object OldValue { get; private set; }
+        public object NewValue { get; set; }
+    }
+    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+
+    public class ButtonPressedEventArgs : EventArgs
+    {
+        public ButtonPressedEventArgs(EditorButton button) { Button = button; }
+        public EditorButton Button { get; private set; }
+    }
+    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
+
+    public class EditorButton
+    {
+        private string caption = "";
+        private bool enabled = true, visible = true, isLeft;
+        private ButtonPredefines kind;
+        private Image image;
+        private int width = -1;
+
+        public EditorButton() : this(ButtonPredefines.Ellipsis) { }
+        public EditorButton(ButtonPredefines kind) { this.kind = kind; }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation,
+            Image image, KeyShortcut shortcut, AppearanceObject appearance, AppearanceObject appearanceHovered, AppearanceObject appearancePressed,
+            AppearanceObject appearanceDisabled, string toolTip, object tag, SuperToolTip superTip, bool enableImageTransparency)
+            : this(kind, caption, width, enabled, visible, isLeft, imageLocation, image, "", shortcut, appearance, appearanceHovered,
+                  appearancePressed, appearanceDisabled, toolTip, tag, superTip, enableImageTransparency) { }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation,
+            Image image, string imageUri, KeyShortcut shortcut, AppearanceObject appearance, AppearanceObject appearanceHovered,
+            AppearanceObject appearancePressed, AppearanceObject appearanceDisabled, string toolTip, object tag, SuperToolTip superTip,
+            bool enableImageTransparency)
+        {
+            this.kind = kind; this.caption = caption ?? ""; this.width = width; this.enabled = enabled; this.visible = visible;
+            this.isLeft = isLeft; this.image = image; Appearance = appearance ?? new AppearanceObject(); ToolTip = toolTip; Tag = tag;
+        }
+
+        public ButtonPredefines Kind { get { return kind; } set { kind = value; OnChanged(); } }
+        public string Caption { get { return caption; } set { caption = value ?? ""; OnChanged(); } }
+        public bool Enabled { get { return enabled; } set { enabled = value; OnChanged(); } }
+        public bool Visible { get { return visible; } set { visible = value; OnChanged(); } }
+        public bool IsLeft { get { return isLeft; } set { isLeft = value; OnChanged(); } }
+        public Image Image { get { return image; } set { image = value; OnChanged(); } }
+        public int Width { get { return width; } set { width = value; OnChanged(); } }
+        public AppearanceObject Appearance { get; private set; } = new AppearanceObject();
+        public string ToolTip { get; set; }
+        public object Tag { get; set; }
+        public event EventHandler Click;
+        internal event EventHandler Changed;
+        private void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
+        internal void RaiseClick() { Click?.Invoke(this, EventArgs.Empty); }
+
+        /// <summary>Text shown on the button: the caption, or a sign for the predefined kinds.</summary>
+        internal string DisplayText
+        {
+            get
+            {
+                if (caption.Length > 0 || image != null) return caption;
+                switch (kind)
+                {
+                    case ButtonPredefines.Ellipsis: return "…";
+                    case ButtonPredefines.Delete: case ButtonPredefines.Close: case ButtonPredefines.Clear: return "×";
+                    case ButtonPredefines.Combo: case ButtonPredefines.Down: return "▾";
+                    case ButtonPredefines.Plus: return "+";
+                    case ButtonPredefines.Minus: return "-";
+                    case ButtonPredefines.OK: return "✓";
+                    default: return "";
+                }
+            }
+        }
+    }
+
+    /// <summary>A list that tells its owner when it changes.</summary>
+    public class NotifyingCollection<T> : System.Collections.ObjectModel.Collection<T>
+    {
+        public event EventHandler Changed;
+        protected void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
+        public void AddRange(IEnumerable<T> items) { foreach (var i in items) Add(i); }
+        protected override void InsertItem(int index, T item) { base.InsertItem(index, item); OnChanged(); }
+        protected override void RemoveItem(int index) { base.RemoveItem(index); OnChanged(); }
+        protected override void SetItem(int index, T item) { base.SetItem(index, item); OnChanged(); }
+        protected override void ClearItems() { base.ClearItems(); OnChanged(); }
+    }
+
+    public class EditorButtonCollection : NotifyingCollection<EditorButton>
+    {
+        private void Relay(object s, EventArgs e) { OnChanged(); }
+        protected override void InsertItem(int index, EditorButton item) { item.Changed += Relay; base.InsertItem(index, item); }
+        protected override void RemoveItem(int index) { this[index].Changed -= Relay; base.RemoveItem(index); }
+    }
+
+    public class ComboBoxItemCollection : NotifyingCollection<object>
+    {
+        public new int Add(object item) { base.Add(item); return Count - 1; }
+    }
+
+    public class RadioGroupItem
+    {
+        public RadioGroupItem(object value, string description) { Value = value; Description = description; }
+        public object Value { get; set; }
+        public string Description { get; set; }
+    }
+
+    public class RadioGroupItemCollection : NotifyingCollection<RadioGroupItem> { }
+}
