@@ -1,4 +1,5 @@
-// Stand-in for DevExpress.XtraCharts (ChartControl and its series), drawn by System.Windows.Forms.DataVisualization.Charting.
+// Stand-in for DevExpress.XtraCharts (ChartControl and its series), drawn by ZedGraph
+// (Mono's System.Windows.Forms.DataVisualization only throws NotImplementedException).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -8,7 +9,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
-using Ch = System.Windows.Forms.DataVisualization.Charting;
+using ZedGraph;
 
 namespace DevExpress.XtraCharts
 {
@@ -17,39 +18,37 @@ namespace DevExpress.XtraCharts
     public class SeriesViewBase { }
     public class LineSeriesView : SeriesViewBase
     {
-        internal Series owner;
-        public DefaultBoolean MarkerVisibility
-        {
-            set { owner.ms.MarkerStyle = value == DefaultBoolean.True ? Ch.MarkerStyle.Circle : Ch.MarkerStyle.None; }
-        }
+        internal bool markers;
+        public DefaultBoolean MarkerVisibility { set { markers = value == DefaultBoolean.True; } }
     }
 
     public class ChartTitle
     {
-        internal readonly Ch.Title title = new Ch.Title();
-        public string Text { get { return title.Text; } set { title.Text = value; } }
-        public Font Font { get { return title.Font; } set { title.Font = value; } }
+        internal ChartControl chart;
+        string text;
+        public Font Font { get; set; }
+        public string Text { get { return text; } set { text = value; chart?.Rebind(); } }
     }
 
     public class Legend
     {
-        internal readonly Ch.Legend legend = new Ch.Legend();
         public string Name { get; set; }
     }
 
-    public class ChartTitleCollection
+    public class ChartTitleCollection : Collection<ChartTitle>
     {
         readonly ChartControl chart;
-        readonly List<ChartTitle> list = new List<ChartTitle>();
         internal ChartTitleCollection(ChartControl chart) { this.chart = chart; }
-        public ChartTitle this[int index] { get { return list[index]; } }
         public void AddRange(ChartTitle[] titles)
         {
             foreach (ChartTitle t in titles)
-            {
-                list.Add(t);
-                chart.chart.Titles.Add(t.title);
-            }
+                Add(t);
+        }
+        protected override void InsertItem(int index, ChartTitle item)
+        {
+            base.InsertItem(index, item);
+            item.chart = chart;
+            chart.Rebind();
         }
     }
 
@@ -61,88 +60,79 @@ namespace DevExpress.XtraCharts
         {
             base.InsertItem(index, item);
             item.chart = chart;
-            chart.chart.Series.Add(item.ms);
             chart.Rebind();
         }
         protected override void ClearItems()
         {
             base.ClearItems();
-            chart.chart.Series.Clear();
+            chart.Rebind();
         }
     }
 
     public class Series
     {
-        internal readonly Ch.Series ms = new Ch.Series();
         internal ChartControl chart;
+        internal readonly ViewType viewType;
+        internal bool labels;
         readonly SeriesViewBase view;
         object dataSource;
         string argumentMember, valueMember;
 
         public Series(string name, ViewType viewType)
         {
-            ms.Name = name;
-            ms.ChartType = viewType == ViewType.Line ? Ch.SeriesChartType.Line : viewType == ViewType.Bar ? Ch.SeriesChartType.Column : Ch.SeriesChartType.Pie;
-            ms.BorderWidth = 2;
-            if (viewType == ViewType.Line)
-                view = new LineSeriesView { owner = this };
-            else
-                view = new SeriesViewBase();
+            Name = name;
+            this.viewType = viewType;
+            view = viewType == ViewType.Line ? new LineSeriesView() : new SeriesViewBase();
         }
 
-        public string Name { get { return ms.Name; } }
+        public string Name { get; private set; }
         public SeriesViewBase View { get { return view; } }
-        public DefaultBoolean LabelsVisibility
-        {
-            set
-            {
-                bool show = value == DefaultBoolean.True;
-                if (ms.ChartType == Ch.SeriesChartType.Pie)
-                    ms.Label = show ? "#AXISLABEL #PERCENT{P1}" : "";
-                else
-                    ms.IsValueShownAsLabel = show;
-            }
-        }
+        public DefaultBoolean LabelsVisibility { set { labels = value == DefaultBoolean.True; Changed(); } }
         public object DataSource { get { return dataSource; } set { dataSource = value; Changed(); } }
         public string ArgumentDataMember { get { return argumentMember; } set { argumentMember = value; Changed(); } }
         public string ValueDataMembersSerializable { get { return valueMember; } set { valueMember = value; Changed(); } }
 
-        void Changed() { if (chart != null) chart.Rebind(); }
+        void Changed() { chart?.Rebind(); }
 
-        /// <summary>The bound rows, or none while the binding is incomplete.</summary>
-        internal IEnumerable<DataRow> Rows
+        /// <summary>(argument, value) of each bound row; none while the binding is incomplete.</summary>
+        internal List<KeyValuePair<string, double>> Points()
         {
-            get
-            {
-                DataTable table = dataSource as DataTable ?? (dataSource as DataView)?.ToTable();
-                if (table == null || string.IsNullOrEmpty(argumentMember) || string.IsNullOrEmpty(valueMember)
-                    || !table.Columns.Contains(argumentMember) || !table.Columns.Contains(valueMember))
-                    return new DataRow[0];
-                return table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted);
-            }
+            DataTable table = dataSource as DataTable ?? (dataSource as DataView)?.ToTable();
+            if (table == null || string.IsNullOrEmpty(argumentMember) || string.IsNullOrEmpty(valueMember)
+                || !table.Columns.Contains(argumentMember) || !table.Columns.Contains(valueMember))
+                return new List<KeyValuePair<string, double>>();
+            return table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted).Select(r => new KeyValuePair<string, double>(
+                string.Format("{0}", r[argumentMember]), r[valueMember] == DBNull.Value ? 0 : Convert.ToDouble(r[valueMember]))).ToList();
         }
     }
 
     /// <summary>
-    /// A chart on a DataVisualization chart. Arguments are categories shared by all series, so the
-    /// points of every series with the same argument stand at the same place (line charts in
-    /// argument order, the others in the order the rows come).
+    /// A chart on a ZedGraph pane. Arguments are categories shared by all series, so the points of
+    /// every series with the same argument stand at the same place: in argument order when a line
+    /// series is shown, else in the order the rows come.
     /// </summary>
     public class ChartControl : Control, ISupportInitialize
     {
-        internal readonly Ch.Chart chart = new Ch.Chart();
+        static readonly Color[] palette = { Color.SteelBlue, Color.IndianRed, Color.SeaGreen, Color.DarkOrange, Color.MediumPurple,
+            Color.Goldenrod, Color.Teal, Color.HotPink, Color.SlateGray, Color.YellowGreen, Color.Sienna, Color.CornflowerBlue };
+        readonly ZedGraphControl graph = new ZedGraphControl();
         readonly Legend legend = new Legend();
+        List<string> arguments = new List<string>();
 
         public ChartControl()
         {
             Titles = new ChartTitleCollection(this);
             Series = new SeriesCollection(this);
-            chart.Dock = DockStyle.Fill;
-            chart.ChartAreas.Add(new Ch.ChartArea());
-            chart.ChartAreas[0].AxisX.Interval = 1;
-            chart.ChartAreas[0].AxisX.MajorGrid.Enabled = false;
-            chart.Legends.Add(legend.legend);
-            Controls.Add(chart);
+            graph.Dock = DockStyle.Fill;
+            graph.IsShowPointValues = true;
+            GraphPane pane = graph.GraphPane;
+            pane.IsFontsScaled = false;
+            pane.XAxis.Title.IsVisible = pane.YAxis.Title.IsVisible = false;
+            pane.XAxis.Scale.MajorStep = pane.XAxis.Scale.MinorStep = 1;
+            pane.XAxis.ScaleFormatEvent += (p, axis, value, index) =>
+                value == Math.Round(value) && value >= 1 && value <= arguments.Count ? arguments[(int)value - 1] : "";
+            pane.Legend.Position = LegendPos.Right;
+            Controls.Add(graph);
         }
 
         public ChartTitleCollection Titles { get; private set; }
@@ -158,33 +148,58 @@ namespace DevExpress.XtraCharts
             }
         }
 
-        public void Animate() { chart.Invalidate(); }
+        public void Animate() { graph.Invalidate(); }
 
+        /// <summary>Draws the titles and the bound rows of every series anew.</summary>
         internal void Rebind()
         {
-            List<string> arguments = new List<string>();
-            foreach (Series s in Series)
-                foreach (DataRow row in s.Rows)
-                {
-                    string argument = string.Format("{0}", row[s.ArgumentDataMember]);
-                    if (!arguments.Contains(argument))
-                        arguments.Add(argument);
-                }
-            if (Series.Any(s => s.ms.ChartType == Ch.SeriesChartType.Line))
+            GraphPane pane = graph.GraphPane;
+            pane.Title.Text = string.Join(Environment.NewLine, Titles.Select(t => t.Text ?? ""));
+            Font font = Titles.Select(t => t.Font).FirstOrDefault(f => f != null);
+            if (font != null)
+            {
+                pane.Title.FontSpec.Family = font.Name;
+                pane.Title.FontSpec.Size = font.SizeInPoints;
+            }
+            pane.CurveList.Clear();
+            pane.GraphObjList.Clear();
+            arguments = Series.SelectMany(s => s.Points()).Select(p => p.Key).Distinct().ToList();
+            if (Series.Any(s => s.viewType == ViewType.Line))
                 arguments.Sort(string.CompareOrdinal);
+            int color = 0;
             foreach (Series s in Series)
             {
-                s.ms.Points.Clear();
-                foreach (DataRow row in s.Rows)
+                List<KeyValuePair<string, double>> points = s.Points();
+                if (s.viewType == ViewType.Pie)
                 {
-                    string argument = string.Format("{0}", row[s.ArgumentDataMember]);
-                    object value = row[s.ValueDataMembersSerializable];
-                    int index = s.ms.Points.AddXY(arguments.IndexOf(argument) + 1, value == DBNull.Value ? 0 : Convert.ToDouble(value));
-                    s.ms.Points[index].AxisLabel = argument;
-                    s.ms.Points[index].LegendText = argument;
+                    foreach (KeyValuePair<string, double> p in points)
+                        pane.AddPieSlice(p.Value, palette[color++ % palette.Length], 0, p.Key).LabelType = s.labels ? PieLabelType.Name_Percent : PieLabelType.None;
+                    continue;
                 }
+                double[] x = points.Select(p => arguments.IndexOf(p.Key) + 1.0).ToArray();
+                double[] y = points.Select(p => p.Value).ToArray();
+                Color c = palette[color++ % palette.Length];
+                if (s.viewType == ViewType.Bar)
+                    pane.AddBar(s.Name, x, y, c).Bar.Fill = new Fill(c);
+                else
+                {
+                    LineItem line = pane.AddCurve(s.Name, x, y, c, ((LineSeriesView)s.View).markers ? SymbolType.Circle : SymbolType.None);
+                    line.Line.Width = 2;
+                    line.Symbol.Fill = new Fill(c);
+                }
+                if (s.labels)
+                    for (int i = 0; i < x.Length; i++)
+                    {
+                        TextObj label = new TextObj(y[i].ToString("0.##"), x[i], y[i], CoordType.AxisXYScale, AlignH.Center, AlignV.Bottom);
+                        label.FontSpec.Border.IsVisible = label.FontSpec.Fill.IsVisible = false;
+                        label.FontSpec.FontColor = c;
+                        pane.GraphObjList.Add(label);
+                    }
             }
-            chart.Invalidate();
+            pane.XAxis.Scale.Min = 0.5;
+            pane.XAxis.Scale.Max = arguments.Count + 0.5;
+            graph.AxisChange();
+            graph.Invalidate();
         }
 
         void ISupportInitialize.BeginInit() { }
