@@ -405,7 +405,7 @@ namespace UI
 
         private void InitSplashScreenManager()
         {
-            SqlServerHelper.defaultConnectionString = EncryptHelper.DES.DecryptString(SqlServerHelper.dcs, "?})Q???v");
+            SqlServerHelper.defaultConnectionString = SqlServerHelper.GetConnectionString("defaultConnectionString");
 
             splashScreenManagerLoading = new DevExpress.XtraSplashScreen.SplashScreenManager(this, typeof(UI.LoadingForm), true, true);
             splashScreenManagerLoading.ClosingDelay = 500;

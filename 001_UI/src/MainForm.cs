@@ -127,7 +127,7 @@ namespace UI
 
             btnOverage.ItemClick += delegate { AddDocument(@"UI.ST_Overage", @"盘盈入库"); };
 
-            btnSellDay.ItemClick += delegate { AddDocument(@"UI.AC_SellDay", @"日销售统计"); };
+            btnSellDay.ItemClick += delegate { AddDocument(@"UI.AC_SellReprot", @"日销售统计"); };
 
             btnSellMonth.ItemClick += delegate { AddDocument(@"UI.AC_SellMonth", @"月销售统计"); };
 

@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using Utility;
 using UI.Properties;
 using DBUtility;
-using Model;
-using BLL;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraBars;

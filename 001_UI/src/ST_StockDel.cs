@@ -312,6 +312,8 @@ namespace UI
                     }
                 
                 };
+            this.Load += (s, a) =>
+            {
             if (stockType == StockType.Purchase)
             {
                 this.grvSelect.CustomUnboundColumnData += (sender, e) =>
@@ -352,6 +354,7 @@ namespace UI
                         e.Value = Math.Round(CalculateHelper.ConventToDecimal(drv["SellPrice".ToUpper()]) * CalculateHelper.ConventToDecimal(drv["Discount".ToUpper()]), 2);
                 };
             }
+            };
         }
         #endregion
 
