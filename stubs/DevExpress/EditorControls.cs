@@ -10,6 +10,7 @@ namespace DevExpress.XtraEditors.Controls
     public enum ButtonPredefines { Ellipsis, Delete, Glyph, Close, Right, Left, Up, Down, OK, Plus, Minus, Redo, Undo, Combo, Clear, Search }
     public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
     public enum CameraMenuItemVisibility { Auto, Always, Never }
+    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
     public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
 
     public class ChangingEventArgs : CancelEventArgs

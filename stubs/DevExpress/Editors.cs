@@ -190,6 +190,7 @@ namespace DevExpress.XtraEditors
             if (editor is TextBox t)
             {
                 t.PasswordChar = Properties.PasswordChar;
+                t.CharacterCasing = Properties.CharacterCasing;
                 if (Properties.MaxLength > 0) t.MaxLength = Properties.MaxLength;
             }
         }
@@ -221,7 +222,11 @@ namespace DevExpress.XtraEditors
         protected override void ApplyProperties()
         {
             base.ApplyProperties();
-            if (editor is TextBox t) t.ReadOnly = Properties.ReadOnly || Properties.TextEditStyle != TextEditStyles.Standard;
+            if (editor is TextBox t)
+            {
+                t.ReadOnly = Properties.ReadOnly || Properties.TextEditStyle != TextEditStyles.Standard;
+                t.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;
+            }
             var list = Properties.Buttons;
             while (buttons.Count > list.Count) { var b = buttons[buttons.Count - 1]; buttons.Remove(b); Controls.Remove(b); b.Dispose(); }
             while (buttons.Count < list.Count)
@@ -299,7 +304,7 @@ namespace DevExpress.XtraEditors
         public DateTime DateTime { get { return EditValue is DateTime d ? d : DateTime.MinValue; } set { EditValue = value; } }
         protected override Control CreateEditorControl()
         {
-            var p = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "yyyy-MM-dd" };
+            var p = new DateTimePicker { Format = DateTimePickerFormat.Custom };
             p.ValueChanged += (s, e) => UserChanged(p.Value.Date);
             return p;
         }
@@ -308,11 +313,13 @@ namespace DevExpress.XtraEditors
             if (value is string s) return DateTime.TryParse(s, out DateTime d) ? (object)d : null;
             return value is DateTime || value == null || value is DBNull ? (value is DBNull ? null : value) : Convert.ToDateTime(value);
         }
-        protected override string DisplayText { get { return EditValue is DateTime d ? d.ToString("yyyy-MM-dd") : ""; } }
+        private string Format { get { return Properties.DisplayFormat.FormatString.Length > 0 ? Properties.DisplayFormat.FormatString : "yyyy-MM-dd"; } }
+        protected override string DisplayText { get { return EditValue is DateTime d ? d.ToString(Format) : ""; } }
+        protected override void ApplyProperties() { base.ApplyProperties(); ShowValue(); }
         protected override void Show(object value)
         {
             var p = (DateTimePicker)editor;
-            p.CustomFormat = value is DateTime ? "yyyy-MM-dd" : " ";
+            p.CustomFormat = value is DateTime ? Format : " ";
             if (value is DateTime d && p.Value != d) p.Value = d;
         }
     }

@@ -12,6 +12,8 @@ namespace DevExpress.XtraEditors.Repository
         private bool readOnly;
         public RepositoryItem() { Appearance = new AppearanceObject(); Appearance.Changed += (s, e) => OnChanged(); }
         public AppearanceObject Appearance { get; private set; }
+        public FormatInfo DisplayFormat { get; } = new FormatInfo();
+        public FormatInfo EditFormat { get; } = new FormatInfo();
         public bool ReadOnly { get { return readOnly; } set { readOnly = value; OnChanged(); } }
         /// <summary>Raised when a setting changes, so the owning editor redraws itself.</summary>
         public event EventHandler Changed;
@@ -25,10 +27,10 @@ namespace DevExpress.XtraEditors.Repository
     {
         private char passwordChar;
         public char PasswordChar { get { return passwordChar; } set { passwordChar = value; OnChanged(); } }
+        private System.Windows.Forms.CharacterCasing casing;
         public int MaxLength { get; set; }
+        public System.Windows.Forms.CharacterCasing CharacterCasing { get { return casing; } set { casing = value; OnChanged(); } }
     }
-
-    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {

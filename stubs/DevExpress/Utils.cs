@@ -43,5 +43,12 @@ namespace DevExpress.Utils
 
     public class SerializableAppearanceObject : AppearanceObject { }
 
+    public enum FormatType { None, Numeric, DateTime, Custom }
+    public class FormatInfo
+    {
+        public string FormatString { get; set; } = "";
+        public FormatType FormatType { get; set; }
+    }
+
     public class SuperToolTip { }
 }

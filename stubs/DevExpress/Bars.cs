@@ -1,0 +1,224 @@
+// Stand-in for DevExpress.XtraBars (DevExpress WinForms 16.1): bar items shown as tool strip buttons a user clicks,
+// the BarManager that puts its bars (ToolStrips) on a form, and the skin gallery item.
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraBars.Ribbon;
+
+namespace DevExpress.XtraBars
+{
+    public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
+    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
+
+    public class ItemClickEventArgs : EventArgs
+    {
+        public ItemClickEventArgs(BarItem item) { Item = item; }
+        public BarItem Item { get; private set; }
+    }
+    public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
+
+    public class BarItem : Component
+    {
+        private string caption = "";
+        private Image glyph, largeGlyph;
+        private bool enabled = true;
+        private BarItemVisibility visibility;
+
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public object Tag { get; set; }
+        public string Caption { get { return caption; } set { caption = value ?? ""; OnChanged(); } }
+        public Image Glyph { get { return glyph; } set { glyph = value; OnChanged(); } }
+        public Image LargeGlyph { get { return largeGlyph; } set { largeGlyph = value; OnChanged(); } }
+        public bool Enabled { get { return enabled; } set { enabled = value; OnChanged(); } }
+        public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; OnChanged(); } }
+        /// <summary>The manager whose Items hold this item; it hears the item's clicks too.</summary>
+        public BarManager Manager { get; internal set; }
+
+        public event ItemClickEventHandler ItemClick;
+        internal event EventHandler Changed;
+        protected void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
+
+        public void PerformClick()
+        {
+            var e = new ItemClickEventArgs(this);
+            ItemClick?.Invoke(this, e);
+            Manager?.RaiseItemClick(e);
+        }
+
+        /// <summary>Makes a tool strip item showing this bar item; it follows the item's changes.</summary>
+        internal virtual ToolStripItem CreateLink(bool large)
+        {
+            var b = new ToolStripButton();
+            b.Click += (s, e) => PerformClick();
+            UpdateLink(b, large);
+            Changed += (s, e) => UpdateLink(b, large);
+            return b;
+        }
+
+        protected void UpdateLink(ToolStripItem b, bool large)
+        {
+            Image img = large ? (largeGlyph ?? glyph) : (glyph ?? largeGlyph);
+            b.Text = caption;
+            b.Image = img;
+            b.Enabled = enabled;
+            b.Visible = visibility != BarItemVisibility.Never;
+            b.DisplayStyle = img == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText;
+            b.TextImageRelation = large ? TextImageRelation.ImageAboveText : TextImageRelation.ImageBeforeText;
+            b.ImageScaling = ToolStripItemImageScaling.None;
+            b.AutoSize = true;
+        }
+    }
+
+    public class BarButtonItem : BarItem
+    {
+        public BarButtonItem() { }
+        public BarButtonItem(BarManager manager, string caption) { Caption = caption; manager?.Items.Add(this); }
+    }
+
+    public class BarItems : Collection<BarItem>
+    {
+        private readonly BarManager manager;
+        internal BarItems(BarManager manager) { this.manager = manager; }
+        public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
+        protected override void InsertItem(int index, BarItem item) { if (manager != null) item.Manager = manager; base.InsertItem(index, item); }
+    }
+
+    /// <summary>Item links of a bar or ribbon group.</summary>
+    public class BarItemLinkCollection : Collection<BarItem>
+    {
+        internal event EventHandler Changed;
+        public new BarItem Add(BarItem item) { base.Add(item); return item; }
+        protected override void InsertItem(int index, BarItem item) { base.InsertItem(index, item); Changed?.Invoke(this, EventArgs.Empty); }
+    }
+
+    /// <summary>A tool bar: a ToolStrip holding buttons for its item links.</summary>
+    public class Bar : Component
+    {
+        internal readonly ToolStrip Strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
+        public Bar()
+        {
+            ItemLinks = new BarItemLinkCollection();
+            ItemLinks.Changed += (s, e) => Strip.Items.Add(ItemLinks[ItemLinks.Count - 1].CreateLink(false));
+        }
+        public Bar(BarManager manager, string name) : this() { BarName = name; manager?.Bars.Add(this); }
+        public string BarName { get; set; }
+        public string Text { get { return Strip.Text; } set { Strip.Text = value; } }
+        public BarItemLinkCollection ItemLinks { get; private set; }
+        public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
+        public bool Visible { get { return Strip.Visible; } set { Strip.Visible = value; } }
+        public BarDockStyle DockStyle
+        {
+            get { return (BarDockStyle)Strip.Dock; }
+            set { Strip.Dock = value == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom : System.Windows.Forms.DockStyle.Top; }
+        }
+        protected override void Dispose(bool disposing) { if (disposing) Strip.Dispose(); base.Dispose(disposing); }
+    }
+
+    public class Bars : Collection<Bar>
+    {
+        private readonly BarManager manager;
+        internal Bars(BarManager manager) { this.manager = manager; }
+        public void AddRange(Bar[] bars) { foreach (var b in bars) Add(b); }
+        protected override void InsertItem(int index, Bar bar) { base.InsertItem(index, bar); manager.Attach(bar); }
+    }
+
+    /// <summary>Holds the bar items of a form and shows its bars at the form's top.</summary>
+    public class BarManager : Component, ISupportInitialize
+    {
+        private Control form;
+        public BarManager() { Items = new BarItems(this); Bars = new Bars(this); }
+        public BarManager(IContainer container) : this() { container?.Add(this); }
+        public BarItems Items { get; private set; }
+        public Bars Bars { get; private set; }
+        public event ItemClickEventHandler ItemClick;
+        internal void RaiseItemClick(ItemClickEventArgs e) { ItemClick?.Invoke(this, e); }
+
+        public Control Form
+        {
+            get { return form; }
+            set
+            {
+                form = value;
+                foreach (Bar b in Bars) Attach(b);
+                // Bars stay outermost whatever is docked later.
+                form.ControlAdded += (s, e) => { foreach (Bar b in Bars) if (e.Control != b.Strip) b.Strip.SendToBack(); };
+            }
+        }
+
+        internal void Attach(Bar bar)
+        {
+            if (form == null || bar.Strip.Parent == form) return;
+            form.Controls.Add(bar.Strip);
+            bar.Strip.SendToBack();
+        }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+    }
+
+    /// <summary>A drop-down of skins (Gallery); picking one applies it and raises GalleryItemClick.</summary>
+    public class SkinRibbonGalleryBarItem : BarItem
+    {
+        public SkinRibbonGalleryBarItem() { Gallery = new InRibbonGallery(); }
+        public InRibbonGallery Gallery { get; private set; }
+        public event GalleryItemClickEventHandler GalleryItemClick;
+
+        internal void Pick(GalleryItem item)
+        {
+            foreach (GalleryItemGroup g in Gallery.Groups) foreach (GalleryItem i in g.Items) i.Checked = i == item;
+            DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(Convert.ToString(item.Tag));
+            GalleryItemClick?.Invoke(this, new GalleryItemClickEventArgs(item));
+        }
+
+        internal override ToolStripItem CreateLink(bool large)
+        {
+            var b = new ToolStripDropDownButton();
+            b.DropDownOpening += (s, e) =>
+            {
+                b.DropDownItems.Clear();
+                foreach (GalleryItemGroup g in Gallery.Groups)
+                    foreach (GalleryItem i in g.Items)
+                    {
+                        GalleryItem item = i;
+                        var mi = new ToolStripMenuItem(item.Caption, item.Image) { Checked = item.Checked };
+                        mi.Click += (s2, e2) => Pick(item);
+                        b.DropDownItems.Add(mi);
+                    }
+            };
+            b.DropDownItems.Add(new ToolStripMenuItem(""));
+            UpdateLink(b, large);
+            Changed += (s, e) => UpdateLink(b, large);
+            return b;
+        }
+    }
+}
+
+namespace DevExpress.XtraBars.Helpers
+{
+    using DevExpress.Skins;
+    using DevExpress.XtraBars.Ribbon;
+
+    public static class SkinHelper
+    {
+        /// <summary>Fills the gallery with one item per skin, its Tag the skin name.</summary>
+        public static void InitSkinGallery(SkinRibbonGalleryBarItem item, bool useDefaultCustomization)
+        {
+            var group = new GalleryItemGroup { Caption = "Skins" };
+            foreach (string name in SkinManager.SkinNames)
+            {
+                Skin s = SkinManager.Find(name);
+                var bmp = new Bitmap(16, 16);
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(s.BackColor);
+                    using (var b = new SolidBrush(s.AccentColor)) g.FillRectangle(b, 0, 0, 16, 6);
+                }
+                group.Items.Add(new GalleryItem { Caption = name, Tag = name, Image = bmp, Checked = name == DevExpress.LookAndFeel.UserLookAndFeel.Default.SkinName });
+            }
+            item.Gallery.Groups.Clear();
+            item.Gallery.Groups.Add(group);
+        }
+    }
+}

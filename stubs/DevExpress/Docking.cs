@@ -1,0 +1,174 @@
+// Stand-in for DevExpress.XtraBars.Docking2010 and its Views / Views.Tabbed (DevExpress WinForms 16.1):
+// each document is a Form hosted (TopLevel false) in a page of a TabControl; a page closes through the "×" button
+// at the right of the tabs or a middle click on its tab, after DocumentClosing has had its say.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraBars.Docking2010.Views;
+
+namespace DevExpress.XtraBars.Docking2010
+{
+    public class DocumentManager : Component, ISupportInitialize
+    {
+        private Form mdiParent;
+        private BaseView view;
+        public DocumentManager() { ViewCollection = new List<BaseView>(); }
+        public DocumentManager(IContainer container) : this() { container?.Add(this); }
+        public object MenuManager { get; set; }
+        public List<BaseView> ViewCollection { get; private set; }
+        public Form MdiParent { get { return mdiParent; } set { mdiParent = value; Attach(); } }
+        public BaseView View { get { return view; } set { view = value; Attach(); } }
+
+        private void Attach()
+        {
+            if (mdiParent == null || view == null || view.Host.Parent == mdiParent) return;
+            mdiParent.Controls.Add(view.Host);
+            // The tabs take the room left by the ribbon; the form's MDI area is not used.
+            mdiParent.Load += (s, e) =>
+            {
+                foreach (Control c in mdiParent.Controls) if (c is MdiClient) c.Visible = false;
+                view.Host.BringToFront();
+            };
+        }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+    }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Views
+{
+    public class BaseDocument
+    {
+        private string caption = "";
+        internal TabPage Page;
+        public object Tag { get; set; }
+        public Control Control { get; internal set; }
+        public Form Form { get { return Control as Form; } }
+        public string Caption { get { return caption; } set { caption = value ?? ""; if (Page != null) Page.Text = caption; } }
+    }
+
+    public class DocumentCancelEventArgs : CancelEventArgs
+    {
+        public DocumentCancelEventArgs(BaseDocument document) { Document = document; }
+        public BaseDocument Document { get; private set; }
+    }
+    public delegate void DocumentCancelEventHandler(object sender, DocumentCancelEventArgs e);
+
+    public class DocumentEventArgs : EventArgs
+    {
+        public DocumentEventArgs(BaseDocument document) { Document = document; }
+        public BaseDocument Document { get; private set; }
+    }
+    public delegate void DocumentEventHandler(object sender, DocumentEventArgs e);
+
+    public abstract class BaseView : Component, ISupportInitialize
+    {
+        internal abstract Control Host { get; }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+    }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
+{
+    public class Document : BaseDocument { }
+
+    public class RootContainer
+    {
+        public object Element { get; set; }
+    }
+
+    public class TabbedViewController
+    {
+        private readonly TabbedView view;
+        internal TabbedViewController(TabbedView view) { this.view = view; }
+        public bool Activate(BaseDocument document) { return view.Activate(document); }
+        public bool Close(BaseDocument document) { return view.Close(document); }
+        /// <summary>Closes every document that does not refuse; false when one stays.</summary>
+        public bool CloseAll()
+        {
+            bool all = true;
+            foreach (var d in new List<BaseDocument>(view.Documents)) all &= view.Close(d);
+            return all;
+        }
+    }
+
+    public class TabbedView : BaseView
+    {
+        private readonly Panel host = new Panel { Dock = DockStyle.Fill };
+        private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+        private readonly List<BaseDocument> documents = new List<BaseDocument>();
+
+        public TabbedView() : this(null) { }
+        public TabbedView(IContainer container)
+        {
+            container?.Add(this);
+            Controller = new TabbedViewController(this);
+            RootContainer = new RootContainer();
+            var close = new Button { Text = "×", FlatStyle = FlatStyle.Flat, Size = new Size(22, 20), Anchor = AnchorStyles.Top | AnchorStyles.Right, TabStop = false };
+            close.FlatAppearance.BorderSize = 0;
+            close.Location = new Point(host.Width - close.Width - 2, 1);
+            close.Click += (s, e) => { if (ActiveDocument != null) Close(ActiveDocument); };
+            tabs.MouseUp += (s, e) =>
+            {
+                if (e.Button != MouseButtons.Middle) return;
+                for (int i = 0; i < tabs.TabCount; i++)
+                    if (tabs.GetTabRect(i).Contains(e.Location)) { Close(documents.Find(d => d.Page == tabs.TabPages[i])); return; }
+            };
+            host.Controls.Add(tabs);
+            host.Controls.Add(close);
+            close.BringToFront();
+        }
+
+        internal override Control Host { get { return host; } }
+        public TabbedViewController Controller { get; private set; }
+        public RootContainer RootContainer { get; private set; }
+        public DefaultBoolean EnableFreeLayoutMode { get; set; }
+        public IList<BaseDocument> Documents { get { return documents.AsReadOnly(); } }
+        public BaseDocument ActiveDocument { get { return documents.Find(d => d.Page == tabs.SelectedTab); } }
+        public event DocumentCancelEventHandler DocumentClosing;
+        public event DocumentEventHandler DocumentClosed;
+
+        /// <summary>Shows the form as a new tab and activates it.</summary>
+        public BaseDocument AddDocument(Form form)
+        {
+            var doc = new Document { Control = form, Page = new TabPage(form.Text) };
+            doc.Caption = form.Text;
+            form.TopLevel = false;
+            form.FormBorderStyle = FormBorderStyle.None;
+            form.Dock = DockStyle.Fill;
+            doc.Page.Controls.Add(form);
+            documents.Add(doc);
+            tabs.TabPages.Add(doc.Page);
+            form.Show();
+            tabs.SelectedTab = doc.Page;
+            return doc;
+        }
+
+        internal bool Activate(BaseDocument document)
+        {
+            if (document == null || !documents.Contains(document)) return false;
+            tabs.SelectedTab = document.Page;
+            document.Control.Focus();
+            return true;
+        }
+
+        /// <summary>Asks DocumentClosing; unless cancelled, removes the tab and disposes its form.</summary>
+        internal bool Close(BaseDocument document)
+        {
+            if (document == null || !documents.Contains(document)) return false;
+            var e = new DocumentCancelEventArgs(document);
+            DocumentClosing?.Invoke(this, e);
+            if (e.Cancel) return false;
+            documents.Remove(document);
+            tabs.TabPages.Remove(document.Page);
+            document.Control.Dispose();
+            document.Page.Dispose();
+            DocumentClosed?.Invoke(this, new DocumentEventArgs(document));
+            return true;
+        }
+    }
+}

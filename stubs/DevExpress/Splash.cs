@@ -1,0 +1,91 @@
+// Stand-in for DevExpress.XtraSplashScreen and DevExpress.XtraWaitForm (DevExpress WinForms 16.1): wait forms shown as
+// modeless top-most windows over the parent form; calls from other threads are carried out on the thread that made the manager.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraWaitForm
+{
+    public class WaitForm : DevExpress.XtraEditors.XtraForm
+    {
+        public WaitForm()
+        {
+            FormBorderStyle = FormBorderStyle.None;
+            ShowInTaskbar = false;
+            TopMost = true;
+        }
+        public virtual void SetCaption(string caption) { }
+        public virtual void SetDescription(string description) { }
+        public virtual void ProcessCommand(Enum cmd, object arg) { }
+        protected override bool ShowWithoutActivation { get { return true; } }
+    }
+}
+
+namespace DevExpress.XtraSplashScreen
+{
+    using DevExpress.XtraWaitForm;
+
+    public class SplashScreenManager
+    {
+        private readonly Form parent;
+        private readonly Type waitFormType;
+        private readonly Control marshal = new Control();
+        private volatile WaitForm form;
+
+        public SplashScreenManager(Form parent, Type waitFormType, bool useFadeIn, bool useFadeOut)
+        {
+            this.parent = parent;
+            this.waitFormType = waitFormType;
+            IntPtr h = marshal.Handle; // binds the manager to the creating (UI) thread
+        }
+
+        /// <summary>Milliseconds the wait form stays after CloseWaitForm.</summary>
+        public int ClosingDelay { get; set; }
+        public bool IsSplashFormVisible { get { return form != null; } }
+
+        private void OnUiThread(Action action)
+        {
+            if (marshal.InvokeRequired) marshal.Invoke(action); else action();
+        }
+
+        public void ShowWaitForm()
+        {
+            OnUiThread(() =>
+            {
+                if (form != null) return;
+                var f = (WaitForm)Activator.CreateInstance(waitFormType);
+                f.StartPosition = FormStartPosition.Manual;
+                f.Show();
+                Place(f);
+                form = f;
+            });
+        }
+
+        /// <summary>Centres the wait form over the parent, or the screen while the parent is not seen.</summary>
+        private void Place(Form f)
+        {
+            Rectangle area = parent != null && parent.Visible && parent.Opacity > 0 && parent.Width > 0
+                ? parent.Bounds : Screen.PrimaryScreen.WorkingArea;
+            f.Location = new Point(area.X + (area.Width - f.Width) / 2, area.Y + (area.Height - f.Height) / 2);
+            f.BringToFront();
+        }
+
+        public void CloseWaitForm()
+        {
+            OnUiThread(() =>
+            {
+                WaitForm f = form;
+                form = null;
+                if (f == null) return;
+                if (ClosingDelay <= 0) { f.Close(); return; }
+                var t = new Timer { Interval = ClosingDelay };
+                t.Tick += (s, e) => { t.Dispose(); f.Close(); };
+                t.Start();
+            });
+        }
+
+        public void SetWaitFormCaption(string caption) { OnUiThread(() => { if (form != null) { form.SetCaption(caption); Place(form); } }); }
+        public void SetWaitFormDescription(string description) { OnUiThread(() => form?.SetDescription(description)); }
+        public void SendCommand(Enum cmd, object arg) { OnUiThread(() => form?.ProcessCommand(cmd, arg)); }
+    }
+}
