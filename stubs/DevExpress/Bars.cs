@@ -97,7 +97,7 @@ namespace DevExpress.XtraBars
     /// <summary>A tool bar: a ToolStrip holding buttons for its item links.</summary>
     public class Bar : Component
     {
-        internal readonly ToolStrip Strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
+        internal readonly ToolStrip Strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = System.Windows.Forms.DockStyle.Top };
         public Bar()
         {
             ItemLinks = new BarItemLinkCollection();
