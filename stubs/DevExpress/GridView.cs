@@ -1,0 +1,393 @@
+// Stand-in for DevExpress.XtraGrid.Views.Base and .Views.Grid (DevExpress WinForms 16.1): GridView is a Component that
+// drives the DataGridView of the GridControl showing it (columns, editors, unbound values, cell colours, events).
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public enum ShowFilterPanelMode { Default, ShowAlways, Never }
+
+    public class BaseView : Component, ISupportInitialize
+    {
+        public string Name { get; set; }
+        public GridControl GridControl { get; set; }
+        public event EventHandler DoubleClick;
+        internal void RaiseDoubleClick() { DoubleClick?.Invoke(this, EventArgs.Empty); }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+    }
+
+    public class FocusedRowChangedEventArgs : EventArgs
+    {
+        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
+        public int PrevFocusedRowHandle { get; private set; }
+        public int FocusedRowHandle { get; private set; }
+    }
+    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
+
+    public class CellValueChangedEventArgs : EventArgs
+    {
+        public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
+        public int RowHandle { get; private set; }
+        public GridColumn Column { get; private set; }
+        public object Value { get; private set; }
+    }
+    public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+
+    public class RowCellCustomDrawEventArgs : EventArgs
+    {
+        public RowCellCustomDrawEventArgs(int rowHandle, GridColumn column, object cellValue) { RowHandle = rowHandle; Column = column; CellValue = cellValue; Appearance = new AppearanceObject(); }
+        public int RowHandle { get; private set; }
+        public GridColumn Column { get; private set; }
+        public object CellValue { get; private set; }
+        public AppearanceObject Appearance { get; private set; }
+    }
+    public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
+
+    public class CustomColumnDataEventArgs : EventArgs
+    {
+        public CustomColumnDataEventArgs(GridColumn column, int listSourceRowIndex, object row, bool isGetData) { Column = column; ListSourceRowIndex = listSourceRowIndex; Row = row; IsGetData = isGetData; }
+        public GridColumn Column { get; private set; }
+        public int ListSourceRowIndex { get; private set; }
+        /// <summary>The DataRowView of the row.</summary>
+        public object Row { get; private set; }
+        public bool IsGetData { get; private set; }
+        public bool IsSetData { get { return !IsGetData; } }
+        public object Value { get; set; }
+    }
+    public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
+
+    public class GridOptionsBehavior
+    {
+        private bool editable = true;
+        internal GridView view;
+        public bool Editable { get { return editable; } set { editable = value; view.ApplyReadOnly(); } }
+        public EditorShowMode EditorShowMode { get; set; }
+    }
+
+    public class GridOptionsView
+    {
+        private bool showGroupPanel = true, showFooter, showViewCaption, showIndicator = true, columnAutoWidth = true;
+        internal GridView view;
+        public bool ShowGroupPanel { get { return showGroupPanel; } set { showGroupPanel = value; view.LayoutChanged(); } }
+        public bool ShowFooter { get { return showFooter; } set { showFooter = value; view.LayoutChanged(); } }
+        public bool ShowViewCaption { get { return showViewCaption; } set { showViewCaption = value; view.LayoutChanged(); } }
+        public bool ShowIndicator { get { return showIndicator; } set { showIndicator = value; view.LayoutChanged(); } }
+        /// <summary>True: the columns share the grid's width in proportion to their Width.</summary>
+        public bool ColumnAutoWidth { get { return columnAutoWidth; } set { columnAutoWidth = value; view.LayoutChanged(); } }
+        public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+    }
+
+    public class GridOptionsSelection
+    {
+        private bool multiSelect;
+        internal GridView view;
+        public bool MultiSelect { get { return multiSelect; } set { multiSelect = value; view.LayoutChanged(); } }
+        public GridMultiSelectMode MultiSelectMode { get; set; }
+    }
+
+    public class GridViewAppearances
+    {
+        public GridViewAppearances() { GroupPanel = new AppearanceObject(); ViewCaption = new AppearanceObject(); }
+        public AppearanceObject GroupPanel { get; private set; }
+        public AppearanceObject ViewCaption { get; private set; }
+    }
+
+    public class GridView : BaseView
+    {
+        private GridControl shownBy;
+        private string activeFilterString = "", groupPanelText = "", viewCaption = "";
+        private int lastFocused = GridControl.InvalidRowHandle;
+
+        public GridView()
+        {
+            Columns = new GridColumnCollection(this);
+            OptionsBehavior = new GridOptionsBehavior { view = this };
+            OptionsView = new GridOptionsView { view = this };
+            OptionsSelection = new GridOptionsSelection { view = this };
+            Appearance = new GridViewAppearances();
+            Appearance.GroupPanel.Changed += (s, e) => LayoutChanged();
+            Appearance.ViewCaption.Changed += (s, e) => LayoutChanged();
+        }
+
+        public GridColumnCollection Columns { get; private set; }
+        public GridOptionsBehavior OptionsBehavior { get; private set; }
+        public GridOptionsView OptionsView { get; private set; }
+        public GridOptionsSelection OptionsSelection { get; private set; }
+        public GridViewAppearances Appearance { get; private set; }
+        /// <summary>Text of the strip above the rows while ShowGroupPanel is on (no grouping here).</summary>
+        public string GroupPanelText { get { return groupPanelText; } set { groupPanelText = value ?? ""; LayoutChanged(); } }
+        public string ViewCaption { get { return viewCaption; } set { viewCaption = value ?? ""; LayoutChanged(); } }
+
+        /// <summary>A DataView row filter, e.g. MASTERID='…'.</summary>
+        public string ActiveFilterString
+        {
+            get { return activeFilterString; }
+            set { activeFilterString = value ?? ""; if (Data != null) Data.RowFilter = activeFilterString; shownBy?.footer.Invalidate(); }
+        }
+
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
+        public event SelectionChangedEventHandler SelectionChanged;
+        /// <summary>Raised when the user starts changing a cell (before the value reaches the row).</summary>
+        public event CellValueChangedEventHandler CellValueChanging;
+        public event CellValueChangedEventHandler CellValueChanged;
+        public event RowCellCustomDrawEventHandler CustomDrawCell;
+        public event CustomColumnDataEventHandler CustomUnboundColumnData;
+
+        private DataGridView Dgv { get { return shownBy?.dgv; } }
+        private DataView Data { get { return shownBy?.DataView; } }
+        internal List<GridColumn> VisibleColumns
+        {
+            get { return Columns.Where(c => c.Visible).OrderBy(c => c.Fixed == FixedStyle.Left ? 0 : c.Fixed == FixedStyle.Right ? 2 : 1).ThenBy(c => c.order).ToList(); }
+        }
+        public int RowCount { get { return Data == null ? 0 : Data.Count; } }
+
+        public int FocusedRowHandle
+        {
+            get { int y = Dgv == null ? -1 : Dgv.CurrentCellAddress.Y; return y < 0 ? GridControl.InvalidRowHandle : y; }
+            set
+            {
+                DataGridViewColumn first = Dgv?.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                if (first != null && value >= 0 && value < Dgv.Rows.Count) Dgv.CurrentCell = Dgv.Rows[value].Cells[first.Index];
+            }
+        }
+
+        public DataRow GetDataRow(int rowHandle) { return RowView(rowHandle)?.Row; }
+        public DataRow GetFocusedDataRow() { return GetDataRow(FocusedRowHandle); }
+
+        /// <summary>Handles of the selected rows in ascending order; the focused row when none is selected.</summary>
+        public int[] GetSelectedRows()
+        {
+            List<int> rows = Dgv == null ? new List<int>() : Dgv.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).ToList();
+            if (rows.Count == 0 && FocusedRowHandle >= 0) rows.Add(FocusedRowHandle);
+            rows.Sort();
+            return rows.ToArray();
+        }
+
+        public object GetRowCellValue(int rowHandle, string fieldName) { GridColumn c = Columns[fieldName]; return c == null ? RowView(rowHandle)?[fieldName] : GetRowCellValue(rowHandle, c); }
+        public object GetRowCellValue(int rowHandle, GridColumn column) { return Value(RowView(rowHandle), rowHandle, column); }
+
+        /// <summary>Puts the open cell editor's value into the row and ends the row's edit.</summary>
+        public bool PostEditor()
+        {
+            if (Dgv == null) return true;
+            bool ok = Dgv.EndEdit();
+            if (ok) CurrencyManager?.EndCurrentEdit();
+            return ok;
+        }
+        public void CloseEditor() { PostEditor(); }
+        public bool UpdateCurrentRow() { return PostEditor(); }
+        public bool ValidateEditor() { return PostEditor(); }
+
+        public void CancelUpdateCurrentRow()
+        {
+            Dgv?.CancelEdit();
+            CurrencyManager?.CancelCurrentEdit();
+        }
+
+        private CurrencyManager CurrencyManager
+        {
+            get { return Dgv?.DataSource == null || Dgv.BindingContext == null ? null : Dgv.BindingContext[Dgv.DataSource] as CurrencyManager; }
+        }
+
+        private DataRowView RowView(int handle) { return Data != null && handle >= 0 && handle < Data.Count ? Data[handle] : null; }
+
+        private object Value(DataRowView row, int handle, GridColumn c)
+        {
+            if (c == null || row == null) return null;
+            if (c.UnboundType == UnboundColumnType.Bound) return row.Row.Table.Columns.Contains(c.FieldName) ? row[c.FieldName] : null;
+            CustomColumnDataEventArgs e = new CustomColumnDataEventArgs(c, handle, row, true);
+            CustomUnboundColumnData?.Invoke(this, e);
+            return e.Value;
+        }
+
+        internal object Summary(GridColumn c)
+        {
+            if (c.SummaryItem.SummaryType != SummaryItemType.Sum || Data == null) return null;
+            decimal sum = 0;
+            for (int i = 0; i < Data.Count; i++)
+            {
+                object v = Value(Data[i], i, c);
+                if (v != null && !(v is DBNull)) sum += Convert.ToDecimal(v);
+            }
+            return sum;
+        }
+
+        internal string CaptionOf(GridColumn c) { return string.IsNullOrEmpty(c.Caption) ? c.FieldName : c.Caption; }
+        internal static bool IsButton(GridColumn c) { return c.ColumnEdit != null && c.ColumnEdit.GetType() == typeof(RepositoryItemButtonEdit); }
+
+        internal void MoveColumn(GridColumn column, int index)
+        {
+            List<GridColumn> list = VisibleColumns;
+            list.Remove(column);
+            list.Insert(Math.Min(index, list.Count), column);
+            for (int i = 0; i < list.Count; i++) list[i].order = i;
+        }
+
+        internal void Attach(GridControl grid)
+        {
+            if (shownBy == grid) return;
+            shownBy = grid;
+            DataGridView d = grid.dgv;
+            d.CellFormatting += (s, e) => { if (Shown && e.RowIndex >= 0) FormatCell(e); };
+            d.CellContentClick += (s, e) => { if (Shown && e.RowIndex >= 0) ClickButton(d.Columns[e.ColumnIndex]); };
+            d.CurrentCellDirtyStateChanged += (s, e) =>
+            {
+                if (Shown && d.IsCurrentCellDirty && d.CurrentCell != null)
+                    CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(d.CurrentCell.RowIndex, (GridColumn)d.CurrentCell.OwningColumn.Tag, d.CurrentCell.EditedFormattedValue));
+            };
+            d.CellValueChanged += (s, e) =>
+            {
+                if (!Shown || e.RowIndex < 0) return;
+                d.InvalidateRow(e.RowIndex);
+                grid.footer.Invalidate();
+                CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(e.RowIndex, (GridColumn)d.Columns[e.ColumnIndex].Tag, d[e.ColumnIndex, e.RowIndex].Value));
+            };
+            d.CurrentCellChanged += (s, e) =>
+            {
+                int now = FocusedRowHandle;
+                if (!Shown || now == lastFocused) return;
+                int prev = lastFocused;
+                lastFocused = now;
+                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, now));
+            };
+            d.SelectionChanged += (s, e) => { if (Shown) SelectionChanged?.Invoke(this, new SelectionChangedEventArgs()); };
+            d.CellDoubleClick += (s, e) => { if (Shown && e.RowIndex >= 0) RaiseDoubleClick(); };
+            d.DataError += (s, e) => e.ThrowException = false;
+            d.Scroll += (s, e) => grid.footer.Invalidate();
+            d.ColumnWidthChanged += (s, e) => grid.footer.Invalidate();
+            if (grid.DataView != null) Bound(); else LayoutChanged();
+        }
+
+        private bool Shown { get { return shownBy != null && shownBy.MainView == this; } }
+
+        /// <summary>The grid got new data: fills columns when there are none, applies the filter, shows the rows.</summary>
+        internal void Bound()
+        {
+            DataView data = Data;
+            if (data != null && Columns.Count == 0)
+                foreach (DataColumn dc in data.Table.Columns) Columns.AddVisible(dc.ColumnName, dc.Caption);
+            if (data != null)
+            {
+                data.RowFilter = activeFilterString;
+                data.ListChanged += (s, e) => shownBy.footer.Invalidate();
+            }
+            LayoutChanged();
+            Dgv.DataSource = data;
+            shownBy.footer.Invalidate();
+        }
+
+        /// <summary>Rebuilds the DataGridView's columns and the strips above and below it from the view's settings.</summary>
+        internal void LayoutChanged()
+        {
+            if (!Shown) return;
+            DataGridView d = Dgv;
+            DataView data = Data;
+            d.MultiSelect = OptionsSelection.MultiSelect;
+            d.RowHeadersVisible = OptionsView.ShowIndicator;
+            d.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            d.Columns.Clear();
+            foreach (GridColumn c in VisibleColumns)
+            {
+                DataGridViewColumn dc;
+                if (IsButton(c))
+                {
+                    RepositoryItemButtonEdit be = (RepositoryItemButtonEdit)c.ColumnEdit;
+                    string text = be.Buttons.Count > 0 && !string.IsNullOrEmpty(be.Buttons[0].Caption) ? be.Buttons[0].Caption : CaptionOf(c);
+                    dc = new DataGridViewButtonColumn { Text = text, UseColumnTextForButtonValue = true };
+                }
+                else
+                {
+                    dc = new DataGridViewTextBoxColumn();
+                    if (c.UnboundType == UnboundColumnType.Bound && data != null && data.Table.Columns.Contains(c.FieldName)) dc.DataPropertyName = c.FieldName;
+                    if (c.ColumnEdit is RepositoryItemSpinEdit || c.UnboundType == UnboundColumnType.Decimal) dc.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
+                }
+                dc.Name = c.FieldName;
+                dc.HeaderText = CaptionOf(c);
+                dc.Tag = c;
+                dc.Width = Math.Max(c.Width, 5);
+                dc.FillWeight = Math.Max(c.Width, 1);
+                dc.SortMode = dc.DataPropertyName.Length > 0 ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
+                d.Columns.Add(dc);
+                dc.Frozen = c.Fixed == FixedStyle.Left;
+            }
+            ApplyReadOnly();
+            Label caption = shownBy.caption;
+            caption.Text = OptionsView.ShowViewCaption ? ViewCaption : OptionsView.ShowGroupPanel ? GroupPanelText : "";
+            AppearanceObject look = OptionsView.ShowViewCaption ? Appearance.ViewCaption : Appearance.GroupPanel;
+            caption.Font = look.Options.UseFont && look.Font != null ? look.Font : null;
+            caption.ForeColor = look.Options.UseForeColor ? look.ForeColor : Color.Empty;
+            caption.Visible = caption.Text.Length > 0;
+            shownBy.footer.Visible = OptionsView.ShowFooter || Columns.Any(c => c.SummaryItem.SummaryType != SummaryItemType.None);
+            shownBy.footer.Invalidate();
+        }
+
+        /// <summary>A cell can be edited when the view is Editable and its column allows it; unbound cells are worked out.</summary>
+        internal void ApplyReadOnly()
+        {
+            if (!Shown) return;
+            foreach (DataGridViewColumn dc in Dgv.Columns)
+            {
+                GridColumn c = (GridColumn)dc.Tag;
+                dc.ReadOnly = !(OptionsBehavior.Editable && c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly && c.UnboundType == UnboundColumnType.Bound);
+            }
+        }
+
+        private void FormatCell(DataGridViewCellFormattingEventArgs e)
+        {
+            GridColumn c = (GridColumn)Dgv.Columns[e.ColumnIndex].Tag;
+            if (IsButton(c)) return;
+            object value = e.Value;
+            if (c.UnboundType != UnboundColumnType.Bound)
+            {
+                value = Value(RowView(e.RowIndex), e.RowIndex, c);
+                e.Value = Convert.ToString(value);
+                e.FormattingApplied = true;
+            }
+            if (CustomDrawCell == null) return;
+            RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(e.RowIndex, c, value);
+            CustomDrawCell(this, args);
+            if (!args.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = e.CellStyle.SelectionForeColor = args.Appearance.ForeColor;
+            if (!args.Appearance.BackColor.IsEmpty) e.CellStyle.BackColor = args.Appearance.BackColor;
+        }
+
+        /// <summary>A click on a button-edit cell raises the repository item's ButtonClick for the focused row.</summary>
+        private void ClickButton(DataGridViewColumn dc)
+        {
+            GridColumn c = (GridColumn)dc.Tag;
+            if (!IsButton(c) || !OptionsBehavior.Editable || !c.OptionsColumn.AllowEdit) return;
+            RepositoryItemButtonEdit be = (RepositoryItemButtonEdit)c.ColumnEdit;
+            Dgv.BeginInvoke((Action)(() => be.RaiseButtonClick(this, be.Buttons.Count > 0 ? be.Buttons[0] : null)));
+        }
+
+        internal void PaintFooter(Graphics g)
+        {
+            if (!Shown) return;
+            DataGridView d = Dgv;
+            foreach (DataGridViewColumn dc in d.Columns)
+            {
+                GridColumn c = (GridColumn)dc.Tag;
+                object sum = Summary(c);
+                Rectangle r = d.GetColumnDisplayRectangle(dc.Index, true);
+                if (sum == null || r.Width == 0) continue;
+                TextRenderer.DrawText(g, string.Format(c.SummaryItem.DisplayFormat ?? "{0}", sum), d.Font, new Rectangle(r.X, 0, r.Width - 3, shownBy.footer.Height),
+                    d.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
+            }
+        }
+    }
+}
