@@ -1,0 +1,187 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DBUtility;
+using UI;
+using Utility;
+using Xunit;
+using ZedGraph;
+
+namespace Tests.UI
+{
+    /// <summary>
+    /// Sales by two clerks on two days and one month apart, and stock, for a shop of its own.
+    /// </summary>
+    public class ReportTests
+    {
+        static readonly string shopID = Guid.NewGuid().ToString();
+
+        static ReportTests()
+        {
+            SqlServerHelper.defaultConnectionString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
+            DataManager.userModel = new UserModel { ShopID = shopID, UserName = "张三", IsAdmin = 1 };
+            DataTable sell = SqlServerHelper.GetDataTable("select * from ST_Sell where 1=2", "ST_Sell");
+            AddSell(sell, "张三", "2023-03-10 09:00:00", "李宁", "跑鞋", "A1", 2, 100m, 1m, 60m);
+            AddSell(sell, "张三", "2023-03-11 10:00:00", "安踏", "T恤", "B2", 5, 50m, 0.8m, 20m);
+            AddSell(sell, "李四", "2023-03-11 15:00:00", "李宁", "跑鞋", "A1", 1, 100m, 1m, 60m);
+            AddSell(sell, "李四", "2023-04-11 11:00:00", "安踏", "T恤", "B2", 3, 50m, 0.8m, 20m);
+            DataTable stock = SqlServerHelper.GetDataTable("select * from ST_Stock where 1=2", "ST_Stock");
+            AddStock(stock, "李宁", "跑鞋", "A1", 6);
+            AddStock(stock, "安踏", "T恤", "B2", 2);
+            AddStock(stock, "李宁", "外套", "C3", 4);
+            DataHelper.UpdateDataTable(sell, stock);
+        }
+
+        static DataRow Product(DataTable dt, string brand, string name, string article)
+        {
+            DataRow row = dt.NewRow();
+            row["MASTERID"] = Guid.NewGuid();
+            row["SHOPID"] = shopID;
+            row["PRODUCTBRAND"] = brand;
+            row["PRODUCTNAME"] = name;
+            row["PRODUCTARTICLENUM"] = article;
+            row["PRODUCTCOLOR"] = "红";
+            row["PRODUCTSIZE"] = "L";
+            row["BATCH"] = "B1";
+            dt.Rows.Add(row);
+            return row;
+        }
+
+        static void AddSell(DataTable dt, string filler, string time, string brand, string name, string article, int quantity, decimal sellPrice, decimal discount, decimal purchasePrice)
+        {
+            DataRow row = Product(dt, brand, name, article);
+            row["FILLER"] = filler;
+            row["FILLTIME"] = DateTime.Parse(time);
+            row["QUANTITY"] = quantity;
+            row["SELLPRICE"] = sellPrice;
+            row["DISCOUNT"] = discount;
+            row["PURCHASEPRICE"] = purchasePrice;
+        }
+
+        static void AddStock(DataTable dt, string brand, string name, string article, int quantity)
+        {
+            Product(dt, brand, name, article)["QUANTITY"] = quantity;
+        }
+
+        /// <summary>Opens the screen as the menu does, sets its query editors and queries.</summary>
+        static T Query<T>(params object[] editValues) where T : BaseForm1, new()
+        {
+            T form = new T();
+            form.Show();
+            Application.DoEvents();
+            for (int i = 0; i < editValues.Length; i += 2)
+                form.baseEditDictionary[(string)editValues[i]].EditValue = editValues[i + 1];
+            typeof(BaseForm1).GetMethod("Action_Refresh", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            return form;
+        }
+
+        static GraphPane Chart(Form form)
+        {
+            Control chart = (Control)form.GetType().GetField("chartControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return ((ZedGraphControl)chart.Controls[0]).GraphPane;
+        }
+
+        static string Row(DataTable dt, string filler, string time)
+        {
+            DataRow row = dt.Select(string.Format("FILLER='{0}' and FILLTIME='{1}'", filler, time)).Single();
+            return string.Format("{0} {1:0.00} {2:0.00}", row["QUANTITY"], row["SELLS"], row["PROFIT"]);
+        }
+
+        [Fact]
+        public void PrintedCard_QrCodeHoldsTheRowText()
+        {
+            DataTable dt = SqlServerHelper.GetDataTable("select * from ST_Purchase where 1=2", "ST_Purchase");
+            DataRow row = Product(dt, "李宁", "跑鞋", "A-1");
+            row["SELLPRICE"] = 299m;
+            row["DISCOUNT"] = 0.8m;
+            string printer = "test-" + Guid.NewGuid().ToString("N");
+            using (RP_Card card = new RP_Card { row = row })
+            {
+                card.Print(printer);
+                card.Print(printer);
+            }
+            string[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "printed", printer), "*.png");
+            Assert.Equal(2, files.Length);
+            Process zbar = Process.Start(new ProcessStartInfo("zbarimg", "-q --raw \"" + files[0] + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            string[] parts = zbar.StandardOutput.ReadToEnd().Trim().Split(',');
+            zbar.WaitForExit();
+            Assert.Equal(new[] { "李宁", "A-1", "红", "L", "B1" }, parts.Select(EncodingHelper.UTF8ToString).ToArray());
+        }
+
+        [Fact]
+        public void SellReports_SumPerDayMonthAndYear()
+        {
+            using (var day = Query<AC_SellReprot>("STARTDATE", new DateTime(2023, 3, 11), "ENDDATE", new DateTime(2023, 3, 11)))
+            {
+                Assert.Equal(2, day.dtMaster.Rows.Count);
+                Assert.Equal("5 200.00 100.00", Row(day.dtMaster, "张三", "2023-03-11"));
+                Assert.Equal("1 100.00 40.00", Row(day.dtMaster, "李四", "2023-03-11"));
+            }
+            // a range inside two months widens to both whole months
+            using (var month = Query<AC_SellMonth>("STARTDATE", new DateTime(2023, 3, 15), "ENDDATE", new DateTime(2023, 4, 1)))
+            {
+                Assert.Equal(3, month.dtMaster.Rows.Count);
+                Assert.Equal("7 400.00 180.00", Row(month.dtMaster, "张三", "2023-03"));
+                Assert.Equal("1 100.00 40.00", Row(month.dtMaster, "李四", "2023-03"));
+                Assert.Equal("3 120.00 60.00", Row(month.dtMaster, "李四", "2023-04"));
+            }
+            using (var year = Query<AC_SellYear>("STARTDATE", new DateTime(2023, 6, 1), "ENDDATE", new DateTime(2023, 6, 1)))
+            {
+                Assert.Equal(2, year.dtMaster.Rows.Count);
+                Assert.Equal("7 400.00 180.00", Row(year.dtMaster, "张三", "2023"));
+                Assert.Equal("4 220.00 100.00", Row(year.dtMaster, "李四", "2023"));
+            }
+        }
+
+        [Fact]
+        public void SellGraph_OneLinePerClerkPlusTotal_OnePointPerRow()
+        {
+            using (var day = Query<AC_SellReprot>("STARTDATE", new DateTime(2023, 3, 1), "ENDDATE", new DateTime(2023, 4, 30)))
+            using (AC_SellGraph graph = new AC_SellGraph { dtMaster = day.dtMaster })
+            {
+                graph.Show();
+                Application.DoEvents();
+                CurveList curves = Chart(graph).CurveList;
+                Assert.Equal(new[] { 2, 2, 3 }, new[] { "张三", "李四", "合计" }.Select(n => curves[n].Points.Count));
+                // the total per day: 2, 5+1, 3; the points stand in day order
+                Assert.Equal(new double[] { 2, 6, 3 }, Enumerable.Range(0, 3).Select(i => curves["合计"].Points[i].Y));
+                Assert.Equal(new double[] { 2, 3 }, Enumerable.Range(0, 2).Select(i => curves["李四"].Points[i].X));
+
+                graph.baseEditDictionary["VALUETYPE"].EditValue = "利润(元)";
+                Application.DoEvents();
+                Assert.Equal(new double[] { 80, 140, 60 }, Enumerable.Range(0, 3).Select(i => Chart(graph).CurveList["合计"].Points[i].Y));
+            }
+        }
+
+        [Fact]
+        public void Ranking_OrdersProductsByQuantitySoldInRange()
+        {
+            using (var ranking = Query<AC_Ranking>("STARTDATE", new DateTime(2023, 3, 10), "ENDDATE", new DateTime(2023, 3, 11)))
+            {
+                Assert.Equal(new[] { "安踏T恤B2", "李宁跑鞋A1" }, ranking.dtMaster.AsEnumerable().Select(r => r.Field<string>("PRODUCT")));
+                IPointList bars = Chart(ranking).CurveList.Single().Points;
+                Assert.Equal(new double[] { 5, 3 }, Enumerable.Range(0, bars.Count).Select(i => bars[i].Y));
+            }
+            // a sale outside the range is left out
+            using (var ranking = Query<AC_Ranking>("STARTDATE", new DateTime(2023, 4, 1), "ENDDATE", new DateTime(2023, 4, 30)))
+                Assert.Equal("安踏T恤B2 3", string.Join(";", ranking.dtMaster.AsEnumerable().Select(r => r["PRODUCT"] + " " + r["QUANTITY"])));
+        }
+
+        [Fact]
+        public void Proportion_SlicesTheStockOfTheChosenBrand()
+        {
+            using (var proportion = Query<AC_Proportion>("PRODUCTBRAND", "李宁"))
+            {
+                var slices = Chart(proportion).CurveList.Cast<PieItem>().Select(p => p.Label.Text + " " + p.Value);
+                Assert.Equal(new[] { "李宁跑鞋A1 6", "李宁外套C3 4" }, slices);
+            }
+            using (var proportion = Query<AC_Proportion>())
+                Assert.Equal(3, Chart(proportion).CurveList.Count);
+        }
+    }
+}
