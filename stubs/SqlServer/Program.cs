@@ -16,7 +16,7 @@ static class Program
 
     static void Main(string[] args)
     {
-        Pg = NpgsqlDataSource.Create(args.Length > 2 ? args[2] : "Host=127.0.0.1;Database=shop;Username=shop;Password=shop");
+        Pg = NpgsqlDataSource.Create(args.Length > 2 ? args[2] : "Host=127.0.0.1;Database=shop;Username=shop;Password=shop;Include Error Detail=true");
         using (var c = Pg.OpenConnection())
         {
             if (Scalar(c, "select to_regclass('bd_shop')::text") is DBNull)
@@ -157,7 +157,6 @@ class Session
     {
         int p = BitConverter.ToInt32(d, 0);
         string text = Encoding.Unicode.GetString(d, p, d.Length - p);
-        Console.WriteLine("BATCH " + text);
         bool ok = true;
         foreach (var part in Sql.SplitOptions(text))
         {
@@ -276,7 +275,6 @@ class Session
                 _ => Kind.Str
             };
             bool isTable = c.BaseTableName != null && c.BaseColumnName != null;
-            Console.WriteLine($"COL {c.ColumnName} {c.BaseTableName} {c.BaseColumnName} {c.IsKey} {c.DataTypeName} {c.ColumnSize} {c.NumericPrecision} {c.NumericScale} {browse}");
             if (isTable && !tables.Contains(c.BaseTableName)) tables.Add(c.BaseTableName);
             w.Write(0u);
             w.Write((ushort)((c.AllowDBNull == false ? 0 : 1) | (isTable ? 8 : 0)));

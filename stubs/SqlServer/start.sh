@@ -5,10 +5,11 @@ set -e
 here="$(cd "$(dirname "$0")" && pwd)"
 root="$(cd "$here/../.." && pwd)"
 port=14330
+cd /
 if ! pg_lsclusters -h | awk '$1==15 && $2=="main" {print $4}' | grep -q online; then
   pg_ctlcluster 15 main start
 fi
-until runuser -u postgres -- psql -qtAc "select 1" >/dev/null 2>&1; do sleep 0.5; done
+for i in $(seq 1 60); do runuser -u postgres -- psql -qtAc "select 1" >/dev/null 2>&1 && break; sleep 0.5; done
 pgq() { runuser -u postgres -- psql -qtAc "$1"; }
 [ "$(pgq "select 1 from pg_roles where rolname='shop'")" = 1 ] || pgq "create role shop login password 'shop'"
 [ "$(pgq "select 1 from pg_database where datname='shop'")" = 1 ] || pgq "create database shop owner shop"
