@@ -46,6 +46,7 @@ namespace UI
             if (purchase) EditorCreateHelper.CreateSpinEdit("Discount", "折扣", GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary, false, 1);
             EditorCreateHelper.CreateSpinEdit("Quantity", "数量", GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary, false, 1);
             EditorCreateHelper.CreateTextEdit("Remark", "备注", GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary);
+            SetPanelHeight(scrollPanel, 0);
 
             GridColumnCreateHelper.CreateProductEigenvalueColumns(grv, purchase, purchase);
             if (purchase) GridColumnHelper.CreateColumn(grv, "Discount", "折扣", 50, true, UnboundColumnType.Bound, DefaultBoolean.False, FixedStyle.None, null, SummaryItemType.None, false);
