@@ -79,10 +79,17 @@ namespace DevExpress.XtraGrid.Columns
             get { return this.FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase)); }
         }
 
+        public GridColumn Add()
+        {
+            GridColumn c = new GridColumn();
+            Add(c);
+            return c;
+        }
+
         public GridColumn AddField(string fieldName)
         {
-            GridColumn c = new GridColumn { FieldName = fieldName };
-            Add(c);
+            GridColumn c = Add();
+            c.FieldName = fieldName;
             return c;
         }
 

@@ -300,8 +300,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataView data = Data;
             d.MultiSelect = OptionsSelection.MultiSelect;
             d.RowHeadersVisible = OptionsView.ShowIndicator;
-            d.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
             d.Columns.Clear();
+            d.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
             foreach (GridColumn c in VisibleColumns)
             {
                 DataGridViewColumn dc;
@@ -324,7 +324,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 dc.FillWeight = Math.Max(c.Width, 1);
                 dc.SortMode = dc.DataPropertyName.Length > 0 ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
                 d.Columns.Add(dc);
-                dc.Frozen = c.Fixed == FixedStyle.Left;
+                dc.Frozen = c.Fixed == FixedStyle.Left && !OptionsView.ColumnAutoWidth; // all columns fit: nothing to keep in view
             }
             ApplyReadOnly();
             Label caption = shownBy.caption;
@@ -333,7 +333,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             caption.Font = look.Options.UseFont && look.Font != null ? look.Font : null;
             caption.ForeColor = look.Options.UseForeColor ? look.ForeColor : Color.Empty;
             caption.Visible = caption.Text.Length > 0;
-            shownBy.footer.Visible = OptionsView.ShowFooter || Columns.Any(c => c.SummaryItem.SummaryType != SummaryItemType.None);
+            shownBy.footer.Visible = OptionsView.ShowFooter;
             shownBy.footer.Invalidate();
         }
 
