@@ -16,7 +16,9 @@ static class Program
 
     static void Main(string[] args)
     {
-        Pg = NpgsqlDataSource.Create(args.Length > 2 ? args[2] : "Host=127.0.0.1;Database=shop;Username=shop;Password=shop;Include Error Detail=true");
+        // getdate() gives the machine's local time, as SQL Server does
+        Pg = NpgsqlDataSource.Create((args.Length > 2 ? args[2] : "Host=127.0.0.1;Database=shop;Username=shop;Password=shop;Include Error Detail=true")
+            + ";Timezone=" + TimeZoneInfo.Local.Id);
         using (var c = Pg.OpenConnection())
         {
             if (Scalar(c, "select to_regclass('bd_shop')::text") is DBNull)
