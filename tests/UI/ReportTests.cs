@@ -27,9 +27,9 @@ namespace Tests.UI
             DataManager.userModel = new UserModel { ShopID = shopID, UserName = "张三", IsAdmin = 1 };
             DataTable sell = SqlServerHelper.GetDataTable("select * from ST_Sell where 1=2", "ST_Sell");
             AddSell(sell, "张三", "2023-03-10 09:00:00", "李宁", "跑鞋", "A1", 2, 100m, 1m, 60m);
-            AddSell(sell, "张三", "2023-03-11 10:00:00", "安踏", "T恤", "B2", 5, 50m, 0.8m, 20m);
+            AddSell(sell, "张三", "2023-04-11 11:00:00", "安踏", "T恤", "B2", 3, 50m, 0.8m, 20m);
+            AddSell(sell, "李四", "2023-03-11 10:00:00", "安踏", "T恤", "B2", 5, 50m, 0.8m, 20m);
             AddSell(sell, "李四", "2023-03-11 15:00:00", "李宁", "跑鞋", "A1", 1, 100m, 1m, 60m);
-            AddSell(sell, "李四", "2023-04-11 11:00:00", "安踏", "T恤", "B2", 3, 50m, 0.8m, 20m);
             DataTable stock = SqlServerHelper.GetDataTable("select * from ST_Stock where 1=2", "ST_Stock");
             AddStock(stock, "李宁", "跑鞋", "A1", 6);
             AddStock(stock, "安踏", "T恤", "B2", 2);
@@ -116,25 +116,25 @@ namespace Tests.UI
         [Fact]
         public void SellReports_SumPerDayMonthAndYear()
         {
-            using (var day = Query<AC_SellReprot>("STARTDATE", new DateTime(2023, 3, 11), "ENDDATE", new DateTime(2023, 3, 11)))
+            using (var day = Query<AC_SellReprot>("STARTDATE", new DateTime(2023, 3, 10), "ENDDATE", new DateTime(2023, 3, 11)))
             {
                 Assert.Equal(2, day.dtMaster.Rows.Count);
-                Assert.Equal("5 200.00 100.00", Row(day.dtMaster, "张三", "2023-03-11"));
-                Assert.Equal("1 100.00 40.00", Row(day.dtMaster, "李四", "2023-03-11"));
+                Assert.Equal("2 200.00 80.00", Row(day.dtMaster, "张三", "2023-03-10"));
+                Assert.Equal("6 300.00 140.00", Row(day.dtMaster, "李四", "2023-03-11"));
             }
             // a range inside two months widens to both whole months
             using (var month = Query<AC_SellMonth>("STARTDATE", new DateTime(2023, 3, 15), "ENDDATE", new DateTime(2023, 4, 1)))
             {
                 Assert.Equal(3, month.dtMaster.Rows.Count);
-                Assert.Equal("7 400.00 180.00", Row(month.dtMaster, "张三", "2023-03"));
-                Assert.Equal("1 100.00 40.00", Row(month.dtMaster, "李四", "2023-03"));
-                Assert.Equal("3 120.00 60.00", Row(month.dtMaster, "李四", "2023-04"));
+                Assert.Equal("2 200.00 80.00", Row(month.dtMaster, "张三", "2023-03"));
+                Assert.Equal("3 120.00 60.00", Row(month.dtMaster, "张三", "2023-04"));
+                Assert.Equal("6 300.00 140.00", Row(month.dtMaster, "李四", "2023-03"));
             }
             using (var year = Query<AC_SellYear>("STARTDATE", new DateTime(2023, 6, 1), "ENDDATE", new DateTime(2023, 6, 1)))
             {
                 Assert.Equal(2, year.dtMaster.Rows.Count);
-                Assert.Equal("7 400.00 180.00", Row(year.dtMaster, "张三", "2023"));
-                Assert.Equal("4 220.00 100.00", Row(year.dtMaster, "李四", "2023"));
+                Assert.Equal("5 320.00 140.00", Row(year.dtMaster, "张三", "2023"));
+                Assert.Equal("6 300.00 140.00", Row(year.dtMaster, "李四", "2023"));
             }
         }
 
@@ -147,10 +147,11 @@ namespace Tests.UI
                 graph.Show();
                 Application.DoEvents();
                 CurveList curves = Chart(graph).CurveList;
-                Assert.Equal(new[] { 2, 2, 3 }, new[] { "张三", "李四", "合计" }.Select(n => curves[n].Points.Count));
-                // the total per day: 2, 5+1, 3; the points stand in day order
+                Assert.Equal(new[] { 2, 1, 3 }, new[] { "张三", "李四", "合计" }.Select(n => curves[n].Points.Count));
+                // the total per day: 2, 5+1, 3; each clerk's points stand at their days, in day order
                 Assert.Equal(new double[] { 2, 6, 3 }, Enumerable.Range(0, 3).Select(i => curves["合计"].Points[i].Y));
-                Assert.Equal(new double[] { 2, 3 }, Enumerable.Range(0, 2).Select(i => curves["李四"].Points[i].X));
+                Assert.Equal(new double[] { 1, 3 }, Enumerable.Range(0, 2).Select(i => curves["张三"].Points[i].X));
+                Assert.Equal(2, curves["李四"].Points[0].X);
 
                 graph.baseEditDictionary["VALUETYPE"].EditValue = "利润(元)";
                 Application.DoEvents();
