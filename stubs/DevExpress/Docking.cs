@@ -108,9 +108,8 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             container?.Add(this);
             Controller = new TabbedViewController(this);
             RootContainer = new RootContainer();
-            var close = new Button { Text = "×", FlatStyle = FlatStyle.Flat, Size = new Size(22, 20), Anchor = AnchorStyles.Top | AnchorStyles.Right, TabStop = false };
-            close.FlatAppearance.BorderSize = 0;
-            close.Location = new Point(host.Width - close.Width - 2, 1);
+            var close = new Label { Text = "×", Size = new Size(20, 20), TextAlign = ContentAlignment.MiddleCenter, Cursor = Cursors.Hand };
+            host.Resize += (s, e) => close.Location = new Point(host.Width - close.Width - 2, 0);
             close.Click += (s, e) => { if (ActiveDocument != null) Close(ActiveDocument); };
             tabs.MouseUp += (s, e) =>
             {

@@ -213,7 +213,7 @@ namespace DevExpress.XtraEditors
     /// <summary>A text editor with clickable buttons (Properties.Buttons) beside the text.</summary>
     public class ButtonEdit : TextEdit
     {
-        private readonly List<Button> buttons = new List<Button>();
+        private readonly List<Label> buttons = new List<Label>();
         public ButtonEdit() : this(null) { }
         protected internal ButtonEdit(RepositoryItem item) : base(item) { }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemButtonEdit(); }
@@ -232,8 +232,8 @@ namespace DevExpress.XtraEditors
             while (buttons.Count < list.Count)
             {
                 int index = buttons.Count;
-                var b = new Button { TabStop = false, FlatStyle = FlatStyle.Flat, UseVisualStyleBackColor = true };
-                b.FlatAppearance.BorderColor = SystemColors.ControlDark;
+                // A label drawn as a flat button: Mono's Button drops text taller than its inner area.
+                var b = new Label { BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleCenter, Cursor = Cursors.Hand };
                 b.Click += (s, e) =>
                 {
                     var eb = Properties.Buttons[index];
@@ -246,7 +246,7 @@ namespace DevExpress.XtraEditors
             for (int i = 0; i < list.Count; i++)
             {
                 EditorButton eb = list[i];
-                Button b = buttons[i];
+                Label b = buttons[i];
                 b.Font = eb.Appearance.Options.UseFont && eb.Appearance.Font != null ? eb.Appearance.Font : editor.Font;
                 if (eb.Appearance.Options.UseForeColor) b.ForeColor = eb.Appearance.ForeColor;
                 b.Text = eb.DisplayText;
@@ -254,8 +254,9 @@ namespace DevExpress.XtraEditors
                 b.Enabled = eb.Enabled;
                 b.Visible = eb.Visible;
                 b.Dock = eb.IsLeft ? DockStyle.Left : DockStyle.Right;
-                int w = eb.Width > 0 ? eb.Width : TextRenderer.MeasureText(b.Text, b.Font).Width + 10 + (eb.Image != null ? eb.Image.Width : 0);
-                b.Width = Math.Max(w, 22);
+                b.BorderStyle = eb.IsLeft && eb.Kind == ButtonPredefines.Glyph ? BorderStyle.None : BorderStyle.FixedSingle;
+                int w = eb.Width > 0 ? eb.Width : TextRenderer.MeasureText(b.Text, b.Font).Width + 12 + (eb.Image != null ? eb.Image.Width : 0);
+                b.Width = Math.Max(w, 24);
             }
         }
     }

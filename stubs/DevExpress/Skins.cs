@@ -78,7 +78,19 @@ namespace DevExpress.LookAndFeel
             if (s == null) return;
             if (c is Form || c is TabPage || c is SplitterPanel) { c.BackColor = s.BackColor; c.ForeColor = s.ForeColor; }
             else if (c is ToolStrip || c is TabControl) { c.BackColor = s.AccentColor; c.ForeColor = s.ForeColor; }
+            if (c is ToolStrip ts) ts.Renderer = new SkinRenderer(s.AccentColor);
             foreach (Control child in c.Controls) Apply(child);
+        }
+    }
+
+    /// <summary>Paints a tool strip in the skin's colour (the stock renderers use their own gradients).</summary>
+    class SkinRenderer : ToolStripProfessionalRenderer
+    {
+        private readonly Color back;
+        public SkinRenderer(Color back) { this.back = back; }
+        protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
+        {
+            using (var b = new SolidBrush(back)) e.Graphics.FillRectangle(b, e.AffectedBounds);
         }
     }
 
