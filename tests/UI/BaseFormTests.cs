@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DBUtility;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using UI;
+using Utility;
+using Xunit;
+
+namespace Tests.UI
+{
+    /// <summary>BaseForm as the list screens and dialogs use it.</summary>
+    [Collection("DataManager")]
+    public class BaseFormTests
+    {
+        class TestForm : BaseForm
+        {
+            public readonly List<BarItem> clicked = new List<BarItem>();
+            public void FillMode() { SetFillMode("FILLER", "FILLTIME", true); }
+            public BarButtonItem New { get { return btnNew; } }
+            public BarButtonItem Close { get { return btnClose; } }
+            public BarManager Manager { get { return barManager; } }
+            public void Toolbar() { InitBarButtonItem(btnNew, btnClose); }
+            public void Query(Control panel, EditorActionDelegate query, EditorActionDelegate2 clear) { CreateQueryButtonEdit(panel, query, clear); }
+            protected override void ClickBarButtonItem(ItemClickEventArgs e) { clicked.Add(e.Item); }
+        }
+
+        static DataRow Row(string filler)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("FILLER");
+            return dt.Rows.Add(filler);
+        }
+
+        [Fact]
+        public void CheckPermissions_InFillModeAClerkMayOnlyChangeHisOwnRows()
+        {
+            DataManager.userModel = new UserModel { UserName = "张三", IsAdmin = 0 };
+            using (TestForm form = new TestForm())
+            {
+                Assert.True(form.CheckPermissions(Row("李四"), false));
+                form.FillMode();
+                Assert.True(form.CheckPermissions(Row("张三"), false));
+                Assert.False(form.CheckPermissions(Row("李四"), false));
+                DataManager.userModel.IsAdmin = 1;
+                Assert.True(form.CheckPermissions(Row("李四"), false));
+            }
+        }
+
+        [Fact]
+        public void GetSizeLocation_FillsFreeCellsRowByRow()
+        {
+            using (TestForm form = new TestForm())
+            {
+                // the edit dialogs' order: 8 single cells, discount and quantity, a 3×2 remark, filler, fill time
+                List<Rectangle> cells = Enumerable.Range(0, 10).Select(i => form.GetSizeLocation(1, 1)).ToList();
+                Rectangle remark = form.GetSizeLocation(3, 2);
+                Rectangle filler = form.GetSizeLocation(1, 1), fillTime = form.GetSizeLocation(1, 1);
+                Assert.Equal(cells[0].Y, cells[3].Y);
+                Assert.Equal(cells[0].X, cells[4].X);
+                Assert.True(cells[4].Y > cells[0].Y);
+                Assert.Equal(new Point(cells[0].X, cells[8].Y + cells[4].Y - cells[0].Y), remark.Location);
+                Assert.True(remark.Width > 2 * cells[0].Width && remark.Height > cells[0].Height);
+                Assert.Equal(new Point(cells[3].X, remark.Y), filler.Location);
+                Assert.Equal(cells[3].X, fillTime.X);
+                Assert.True(fillTime.Y > filler.Y && fillTime.Y < remark.Bottom);
+                List<Rectangle> all = cells.Concat(new[] { remark, filler, fillTime }).ToList();
+                Assert.DoesNotContain(all, a => all.Any(b => a != b && a.IntersectsWith(b)));
+            }
+        }
+
+        [Fact]
+        public void ToolbarAndQueryButtons_DoTheirActions()
+        {
+            using (TestForm form = new TestForm())
+            {
+                form.Show();
+                form.Toolbar();
+                Assert.Equal(new BarItem[] { form.New, form.Close }, form.Manager.Items);
+                form.New.PerformClick();
+                Assert.Equal(new BarItem[] { form.New }, form.clicked);
+
+                Panel panel = new Panel();
+                form.Controls.Add(panel);
+                TextEdit article = EditorCreateHelper.CreateTextEdit("ProductArticleNum", "货号", form.GetSizeLocation(1, 1), panel, form.baseEditDictionary);
+                int queries = 0, clears = 0;
+                form.Query(panel, () => queries++, () => clears++);
+                article.EditValue = "A1";
+                // Enter in a query editor runs the query, as a scanner ending its code does
+                TextBox box = article.Controls.OfType<TextBox>().First();
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) });
+                Assert.Equal(1, queries);
+                UC_QueryButton buttons = panel.Controls.OfType<UC_QueryButton>().Single();
+                Assert.True(buttons.Left > article.Left);
+                SimpleButton[] b = buttons.Controls.OfType<SimpleButton>().ToArray();
+                b[0].PerformClick();
+                Assert.Equal(2, queries);
+                b[1].PerformClick();
+                Assert.Null(article.EditValue);
+                Assert.Equal(1, clears);
+            }
+        }
+    }
+}
