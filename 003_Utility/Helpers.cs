@@ -121,7 +121,7 @@ namespace Utility
             string code;
             lock (random) code = random.Next(1000000).ToString("D6");
             string error = SmsGateway.SmsClient.Send(string.Format("您的验证码是{0}，请勿告诉他人。", code), tel);
-            return Tuple.Create(code, error != null, error);
+            return Tuple.Create(error == null ? code : null, error != null, error);
         }
 
         /// <summary>Sends the shop's marketing text (BD_SMSDialog's template) to the comma-separated phones: (failed, reason).</summary>
