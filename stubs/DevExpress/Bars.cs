@@ -67,7 +67,7 @@ namespace DevExpress.XtraBars
             b.Visible = visibility != BarItemVisibility.Never;
             b.DisplayStyle = img == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.ImageAndText;
             b.TextImageRelation = large ? TextImageRelation.ImageAboveText : TextImageRelation.ImageBeforeText;
-            b.ImageScaling = ToolStripItemImageScaling.None;
+            b.ImageScaling = large ? ToolStripItemImageScaling.SizeToFit : ToolStripItemImageScaling.None;
             b.AutoSize = true;
         }
     }

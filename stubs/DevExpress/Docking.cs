@@ -142,8 +142,19 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             doc.Page.Controls.Add(form);
             documents.Add(doc);
             tabs.TabPages.Add(doc.Page);
-            form.Show();
             tabs.SelectedTab = doc.Page;
+            // Mono raises Shown at once but Load only once the page exists: show the form when the page is created.
+            if (doc.Page.Created || host.Parent == null) form.Show();
+            else
+            {
+                EventHandler created = null;
+                created = (s, e) =>
+                {
+                    doc.Page.HandleCreated -= created;
+                    doc.Page.BeginInvoke((Action)(() => { if (!form.IsDisposed) form.Show(); }));
+                };
+                doc.Page.HandleCreated += created;
+            }
             return doc;
         }
 

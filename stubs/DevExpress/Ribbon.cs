@@ -84,12 +84,12 @@ namespace DevExpress.XtraBars.Ribbon
                 tab.Click += (s, e) => Select(p);
                 header.Items.Add(tab);
 
-                var strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, LayoutStyle = ToolStripLayoutStyle.Flow, Dock = DockStyle.Top, Visible = false };
+                var strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, LayoutStyle = ToolStripLayoutStyle.Flow, Dock = DockStyle.Top, Visible = false, ImageScalingSize = new Size(32, 32) };
                 foreach (RibbonPageGroup g in page.Groups)
                 {
                     if (strip.Items.Count > 0) strip.Items.Add(new ToolStripSeparator());
                     strip.Items.Add(new ToolStripLabel(g.Text) { ForeColor = SystemColors.GrayText });
-                    foreach (BarItem item in g.ItemLinks) strip.Items.Add(item.CreateLink(item.LargeGlyph != null));
+                    foreach (BarItem item in g.ItemLinks) strip.Items.Add(item.CreateLink(true));
                 }
                 strips[page] = strip;
                 Controls.Add(strip);
