@@ -24,8 +24,8 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; private set; }
         protected override void OnLoad(EventArgs e)
         {
-            DevExpress.LookAndFeel.UserLookAndFeel.Default.Apply(this);
             base.OnLoad(e);
+            DevExpress.LookAndFeel.UserLookAndFeel.Default.Apply(this);
         }
     }
 

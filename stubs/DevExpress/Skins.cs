@@ -78,7 +78,11 @@ namespace DevExpress.LookAndFeel
             if (s == null) return;
             if (c is Form || c is TabPage || c is SplitterPanel) { c.BackColor = s.BackColor; c.ForeColor = s.ForeColor; }
             else if (c is ToolStrip || c is TabControl) { c.BackColor = s.AccentColor; c.ForeColor = s.ForeColor; }
-            if (c is ToolStrip ts) ts.Renderer = new SkinRenderer(s.AccentColor);
+            if (c is ToolStrip ts)
+            {
+                ts.Renderer = new SkinRenderer(s.AccentColor);
+                foreach (ToolStripItem i in ts.Items) i.ForeColor = s.ForeColor;
+            }
             foreach (Control child in c.Controls) Apply(child);
         }
     }
