@@ -134,11 +134,11 @@ namespace UI
         }
 
         /// <summary>
-        /// 提交正在输入的控件值
+        /// 提交表格中正在编辑的值（编辑控件的值随输入提交）
         /// </summary>
         protected void SetTextActionFocus()
         {
-            Validate();
+            if (grid != null) (grid.FocusedView as GridView).PostEditor();
         }
         #endregion
 
@@ -305,6 +305,8 @@ namespace UI
             }
             Rectangle rect = GetSizeLocation(1, 1, false);
             UC_QueryButton queryButton = new UC_QueryButton();
+            queryButton.Controls[0].Text = "查询";
+            queryButton.Controls[1].Text = "清空";
             queryButton.Location = new Point(rect.Right - queryButton.Width, rect.Y);
             queryButton.queryDelegate = queryDelegate;
             queryButton.clearDelegate = () =>
