@@ -134,6 +134,7 @@ namespace DevExpress.XtraEditors
                 return true;
             }
             var e = new ChangingEventArgs(editValue, value);
+            if (!byUser) Display(value); // as when typed: the editor shows the new value while it is asked
             EditValueChanging?.Invoke(this, e);
             if (e.Cancel) { ShowValue(); return false; }
             editValue = e.NewValue;
@@ -145,11 +146,12 @@ namespace DevExpress.XtraEditors
         /// <summary>Takes a value the user entered in the inner control.</summary>
         protected void UserChanged(object value) { if (!showing) SetValue(value, true); }
 
-        protected void ShowValue()
+        protected void ShowValue() { Display(editValue); }
+        private void Display(object value)
         {
             if (editor == null || showing) return;
             showing = true;
-            try { Show(editValue); } finally { showing = false; }
+            try { Show(value); } finally { showing = false; }
         }
         protected virtual void Show(object value)
         {
