@@ -12,7 +12,7 @@ if [ -n "$need" ]; then apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt
 if [ "$1" = test ]; then
   dotnet build Shop.slnx -nologo -v q
   bash stubs/SqlServer/start.sh
-  out=$(xvfb-run -a -s "-screen 0 1280x1024x24" mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe tests/bin/Debug/net48/Tests.dll 2>&1) || true
+  out=$(timeout 1200 xvfb-run -a -s "-screen 0 1280x1024x24" mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe tests/bin/Debug/net48/Tests.dll -parallel none 2>&1) || true
   echo "$out" | tail -40
   total=$(echo "$out" | sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\).*/\1 \2 \3/p' | tail -1)
   read t e f <<< "${total:-0 1 0}"
