@@ -130,6 +130,7 @@ namespace UI
             this.Load += (sender, e) =>
             {
                 InitBarButtonItem(new BarButtonItem[] { btnNew, btnDelete, btnSave, btnSubmit, btnRefresh, btnOpen, btnExport, btnClose });
+                btnSave.Enabled = false;
                 SetBarButtonItem(btnSubmit, "发送短信", null);
                 InitData();
                 InitGridControl(grd);

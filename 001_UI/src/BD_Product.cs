@@ -28,6 +28,7 @@ namespace UI
             this.Load += (sender, e) =>
             {
                 InitBarButtonItem(new BarButtonItem[] { btnNew, btnDelete, btnSave, btnRefresh, btnClose });
+                btnSave.Enabled = false;
                 GridColumnHelper.CreateColumn(grv, field, caption, 150, true);
                 EditorCreateHelper.CreateRepositoryItemSpinEdit(GridColumnHelper.CreateColumn(grv, "SerialNumber", "序号", 60, true));
                 InitGridControl(grd);

@@ -112,6 +112,7 @@ namespace UI
             this.Load += (sender, e) =>
             {
                 InitBarButtonItem(new BarButtonItem[] { btnNew, btnDelete, btnSave, btnRefresh, btnOpen, btnExport, btnClose });
+                btnSave.Enabled = false;
                 InitData();
                 InitGridControl(grd);
             };

@@ -237,7 +237,7 @@ namespace Tests.UI
                 form.Show();
                 ButtonEdit userTel = Get<ButtonEdit>(form, "textUserTel"), code = Get<ButtonEdit>(form, "textVerificationCode");
                 Call(code.Properties.Buttons[2], "RaiseClick");
-                string sent = Regex.Match(File.ReadAllLines(outbox).Last(line => line.Contains(tel)), @"\d{6}").Value;
+                string sent = Regex.Match(File.ReadAllLines(outbox).Last(line => line.Contains(tel)), @"(?<!\d)\d{6}(?!\d)").Value;
                 Get<ButtonEdit>(form, "textPassword").Text = "reset12";
                 code.Text = sent == "000000" ? "111111" : "000000";
                 Call(form, "BtnOKClick");
