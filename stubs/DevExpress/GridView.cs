@@ -162,8 +162,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             get { int y = Dgv == null ? -1 : Dgv.CurrentCellAddress.Y; return y < 0 ? GridControl.InvalidRowHandle : y; }
             set
             {
-                DataGridViewColumn first = Dgv?.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
-                if (first != null && value >= 0 && value < Dgv.Rows.Count) Dgv.CurrentCell = Dgv.Rows[value].Cells[first.Index];
+                DataGridView d = Dgv;
+                if (d == null || d.Columns.Count == 0 || value < 0 || value >= d.Rows.Count) return;
+                d.CurrentCell = d.Rows[value].Cells[Math.Max(d.CurrentCellAddress.X, 0)];
             }
         }
 
@@ -246,11 +247,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView d = grid.dgv;
             d.CellFormatting += (s, e) => { if (Shown && e.RowIndex >= 0) FormatCell(e); };
             d.CellContentClick += (s, e) => { if (Shown && e.RowIndex >= 0) ClickButton(d.Columns[e.ColumnIndex]); };
-            d.CurrentCellDirtyStateChanged += (s, e) =>
-            {
-                if (Shown && d.IsCurrentCellDirty && d.CurrentCell != null)
-                    CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(d.CurrentCell.RowIndex, (GridColumn)d.CurrentCell.OwningColumn.Tag, d.CurrentCell.EditedFormattedValue));
-            };
+            d.EditingControlShowing += (s, e) => { e.Control.TextChanged -= EditorTextChanged; e.Control.TextChanged += EditorTextChanged; };
             d.CellValueChanged += (s, e) =>
             {
                 if (!Shown || e.RowIndex < 0) return;
@@ -272,6 +269,15 @@ namespace DevExpress.XtraGrid.Views.Grid
             d.Scroll += (s, e) => grid.footer.Invalidate();
             d.ColumnWidthChanged += (s, e) => grid.footer.Invalidate();
             if (grid.DataView != null) Bound(); else LayoutChanged();
+        }
+
+        /// <summary>Typing in a cell's editor: marks the cell changed and raises CellValueChanging.</summary>
+        private void EditorTextChanged(object sender, EventArgs e)
+        {
+            DataGridViewCell cell = Dgv?.CurrentCell;
+            if (!Shown || sender != Dgv.EditingControl || cell == null || ((Control)sender).Text == Convert.ToString(cell.FormattedValue)) return;
+            Dgv.NotifyCurrentCellDirty(true);
+            CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(cell.RowIndex, (GridColumn)cell.OwningColumn.Tag, ((Control)sender).Text));
         }
 
         private bool Shown { get { return shownBy != null && shownBy.MainView == this; } }
