@@ -18,7 +18,7 @@ namespace DevExpress.XtraGrid
     public class GridControl : Control, ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue;
-        internal readonly DataGridView dgv = new DataGridView
+        internal readonly DataGridView dgv = new RowGrid
         {
             Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
             SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, BackgroundColor = SystemColors.Window,
@@ -104,6 +104,20 @@ namespace DevExpress.XtraGrid
 
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
+    }
+
+    /// <summary>A DataGridView whose Ctrl+click adds a row to the selection or takes it out (Mono's clears the others).</summary>
+    internal class RowGrid : DataGridView
+    {
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            if (!MultiSelect || ModifierKeys != Keys.Control || hit.RowIndex < 0 || hit.Type != DataGridViewHitTestType.Cell) { base.OnMouseDown(e); return; }
+            List<int> selected = SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).ToList();
+            base.OnMouseDown(e);
+            foreach (int i in selected) Rows[i].Selected = true;
+            Rows[hit.RowIndex].Selected = !selected.Contains(hit.RowIndex);
+        }
     }
 
     /// <summary>A column's footer summary; SummaryValue is worked out over the rows the view shows.</summary>
