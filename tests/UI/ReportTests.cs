@@ -17,6 +17,7 @@ namespace Tests.UI
     /// <summary>
     /// Sales by two clerks on two days and one month apart, and stock, for a shop of its own.
     /// </summary>
+    [Collection("DataManager")]
     public class ReportTests
     {
         static readonly string shopID = Guid.NewGuid().ToString();
@@ -24,7 +25,6 @@ namespace Tests.UI
         static ReportTests()
         {
             SqlServerHelper.defaultConnectionString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
-            DataManager.userModel = new UserModel { ShopID = shopID, UserName = "张三", IsAdmin = 1 };
             DataTable sell = SqlServerHelper.GetDataTable("select * from ST_Sell where 1=2", "ST_Sell");
             AddSell(sell, "张三", "2023-03-10 09:00:00", "李宁", "跑鞋", "A1", 2, 100m, 1m, 60m);
             AddSell(sell, "张三", "2023-04-11 11:00:00", "安踏", "T恤", "B2", 3, 50m, 0.8m, 20m);
@@ -35,6 +35,12 @@ namespace Tests.UI
             AddStock(stock, "安踏", "T恤", "B2", 2);
             AddStock(stock, "李宁", "外套", "C3", 4);
             DataHelper.UpdateDataTable(sell, stock);
+        }
+
+        public ReportTests()
+        {
+            SqlServerHelper.defaultConnectionString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
+            DataManager.userModel = new UserModel { ShopID = shopID, UserName = "张三", IsAdmin = 1 };
         }
 
         static DataRow Product(DataTable dt, string brand, string name, string article)
