@@ -15,6 +15,7 @@ namespace UI
     {
         public GridControl grd;
         public GridView grv;
+        private string field, caption;
         private Func<DataTable> getList;
 
         #region 构造
@@ -24,6 +25,8 @@ namespace UI
         protected BD_Product(string field, string caption, Func<DataTable> getList)
         {
             InitializeComponent();
+            this.field = field;
+            this.caption = caption;
             this.getList = getList;
             this.Load += (sender, e) =>
             {
@@ -37,7 +40,7 @@ namespace UI
         }
         #endregion
 
-        #region 重载增查
+        #region 重载增存查
 
         /// <summary>
         /// 新增，序号排在最后
@@ -50,6 +53,23 @@ namespace UI
             dr["SerialNumber".ToUpper()] = CalculateHelper.ConvertToInt(dtMaster.Compute("max(SerialNumber)", "")) + 1;
             dtMaster.Rows.Add(dr);
             btnSave.Enabled = true;
+        }
+
+        /// <summary>
+        /// 保存：名称必填
+        /// </summary>
+        protected override bool Action_Save()
+        {
+            if (!GridHelper.ValidateGridEditor(grid)) return false;
+            foreach (DataRow dr in dtMaster.Select())
+            {
+                if (string.Concat(dr[field]).Trim() == "")
+                {
+                    ShowMessageAutoHide(caption + "不能为空");
+                    return false;
+                }
+            }
+            return base.Action_Save();
         }
 
         protected override void GetData()

@@ -156,6 +156,7 @@ namespace Tests.UI
             {
                 OpenAndAdd(form)["PRODUCTCOLOR"] = "藏青";
                 Call(form, "Action_New");
+                Assert.False((bool)Call(form, "Action_Save"));
                 form.dtMaster.Rows[1]["PRODUCTCOLOR"] = "米白";
                 Assert.True((bool)Call(form, "Action_Save"));
             }
