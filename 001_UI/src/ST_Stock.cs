@@ -81,6 +81,7 @@ namespace UI
             this.Load += (sender, e) =>
             {
                 InitBarButtonItem(new BarButtonItem[] { btnSave, btnRefresh, btnExport, btnClose });
+                btnSave.Enabled = false;
                 InitData();
                 GridHelper.InitGridView(grv, GridType.Select, true, EditorShowMode.Default, "", false, false);
                 InitGridControl(grd);

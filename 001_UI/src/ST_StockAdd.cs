@@ -91,6 +91,12 @@ namespace UI
             return false;
         }
 
+        private static bool Same(object value, object cell)
+        {
+            if (value is decimal) return (decimal)value == CalculateHelper.ConventToDecimal(cell);
+            return string.Concat(value).Trim() == string.Concat(cell);
+        }
+
         private bool AddLine()
         {
             if (!ValidateLine()) return false;
@@ -128,8 +134,10 @@ namespace UI
         /// </summary>
         protected override void Action_Yes()
         {
-            // 未点增加直接确定时，先录入编辑框中的一行
-            if (dtSelect.Rows.Count == 0 && !AddLine()) return;
+            // 编辑框中的一行还没增加时，先增加
+            DataRow last = dtSelect.Rows.Count == 0 ? null : dtSelect.Rows[dtSelect.Rows.Count - 1];
+            bool pending = last == null || baseEditDictionary.Any(p => dtSelect.Columns.Contains(p.Key) && !Same(p.Value.EditValue, last[p.Key]));
+            if (pending && !AddLine()) return;
             DateTime serverDateTime = SystemDataManager.shardedInstance.GetSystemDateTime();
             rows = new DataRow[dtSelect.Rows.Count];
             for (int i = 0; i < rows.Length; i++)
