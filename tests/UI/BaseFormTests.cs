@@ -40,16 +40,21 @@ namespace Tests.UI
         [Fact]
         public void CheckPermissions_InFillModeAClerkMayOnlyChangeHisOwnRows()
         {
+            UserModel user = DataManager.userModel;
             DataManager.userModel = new UserModel { UserName = "张三", IsAdmin = 0 };
-            using (TestForm form = new TestForm())
+            try
             {
-                Assert.True(form.CheckPermissions(Row("李四"), false));
-                form.FillMode();
-                Assert.True(form.CheckPermissions(Row("张三"), false));
-                Assert.False(form.CheckPermissions(Row("李四"), false));
-                DataManager.userModel.IsAdmin = 1;
-                Assert.True(form.CheckPermissions(Row("李四"), false));
+                using (TestForm form = new TestForm())
+                {
+                    Assert.True(form.CheckPermissions(Row("李四"), false));
+                    form.FillMode();
+                    Assert.True(form.CheckPermissions(Row("张三"), false));
+                    Assert.False(form.CheckPermissions(Row("李四"), false));
+                    DataManager.userModel.IsAdmin = 1;
+                    Assert.True(form.CheckPermissions(Row("李四"), false));
+                }
             }
+            finally { DataManager.userModel = user; }
         }
 
         [Fact]
