@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraBars (DevExpress WinForms 16.1): bar items shown as tool strip buttons a user clicks,
 // the BarManager that puts its bars (ToolStrips) on a form, and the skin gallery item.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
@@ -9,8 +10,8 @@ using DevExpress.XtraBars.Ribbon;
 
 namespace DevExpress.XtraBars
 {
-    public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
+    public enum BarItemVisibility { Always, Never }
+    public enum BarDockStyle { Top, Bottom }
 
     public class ItemClickEventArgs : EventArgs
     {
@@ -28,14 +29,13 @@ namespace DevExpress.XtraBars
 
         public int Id { get; set; }
         public string Name { get; set; }
-        public object Tag { get; set; }
         public string Caption { get { return caption; } set { caption = value ?? ""; OnChanged(); } }
         public Image Glyph { get { return glyph; } set { glyph = value; OnChanged(); } }
         public Image LargeGlyph { get { return largeGlyph; } set { largeGlyph = value; OnChanged(); } }
         public bool Enabled { get { return enabled; } set { enabled = value; OnChanged(); } }
         public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; OnChanged(); } }
         /// <summary>The manager whose Items hold this item; it hears the item's clicks too.</summary>
-        public BarManager Manager { get; internal set; }
+        internal BarManager Manager;
 
         public event ItemClickEventHandler ItemClick;
         internal event EventHandler Changed;
@@ -72,11 +72,7 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarButtonItem : BarItem
-    {
-        public BarButtonItem() { }
-        public BarButtonItem(BarManager manager, string caption) { Caption = caption; manager?.Items.Add(this); }
-    }
+    public class BarButtonItem : BarItem { }
 
     public class BarItems : Collection<BarItem>
     {
@@ -103,36 +99,25 @@ namespace DevExpress.XtraBars
             ItemLinks = new BarItemLinkCollection();
             ItemLinks.Changed += (s, e) => Strip.Items.Add(ItemLinks[ItemLinks.Count - 1].CreateLink(false));
         }
-        public Bar(BarManager manager, string name) : this() { BarName = name; manager?.Bars.Add(this); }
-        public string BarName { get; set; }
-        public string Text { get { return Strip.Text; } set { Strip.Text = value; } }
+        public Bar(BarManager manager, string name) : this() { manager?.Attach(this); }
         public BarItemLinkCollection ItemLinks { get; private set; }
-        public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
         public bool Visible { get { return Strip.Visible; } set { Strip.Visible = value; } }
         public BarDockStyle DockStyle
         {
-            get { return (BarDockStyle)Strip.Dock; }
+            get { return Strip.Dock == System.Windows.Forms.DockStyle.Bottom ? BarDockStyle.Bottom : BarDockStyle.Top; }
             set { Strip.Dock = value == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom : System.Windows.Forms.DockStyle.Top; }
         }
         protected override void Dispose(bool disposing) { if (disposing) Strip.Dispose(); base.Dispose(disposing); }
-    }
-
-    public class Bars : Collection<Bar>
-    {
-        private readonly BarManager manager;
-        internal Bars(BarManager manager) { this.manager = manager; }
-        public void AddRange(Bar[] bars) { foreach (var b in bars) Add(b); }
-        protected override void InsertItem(int index, Bar bar) { base.InsertItem(index, bar); manager.Attach(bar); }
     }
 
     /// <summary>Holds the bar items of a form and shows its bars at the form's top.</summary>
     public class BarManager : Component, ISupportInitialize
     {
         private Control form;
-        public BarManager() { Items = new BarItems(this); Bars = new Bars(this); }
+        private readonly List<Bar> bars = new List<Bar>();
+        public BarManager() { Items = new BarItems(this); }
         public BarManager(IContainer container) : this() { container?.Add(this); }
         public BarItems Items { get; private set; }
-        public Bars Bars { get; private set; }
         public event ItemClickEventHandler ItemClick;
         internal void RaiseItemClick(ItemClickEventArgs e) { ItemClick?.Invoke(this, e); }
 
@@ -142,14 +127,15 @@ namespace DevExpress.XtraBars
             set
             {
                 form = value;
-                foreach (Bar b in Bars) Attach(b);
+                foreach (Bar b in bars) Attach(b);
                 // Bars stay outermost whatever is docked later.
-                form.ControlAdded += (s, e) => { foreach (Bar b in Bars) if (e.Control != b.Strip) b.Strip.SendToBack(); };
+                form.ControlAdded += (s, e) => { foreach (Bar b in bars) if (e.Control != b.Strip) b.Strip.SendToBack(); };
             }
         }
 
         internal void Attach(Bar bar)
         {
+            if (!bars.Contains(bar)) bars.Add(bar);
             if (form == null || bar.Strip.Parent == form) return;
             form.Controls.Add(bar.Strip);
             bar.Strip.SendToBack();

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraBars.Docking2010 and its Views / Views.Tabbed (DevExpress WinForms 16.1):
-// each document is a Form hosted (TopLevel false) in a page of a TabControl; a page closes through the "×" button
-// at the right of the tabs or a middle click on its tab, after DocumentClosing has had its say.
+// each document is a Form hosted (TopLevel false) in a page of a TabControl; the "×" at the right of the tabs closes
+// the active page after DocumentClosing has had its say.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -46,7 +46,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
         internal TabPage Page;
         public object Tag { get; set; }
         public Control Control { get; internal set; }
-        public Form Form { get { return Control as Form; } }
         public string Caption { get { return caption; } set { caption = value ?? ""; if (Page != null) Page.Text = caption; } }
     }
 
@@ -56,13 +55,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public BaseDocument Document { get; private set; }
     }
     public delegate void DocumentCancelEventHandler(object sender, DocumentCancelEventArgs e);
-
-    public class DocumentEventArgs : EventArgs
-    {
-        public DocumentEventArgs(BaseDocument document) { Document = document; }
-        public BaseDocument Document { get; private set; }
-    }
-    public delegate void DocumentEventHandler(object sender, DocumentEventArgs e);
 
     public abstract class BaseView : Component, ISupportInitialize
     {
@@ -111,12 +103,6 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             var close = new Label { Text = "×", Size = new Size(20, 20), TextAlign = ContentAlignment.MiddleCenter, Cursor = Cursors.Hand };
             host.Resize += (s, e) => close.Location = new Point(host.Width - close.Width - 2, 0);
             close.Click += (s, e) => { if (ActiveDocument != null) Close(ActiveDocument); };
-            tabs.MouseUp += (s, e) =>
-            {
-                if (e.Button != MouseButtons.Middle) return;
-                for (int i = 0; i < tabs.TabCount; i++)
-                    if (tabs.GetTabRect(i).Contains(e.Location)) { Close(documents.Find(d => d.Page == tabs.TabPages[i])); return; }
-            };
             host.Controls.Add(tabs);
             host.Controls.Add(close);
             close.BringToFront();
@@ -129,7 +115,6 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         public IList<BaseDocument> Documents { get { return documents.AsReadOnly(); } }
         public BaseDocument ActiveDocument { get { return documents.Find(d => d.Page == tabs.SelectedTab); } }
         public event DocumentCancelEventHandler DocumentClosing;
-        public event DocumentEventHandler DocumentClosed;
 
         /// <summary>Shows the form as a new tab and activates it.</summary>
         public BaseDocument AddDocument(Form form)
@@ -182,7 +167,6 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             tabs.TabPages.Remove(document.Page);
             document.Control.Dispose();
             document.Page.Dispose();
-            DocumentClosed?.Invoke(this, new DocumentEventArgs(document));
             return true;
         }
     }

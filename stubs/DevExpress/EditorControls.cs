@@ -7,11 +7,11 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum ButtonPredefines { Ellipsis, Delete, Glyph, Close, Right, Left, Up, Down, OK, Plus, Minus, Redo, Undo, Combo, Clear, Search }
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
-    public enum CameraMenuItemVisibility { Auto, Always, Never }
+    public enum ButtonPredefines { Ellipsis, Delete, Glyph }
+    public enum BorderStyles { Default, NoBorder }
+    public enum CameraMenuItemVisibility { Auto }
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
-    public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
+    public enum PictureSizeMode { Clip, Stretch, Zoom }
 
     public class ChangingEventArgs : CancelEventArgs
     {
@@ -34,7 +34,6 @@ namespace DevExpress.XtraEditors.Controls
         private bool enabled = true, visible = true, isLeft;
         private ButtonPredefines kind;
         private Image image;
-        private int width = -1;
 
         public EditorButton() : this(ButtonPredefines.Ellipsis) { }
         public EditorButton(ButtonPredefines kind) { this.kind = kind; }
@@ -48,8 +47,8 @@ namespace DevExpress.XtraEditors.Controls
             AppearanceObject appearancePressed, AppearanceObject appearanceDisabled, string toolTip, object tag, SuperToolTip superTip,
             bool enableImageTransparency)
         {
-            this.kind = kind; this.caption = caption ?? ""; this.width = width; this.enabled = enabled; this.visible = visible;
-            this.isLeft = isLeft; this.image = image; Appearance = appearance ?? new AppearanceObject(); ToolTip = toolTip; Tag = tag;
+            this.kind = kind; this.caption = caption ?? ""; this.enabled = enabled; this.visible = visible;
+            this.isLeft = isLeft; this.image = image; Appearance = appearance ?? new AppearanceObject();
         }
 
         public ButtonPredefines Kind { get { return kind; } set { kind = value; OnChanged(); } }
@@ -58,10 +57,7 @@ namespace DevExpress.XtraEditors.Controls
         public bool Visible { get { return visible; } set { visible = value; OnChanged(); } }
         public bool IsLeft { get { return isLeft; } set { isLeft = value; OnChanged(); } }
         public Image Image { get { return image; } set { image = value; OnChanged(); } }
-        public int Width { get { return width; } set { width = value; OnChanged(); } }
         public AppearanceObject Appearance { get; private set; } = new AppearanceObject();
-        public string ToolTip { get; set; }
-        public object Tag { get; set; }
         public event EventHandler Click;
         internal event EventHandler Changed;
         private void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
@@ -73,16 +69,7 @@ namespace DevExpress.XtraEditors.Controls
             get
             {
                 if (caption.Length > 0 || image != null) return caption;
-                switch (kind)
-                {
-                    case ButtonPredefines.Ellipsis: return "…";
-                    case ButtonPredefines.Delete: case ButtonPredefines.Close: case ButtonPredefines.Clear: return "×";
-                    case ButtonPredefines.Combo: case ButtonPredefines.Down: return "▾";
-                    case ButtonPredefines.Plus: return "+";
-                    case ButtonPredefines.Minus: return "-";
-                    case ButtonPredefines.OK: return "✓";
-                    default: return "";
-                }
+                return kind == ButtonPredefines.Ellipsis ? "…" : kind == ButtonPredefines.Delete ? "×" : "";
             }
         }
     }

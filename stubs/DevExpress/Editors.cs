@@ -12,7 +12,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-    public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
+    public enum ImageLocation { Default, MiddleCenter, MiddleLeft, MiddleRight }
 
     public class XtraForm : Form
     {
@@ -72,12 +72,6 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class LabelControl : Label
-    {
-        public LabelControl() { AutoSize = true; Appearance = new AppearanceObject(); Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
-        public new AppearanceObject Appearance { get; private set; }
-    }
-
     /// <summary>An editor: holds EditValue and shows it in a Windows Forms control docked inside.</summary>
     [DefaultEvent("EditValueChanged")]
     public class BaseEdit : Control
@@ -87,12 +81,11 @@ namespace DevExpress.XtraEditors
         private readonly RepositoryItem properties;
         protected Control editor;
 
-        public BaseEdit() : this(null) { }
-        protected internal BaseEdit(RepositoryItem item)
+        public BaseEdit()
         {
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             TabStop = false;
-            properties = item ?? CreateProperties();
+            properties = CreateProperties();
             editor = CreateEditorControl();
             editor.Dock = DockStyle.Fill;
             editor.KeyDown += (s, e) =>
@@ -102,9 +95,7 @@ namespace DevExpress.XtraEditors
                     ((Control)FindForm() ?? Parent)?.SelectNextControl(Controls[Controls.Count - 1], true, true, true, true);
             };
             editor.KeyPress += (s, e) => OnKeyPress(e);
-            editor.KeyUp += (s, e) => OnKeyUp(e);
             editor.Click += (s, e) => OnClick(e);
-            editor.DoubleClick += (s, e) => OnDoubleClick(e);
             Controls.Add(editor);
             Size = new Size(100, 24);
             properties.Changed += (s, e) => ApplyProperties();
@@ -176,8 +167,6 @@ namespace DevExpress.XtraEditors
 
     public class TextEdit : BaseEdit
     {
-        public TextEdit() : this(null) { }
-        protected internal TextEdit(RepositoryItem item) : base(item) { }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemTextEdit(); }
         public new RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)base.Properties; } }
         protected override Control CreateEditorControl()
@@ -193,15 +182,12 @@ namespace DevExpress.XtraEditors
             {
                 t.PasswordChar = Properties.PasswordChar;
                 t.CharacterCasing = Properties.CharacterCasing;
-                if (Properties.MaxLength > 0) t.MaxLength = Properties.MaxLength;
             }
         }
     }
 
     public class MemoEdit : TextEdit
     {
-        public MemoEdit() : this(null) { }
-        protected internal MemoEdit(RepositoryItem item) : base(item) { }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemMemoEdit(); }
         public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)base.Properties; } }
         protected override Control CreateEditorControl()
@@ -216,8 +202,6 @@ namespace DevExpress.XtraEditors
     public class ButtonEdit : TextEdit
     {
         private readonly List<Label> buttons = new List<Label>();
-        public ButtonEdit() : this(null) { }
-        protected internal ButtonEdit(RepositoryItem item) : base(item) { }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemButtonEdit(); }
         public new RepositoryItemButtonEdit Properties { get { return (RepositoryItemButtonEdit)base.Properties; } }
 
@@ -257,7 +241,7 @@ namespace DevExpress.XtraEditors
                 b.Visible = eb.Visible;
                 b.Dock = eb.IsLeft ? DockStyle.Left : DockStyle.Right;
                 b.BorderStyle = eb.IsLeft && eb.Kind == ButtonPredefines.Glyph ? BorderStyle.None : BorderStyle.FixedSingle;
-                int w = eb.Width > 0 ? eb.Width : TextRenderer.MeasureText(b.Text, b.Font).Width + 12 + (eb.Image != null ? eb.Image.Width : 0);
+                int w = TextRenderer.MeasureText(b.Text, b.Font).Width + 12 + (eb.Image != null ? eb.Image.Width : 0);
                 b.Width = Math.Max(w, 24);
             }
         }
@@ -265,11 +249,8 @@ namespace DevExpress.XtraEditors
 
     public class ComboBoxEdit : ButtonEdit
     {
-        public ComboBoxEdit() : this(null) { }
-        protected internal ComboBoxEdit(RepositoryItem item) : base(item) { }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemComboBox(); }
         public new RepositoryItemComboBox Properties { get { return (RepositoryItemComboBox)base.Properties; } }
-        public int SelectedIndex { get { return ((ComboBox)editor).SelectedIndex; } set { ((ComboBox)editor).SelectedIndex = value; } }
         protected override Control CreateEditorControl()
         {
             var c = new ComboBox();
@@ -300,11 +281,8 @@ namespace DevExpress.XtraEditors
 
     public class DateEdit : ButtonEdit
     {
-        public DateEdit() : this(null) { }
-        protected internal DateEdit(RepositoryItem item) : base(item) { }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemDateEdit(); }
         public new RepositoryItemDateEdit Properties { get { return (RepositoryItemDateEdit)base.Properties; } }
-        public DateTime DateTime { get { return EditValue is DateTime d ? d : DateTime.MinValue; } set { EditValue = value; } }
         protected override Control CreateEditorControl()
         {
             var p = new DateTimePicker { Format = DateTimePickerFormat.Custom };
@@ -314,7 +292,7 @@ namespace DevExpress.XtraEditors
         protected override object ConvertValue(object value)
         {
             if (value is string s) return DateTime.TryParse(s, out DateTime d) ? (object)d : null;
-            return value is DateTime || value == null || value is DBNull ? (value is DBNull ? null : value) : Convert.ToDateTime(value);
+            return value == null || value is DBNull ? null : (object)Convert.ToDateTime(value);
         }
         private string Format { get { return Properties.DisplayFormat.FormatString.Length > 0 ? Properties.DisplayFormat.FormatString : "yyyy-MM-dd"; } }
         protected override string DisplayText { get { return EditValue is DateTime d ? d.ToString(Format) : ""; } }
@@ -329,14 +307,13 @@ namespace DevExpress.XtraEditors
 
     public class SpinEdit : ButtonEdit
     {
-        public SpinEdit() : this(null) { }
-        protected internal SpinEdit(RepositoryItem item) : base(item) { EditValue = 0m; }
+        public SpinEdit() { EditValue = 0m; }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemSpinEdit(); }
         public new RepositoryItemSpinEdit Properties { get { return (RepositoryItemSpinEdit)base.Properties; } }
         public decimal Value { get { return EditValue is decimal d ? d : 0m; } set { EditValue = value; } }
         protected override Control CreateEditorControl()
         {
-            var n = new NumericUpDown { TextAlign = HorizontalAlignment.Right };
+            var n = new NumericUpDown { TextAlign = HorizontalAlignment.Right, Minimum = decimal.MinValue, Maximum = decimal.MaxValue, DecimalPlaces = 2 };
             n.ValueChanged += (s, e) => UserChanged(n.Value);
             return n;
         }
@@ -348,11 +325,6 @@ namespace DevExpress.XtraEditors
         protected override void ApplyProperties()
         {
             var n = (NumericUpDown)editor;
-            bool limited = Properties.MinValue != 0 || Properties.MaxValue != 0;
-            n.Minimum = limited ? Properties.MinValue : decimal.MinValue;
-            n.Maximum = limited ? Properties.MaxValue : decimal.MaxValue;
-            n.Increment = Properties.Increment;
-            n.DecimalPlaces = Properties.IsFloatValue ? 2 : 0;
             n.ReadOnly = Properties.ReadOnly;
             Properties.Appearance.ApplyTo(n);
         }
@@ -366,8 +338,7 @@ namespace DevExpress.XtraEditors
 
     public class CheckEdit : BaseEdit
     {
-        public CheckEdit() : this(null) { }
-        protected internal CheckEdit(RepositoryItem item) : base(item) { EditValue = false; }
+        public CheckEdit() { EditValue = false; }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemCheckEdit(); }
         public new RepositoryItemCheckEdit Properties { get { return (RepositoryItemCheckEdit)base.Properties; } }
         public bool Checked { get { return EditValue is bool b && b; } set { EditValue = value; } }
@@ -378,15 +349,13 @@ namespace DevExpress.XtraEditors
             c.CheckedChanged += (s, e) => UserChanged(c.Checked);
             return c;
         }
-        protected override object ConvertValue(object value) { return value is bool ? value : value != null && !(value is DBNull) && Convert.ToBoolean(value); }
+        protected override object ConvertValue(object value) { return value != null && !(value is DBNull) && Convert.ToBoolean(value); }
         protected override void ApplyProperties() { base.ApplyProperties(); editor.Text = Properties.Caption; }
         protected override void Show(object value) { ((CheckBox)editor).Checked = value is bool b && b; }
     }
 
     public class PictureEdit : BaseEdit
     {
-        public PictureEdit() : this(null) { }
-        protected internal PictureEdit(RepositoryItem item) : base(item) { }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemPictureEdit(); }
         public new RepositoryItemPictureEdit Properties { get { return (RepositoryItemPictureEdit)base.Properties; } }
         protected override Control CreateEditorControl() { return new PictureBox { BackColor = Color.Transparent }; }
@@ -395,7 +364,7 @@ namespace DevExpress.XtraEditors
             base.ApplyProperties();
             var m = Properties.SizeMode;
             ((PictureBox)editor).SizeMode = m == PictureSizeMode.Clip ? PictureBoxSizeMode.Normal
-                : m == PictureSizeMode.Zoom || m == PictureSizeMode.Squeeze ? PictureBoxSizeMode.Zoom : PictureBoxSizeMode.StretchImage;
+                : m == PictureSizeMode.Zoom ? PictureBoxSizeMode.Zoom : PictureBoxSizeMode.StretchImage;
         }
         protected override void Show(object value) { ((PictureBox)editor).Image = value as Image; }
     }
@@ -403,8 +372,6 @@ namespace DevExpress.XtraEditors
     /// <summary>Radio buttons, one per Properties.Items entry; EditValue is the chosen item's Value.</summary>
     public class RadioGroup : BaseEdit
     {
-        public RadioGroup() : this(null) { }
-        protected internal RadioGroup(RepositoryItem item) : base(item) { }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemRadioGroup(); }
         public new RepositoryItemRadioGroup Properties { get { return (RepositoryItemRadioGroup)base.Properties; } }
         public int SelectedIndex
@@ -452,7 +419,6 @@ namespace DevExpress.XtraEditors.DXErrorProvider
             provider.SetError(control, errorText ?? "");
         }
         public string GetError(Control control) { return provider.GetError(control); }
-        public bool HasErrors { get { return controls.Exists(c => provider.GetError(c).Length > 0); } }
         public void ClearErrors() { foreach (var c in controls) provider.SetError(c, ""); controls.Clear(); }
         protected override void Dispose(bool disposing) { if (disposing) provider.Dispose(); base.Dispose(disposing); }
         void ISupportInitialize.BeginInit() { }

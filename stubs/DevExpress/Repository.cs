@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors.Repository (DevExpress WinForms 16.1): the editors' settings objects ("Properties"),
-// also used as grid column editors. Each can make the editor it describes (CreateEditor).
+// also used as grid column editors.
 using System;
 using System.ComponentModel;
 using DevExpress.Utils;
@@ -18,7 +18,6 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>Raised when a setting changes, so the owning editor redraws itself.</summary>
         public event EventHandler Changed;
         protected internal void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
-        public virtual BaseEdit CreateEditor() { return new TextEdit(this); }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { OnChanged(); }
     }
@@ -28,7 +27,6 @@ namespace DevExpress.XtraEditors.Repository
         private char passwordChar;
         public char PasswordChar { get { return passwordChar; } set { passwordChar = value; OnChanged(); } }
         private System.Windows.Forms.CharacterCasing casing;
-        public int MaxLength { get; set; }
         public System.Windows.Forms.CharacterCasing CharacterCasing { get { return casing; } set { casing = value; OnChanged(); } }
     }
 
@@ -44,35 +42,24 @@ namespace DevExpress.XtraEditors.Repository
         public TextEditStyles TextEditStyle { get { return textEditStyle; } set { textEditStyle = value; OnChanged(); } }
         public event ButtonPressedEventHandler ButtonClick;
         protected internal void RaiseButtonClick(object sender, EditorButton button) { ButtonClick?.Invoke(sender, new ButtonPressedEventArgs(button)); }
-        public override BaseEdit CreateEditor() { return new ButtonEdit(this); }
     }
 
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit
     {
-        public override BaseEdit CreateEditor() { return new MemoEdit(this); }
     }
 
     public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
     {
-        private decimal minValue, maxValue, increment = 1;
-        private bool isFloatValue = true;
-        public decimal MinValue { get { return minValue; } set { minValue = value; OnChanged(); } }
-        public decimal MaxValue { get { return maxValue; } set { maxValue = value; OnChanged(); } }
-        public decimal Increment { get { return increment; } set { increment = value; OnChanged(); } }
-        public bool IsFloatValue { get { return isFloatValue; } set { isFloatValue = value; OnChanged(); } }
-        public override BaseEdit CreateEditor() { return new SpinEdit(this); }
     }
 
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
         public RepositoryItemComboBox() { Items = new ComboBoxItemCollection(); Items.Changed += (s, e) => OnChanged(); }
         public ComboBoxItemCollection Items { get; private set; }
-        public override BaseEdit CreateEditor() { return new ComboBoxEdit(this); }
     }
 
     public class RepositoryItemDateEdit : RepositoryItemButtonEdit
     {
-        public override BaseEdit CreateEditor() { return new DateEdit(this); }
     }
 
     public class RepositoryItemPictureEdit : RepositoryItem
@@ -81,7 +68,6 @@ namespace DevExpress.XtraEditors.Repository
         public CameraMenuItemVisibility ShowCameraMenuItem { get; set; }
         public PictureSizeMode SizeMode { get { return sizeMode; } set { sizeMode = value; OnChanged(); } }
         public double ZoomAccelerationFactor { get; set; }
-        public override BaseEdit CreateEditor() { return new PictureEdit(this); }
     }
 
     public class RepositoryItemRadioGroup : RepositoryItem
@@ -91,14 +77,12 @@ namespace DevExpress.XtraEditors.Repository
         public RadioGroupItemCollection Items { get; private set; }
         public BorderStyles BorderStyle { get { return borderStyle; } set { borderStyle = value; OnChanged(); } }
         public HorzAlignment GlyphAlignment { get; set; }
-        public override BaseEdit CreateEditor() { return new RadioGroup(this); }
     }
 
     public class RepositoryItemCheckEdit : RepositoryItem
     {
         private string caption = "";
         public string Caption { get { return caption; } set { caption = value ?? ""; OnChanged(); } }
-        public override BaseEdit CreateEditor() { return new CheckEdit(this); }
     }
 
     // Lists whose shown text comes from DisplayMember of the row whose ValueMember equals the value.

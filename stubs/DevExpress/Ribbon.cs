@@ -70,7 +70,6 @@ namespace DevExpress.XtraBars.Ribbon
         public BarItem ExpandCollapseItem { get; private set; }
         public int MaxItemId { get; set; }
         public DefaultBoolean ShowExpandCollapseButton { get; set; }
-        public RibbonPage SelectedPage { get { return selected; } set { Select(value); } }
 
         private void Build()
         {
@@ -127,34 +126,23 @@ namespace DevExpress.XtraBars.Ribbon
     public class GalleryItem
     {
         public string Caption { get; set; }
-        public string Hint { get; set; }
         public object Tag { get; set; }
         public Image Image { get; set; }
         public bool Checked { get; set; }
     }
 
-    public class GalleryItemCollection : Collection<GalleryItem>
-    {
-        public void AddRange(GalleryItem[] items) { foreach (var i in items) Add(i); }
-    }
-
     public class GalleryItemGroup
     {
-        public GalleryItemGroup() { Items = new GalleryItemCollection(); }
+        public GalleryItemGroup() { Items = new Collection<GalleryItem>(); }
         public string Caption { get; set; }
-        public GalleryItemCollection Items { get; private set; }
-    }
-
-    public class GalleryItemGroupCollection : Collection<GalleryItemGroup>
-    {
-        public void AddRange(GalleryItemGroup[] groups) { foreach (var g in groups) Add(g); }
+        public Collection<GalleryItem> Items { get; private set; }
     }
 
     /// <summary>The gallery of a SkinRibbonGalleryBarItem: its groups of items.</summary>
     public class InRibbonGallery
     {
-        public InRibbonGallery() { Groups = new GalleryItemGroupCollection(); }
-        public GalleryItemGroupCollection Groups { get; private set; }
+        public InRibbonGallery() { Groups = new Collection<GalleryItemGroup>(); }
+        public Collection<GalleryItemGroup> Groups { get; private set; }
         /// <summary>The drop-down lists every item, so each is already in view.</summary>
         public void MakeVisible(GalleryItem item) { }
     }

@@ -25,8 +25,8 @@ namespace DevExpress.Skins
             new Skin("Office 2013", Color.White, Color.FromArgb(68, 68, 68), Color.FromArgb(214, 228, 245)),
             new Skin("Black", Color.FromArgb(45, 45, 48), Color.Gainsboro, Color.FromArgb(30, 30, 30)),
         };
-        public static bool FormSkinsEnabled { get; private set; }
-        public static void EnableFormSkins() { FormSkinsEnabled = true; }
+        /// <summary>Forms take the skin's colours anyway (there are no skinned title bars to switch on).</summary>
+        public static void EnableFormSkins() { }
         public static IEnumerable<string> SkinNames { get { foreach (var s in Skins) yield return s.Name; } }
         internal static Skin Find(string name) { return Skins.Find(s => s.Name == name); }
         internal static void Register(Skin skin) { if (Find(skin.Name) == null) Skins.Add(skin); }
@@ -59,8 +59,6 @@ namespace DevExpress.LookAndFeel
         public static readonly UserLookAndFeel Default = new UserLookAndFeel();
         private string skinName = "DevExpress Style";
         public string SkinName { get { return skinName; } }
-        public string ActiveSkinName { get { return skinName; } }
-        public event EventHandler StyleChanged;
 
         public void SetSkinStyle(string name)
         {
@@ -68,7 +66,6 @@ namespace DevExpress.LookAndFeel
             skinName = name;
             foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
                 if (f.InvokeRequired) f.BeginInvoke((Action)(() => Apply(f))); else Apply(f);
-            StyleChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>Puts the current scheme on a form and what it holds.</summary>

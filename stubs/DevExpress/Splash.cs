@@ -85,7 +85,5 @@ namespace DevExpress.XtraSplashScreen
         }
 
         public void SetWaitFormCaption(string caption) { OnUiThread(() => { if (form != null) { form.SetCaption(caption); Place(form); } }); }
-        public void SetWaitFormDescription(string description) { OnUiThread(() => form?.SetDescription(description)); }
-        public void SendCommand(Enum cmd, object arg) { OnUiThread(() => form?.ProcessCommand(cmd, arg)); }
     }
 }

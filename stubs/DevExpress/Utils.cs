@@ -5,13 +5,12 @@ using System.Windows.Forms;
 namespace DevExpress.Utils
 {
     public enum DefaultBoolean { True, False, Default }
-    public enum EditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused }
-    public enum HorzAlignment { Default, Near, Center, Far }
+    public enum EditorShowMode { Default }
+    public enum HorzAlignment { Default }
 
     public class KeyShortcut
     {
-        public KeyShortcut(Keys key) { Key = key; }
-        public Keys Key { get; private set; }
+        public KeyShortcut(Keys key) { }
     }
 
     public class AppearanceOptions
@@ -43,11 +42,9 @@ namespace DevExpress.Utils
 
     public class SerializableAppearanceObject : AppearanceObject { }
 
-    public enum FormatType { None, Numeric, DateTime, Custom }
     public class FormatInfo
     {
         public string FormatString { get; set; } = "";
-        public FormatType FormatType { get; set; }
     }
 
     public class SuperToolTip { }
