@@ -159,10 +159,10 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
             DocumentClosing?.Invoke(this, e);
             if (e.Cancel) return false;
             documents.Remove(document);
-            // Select a neighbour and take the focus out of the page first: Mono's TabControl fails when
-            // the selected page is removed while it holds the focus.
+            // Select a neighbour (none for the last page) and take the focus out of the page first: Mono's
+            // TabControl fails when the selected page is removed while it holds the focus.
             int i = tabs.TabPages.IndexOf(document.Page);
-            if (tabs.SelectedTab == document.Page && tabs.TabCount > 1) tabs.SelectedIndex = i > 0 ? i - 1 : 1;
+            if (tabs.SelectedTab == document.Page) tabs.SelectedIndex = tabs.TabCount == 1 ? -1 : i > 0 ? i - 1 : 1;
             if (document.Page.ContainsFocus) tabs.Focus();
             tabs.TabPages.Remove(document.Page);
             document.Control.Dispose();
