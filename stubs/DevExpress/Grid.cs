@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Data;
-using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
@@ -20,7 +19,7 @@ namespace DevExpress.XtraGrid
         public const int InvalidRowHandle = int.MinValue;
         internal readonly DataGridView dgv = new RowGrid
         {
-            Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
+            Dock = DockStyle.Fill, AutoGenerateColumns = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
             SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, BackgroundColor = SystemColors.Window,
             RowHeadersWidth = 24, AllowUserToResizeRows = false
         };
@@ -36,7 +35,6 @@ namespace DevExpress.XtraGrid
             Controls.Add(footer);
             Controls.Add(caption);
             ViewCollection = new List<BaseView>();
-            RepositoryItems = new List<RepositoryItem>();
             footer.Paint += (s, e) => (MainView as GridView)?.PaintFooter(e.Graphics);
         }
 
@@ -55,12 +53,11 @@ namespace DevExpress.XtraGrid
         /// <summary>Only the main view is shown, so it is also the focused one.</summary>
         public BaseView FocusedView { get { return MainView; } }
         public List<BaseView> ViewCollection { get; private set; }
-        public List<RepositoryItem> RepositoryItems { get; private set; }
         public bool UseDisabledStatePainter { get; set; }
         public object DataSource { get { return dataSource; } set { dataSource = value; Bind(); } }
         public string DataMember { get { return dataMember; } set { dataMember = value; Bind(); } }
 
-        /// <summary>The rows the view shows: a DataView of the DataTable (or of DataSet.Tables[DataMember]).</summary>
+        /// <summary>The rows the view shows: a DataView of the DataTable or of DataSet.Tables[DataMember] (else the first table).</summary>
         internal DataView DataView { get; private set; }
 
         private void Bind()
@@ -68,7 +65,7 @@ namespace DevExpress.XtraGrid
             DataSet ds = dataSource as DataSet;
             DataTable table = ds == null ? dataSource as DataTable
                 : string.IsNullOrEmpty(dataMember) ? (ds.Tables.Count > 0 ? ds.Tables[0] : null) : ds.Tables[dataMember];
-            DataView = table != null ? new DataView(table) : dataSource as DataView;
+            DataView = table == null ? null : new DataView(table);
             (MainView as GridView)?.Bound();
         }
 
@@ -126,7 +123,6 @@ namespace DevExpress.XtraGrid
         private SummaryItemType summaryType = SummaryItemType.None;
         internal GridColumn column;
         public SummaryItemType SummaryType { get { return summaryType; } set { summaryType = value; column?.Changed(); } }
-        public string DisplayFormat { get; set; } = "{0}";
         public object SummaryValue { get { return column?.View?.Summary(column); } }
     }
 }

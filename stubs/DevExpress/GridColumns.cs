@@ -12,10 +12,9 @@ namespace DevExpress.XtraGrid.Columns
 
     public class OptionsColumn
     {
-        private bool allowEdit = true, readOnly;
+        private bool allowEdit = true;
         internal GridColumn column;
         public bool AllowEdit { get { return allowEdit; } set { allowEdit = value; column?.View?.ApplyReadOnly(); } }
-        public bool ReadOnly { get { return readOnly; } set { readOnly = value; column?.View?.ApplyReadOnly(); } }
     }
 
     public class GridColumn
@@ -37,7 +36,6 @@ namespace DevExpress.XtraGrid.Columns
         }
 
         public GridView View { get; internal set; }
-        public string Name { get; set; }
         public string FieldName { get { return fieldName; } set { fieldName = value ?? ""; Changed(); } }
         public string Caption { get { return caption; } set { caption = value ?? ""; Changed(); } }
         public int Width { get { return width; } set { width = value; Changed(); } }

@@ -70,8 +70,6 @@ namespace DevExpress.XtraGrid.Views.Base
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
-
     public class GridOptionsBehavior
     {
         private bool editable = true;
@@ -82,14 +80,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsView
     {
-        private bool showGroupPanel = true, showFooter, showViewCaption, showIndicator = true, columnAutoWidth = true;
+        private bool showGroupPanel = true, showFooter, showViewCaption;
         internal GridView view;
         public bool ShowGroupPanel { get { return showGroupPanel; } set { showGroupPanel = value; view.LayoutChanged(); } }
         public bool ShowFooter { get { return showFooter; } set { showFooter = value; view.LayoutChanged(); } }
         public bool ShowViewCaption { get { return showViewCaption; } set { showViewCaption = value; view.LayoutChanged(); } }
-        public bool ShowIndicator { get { return showIndicator; } set { showIndicator = value; view.LayoutChanged(); } }
-        /// <summary>True: the columns share the grid's width in proportion to their Width.</summary>
-        public bool ColumnAutoWidth { get { return columnAutoWidth; } set { columnAutoWidth = value; view.LayoutChanged(); } }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
     }
 
@@ -98,20 +93,19 @@ namespace DevExpress.XtraGrid.Views.Grid
         private bool multiSelect;
         internal GridView view;
         public bool MultiSelect { get { return multiSelect; } set { multiSelect = value; view.LayoutChanged(); } }
-        public GridMultiSelectMode MultiSelectMode { get; set; }
     }
 
     public class GridViewAppearances
     {
-        public GridViewAppearances() { GroupPanel = new AppearanceObject(); ViewCaption = new AppearanceObject(); }
+        public GridViewAppearances() { GroupPanel = new AppearanceObject(); }
+        /// <summary>Styles the group panel, which is not drawn here (no grouping).</summary>
         public AppearanceObject GroupPanel { get; private set; }
-        public AppearanceObject ViewCaption { get; private set; }
     }
 
     public class GridView : BaseView
     {
         private GridControl shownBy;
-        private string activeFilterString = "", groupPanelText = "", viewCaption = "";
+        private string activeFilterString = "", viewCaption = "";
         private int lastFocused = GridControl.InvalidRowHandle;
 
         public GridView()
@@ -121,8 +115,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             OptionsView = new GridOptionsView { view = this };
             OptionsSelection = new GridOptionsSelection { view = this };
             Appearance = new GridViewAppearances();
-            Appearance.GroupPanel.Changed += (s, e) => LayoutChanged();
-            Appearance.ViewCaption.Changed += (s, e) => LayoutChanged();
         }
 
         public GridColumnCollection Columns { get; private set; }
@@ -130,8 +122,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsView OptionsView { get; private set; }
         public GridOptionsSelection OptionsSelection { get; private set; }
         public GridViewAppearances Appearance { get; private set; }
-        /// <summary>Text of the strip above the rows while ShowGroupPanel is on (no grouping here).</summary>
-        public string GroupPanelText { get { return groupPanelText; } set { groupPanelText = value ?? ""; LayoutChanged(); } }
+        /// <summary>Shown in a strip above the rows while OptionsView.ShowViewCaption is on.</summary>
         public string ViewCaption { get { return viewCaption; } set { viewCaption = value ?? ""; LayoutChanged(); } }
 
         /// <summary>A DataView row filter, e.g. MASTERID='…'.</summary>
@@ -145,7 +136,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event SelectionChangedEventHandler SelectionChanged;
         /// <summary>Raised when the user starts changing a cell (before the value reaches the row).</summary>
         public event CellValueChangedEventHandler CellValueChanging;
-        public event CellValueChangedEventHandler CellValueChanged;
         public event RowCellCustomDrawEventHandler CustomDrawCell;
         public event CustomColumnDataEventHandler CustomUnboundColumnData;
 
@@ -191,9 +181,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (ok) CurrencyManager?.EndCurrentEdit();
             return ok;
         }
-        public void CloseEditor() { PostEditor(); }
         public bool UpdateCurrentRow() { return PostEditor(); }
-        public bool ValidateEditor() { return PostEditor(); }
 
         public void CancelUpdateCurrentRow()
         {
@@ -253,7 +241,6 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (!Shown || e.RowIndex < 0) return;
                 d.InvalidateRow(e.RowIndex);
                 grid.footer.Invalidate();
-                CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(e.RowIndex, (GridColumn)d.Columns[e.ColumnIndex].Tag, d[e.ColumnIndex, e.RowIndex].Value));
             };
             d.CurrentCellChanged += (s, e) =>
             {
@@ -264,7 +251,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, now));
             };
             d.SelectionChanged += (s, e) => { if (Shown) SelectionChanged?.Invoke(this, new SelectionChangedEventArgs()); };
-            d.CellDoubleClick += (s, e) => { if (Shown && e.RowIndex >= 0) RaiseDoubleClick(); };
+            d.CellDoubleClick += (s, e) => { if (Shown && e.RowIndex >= 0 && !IsButton((GridColumn)d.Columns[e.ColumnIndex].Tag)) RaiseDoubleClick(); }; // a button cell takes its own clicks
             d.DataError += (s, e) => e.ThrowException = false;
             d.Scroll += (s, e) => grid.footer.Invalidate();
             d.ColumnWidthChanged += (s, e) => grid.footer.Invalidate();
@@ -305,9 +292,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridView d = Dgv;
             DataView data = Data;
             d.MultiSelect = OptionsSelection.MultiSelect;
-            d.RowHeadersVisible = OptionsView.ShowIndicator;
             d.Columns.Clear();
-            d.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
             foreach (GridColumn c in VisibleColumns)
             {
                 DataGridViewColumn dc;
@@ -330,14 +315,10 @@ namespace DevExpress.XtraGrid.Views.Grid
                 dc.FillWeight = Math.Max(c.Width, 1);
                 dc.SortMode = dc.DataPropertyName.Length > 0 ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;
                 d.Columns.Add(dc);
-                dc.Frozen = c.Fixed == FixedStyle.Left && !OptionsView.ColumnAutoWidth; // all columns fit: nothing to keep in view
             }
             ApplyReadOnly();
             Label caption = shownBy.caption;
-            caption.Text = OptionsView.ShowViewCaption ? ViewCaption : OptionsView.ShowGroupPanel ? GroupPanelText : "";
-            AppearanceObject look = OptionsView.ShowViewCaption ? Appearance.ViewCaption : Appearance.GroupPanel;
-            caption.Font = look.Options.UseFont && look.Font != null ? look.Font : null;
-            caption.ForeColor = look.Options.UseForeColor ? look.ForeColor : Color.Empty;
+            caption.Text = OptionsView.ShowViewCaption ? ViewCaption : "";
             caption.Visible = caption.Text.Length > 0;
             shownBy.footer.Visible = OptionsView.ShowFooter;
             shownBy.footer.Invalidate();
@@ -350,7 +331,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             foreach (DataGridViewColumn dc in Dgv.Columns)
             {
                 GridColumn c = (GridColumn)dc.Tag;
-                dc.ReadOnly = !(OptionsBehavior.Editable && c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly && c.UnboundType == UnboundColumnType.Bound);
+                dc.ReadOnly = !(OptionsBehavior.Editable && c.OptionsColumn.AllowEdit && c.UnboundType == UnboundColumnType.Bound);
             }
         }
 
@@ -391,7 +372,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 object sum = Summary(c);
                 Rectangle r = d.GetColumnDisplayRectangle(dc.Index, true);
                 if (sum == null || r.Width == 0) continue;
-                TextRenderer.DrawText(g, string.Format(c.SummaryItem.DisplayFormat ?? "{0}", sum), d.Font, new Rectangle(r.X, 0, r.Width - 3, shownBy.footer.Height),
+                TextRenderer.DrawText(g, sum.ToString(), d.Font, new Rectangle(r.X, 0, r.Width - 3, shownBy.footer.Height),
                     d.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
             }
         }

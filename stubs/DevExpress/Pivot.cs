@@ -22,10 +22,6 @@ namespace DevExpress.XtraPivotGrid
         private int width = 100;
         internal PivotGridControl owner;
 
-        public PivotGridField() { }
-        public PivotGridField(string fieldName, PivotArea area) { FieldName = fieldName; Area = area; }
-
-        public string Name { get; set; }
         public string FieldName { get { return fieldName; } set { fieldName = value ?? ""; owner?.RefreshData(); } }
         public string Caption { get { return caption; } set { caption = value ?? ""; owner?.RefreshData(); } }
         public PivotArea Area { get { return area; } set { area = value; owner?.RefreshData(); } }
@@ -39,13 +35,6 @@ namespace DevExpress.XtraPivotGrid
     {
         private readonly PivotGridControl owner;
         public PivotGridFieldCollection(PivotGridControl owner) { this.owner = owner; }
-
-        public PivotGridField Add(string fieldName, PivotArea area)
-        {
-            PivotGridField f = new PivotGridField(fieldName, area);
-            Add(f);
-            return f;
-        }
 
         protected override void InsertItem(int index, PivotGridField item)
         {
@@ -86,9 +75,9 @@ namespace DevExpress.XtraPivotGrid
         public object DataSource { get { return dataSource; } set { dataSource = value; RefreshData(); } }
 
         /// <summary>Works the table out again from DataSource and the fields.</summary>
-        public void RefreshData()
+        internal void RefreshData()
         {
-            DataTable src = dataSource as DataTable ?? (dataSource as DataView)?.ToTable();
+            DataTable src = dataSource as DataTable;
             result = new DataTable("Sheet1");
             widths.Clear();
             if (src == null) { dgv.DataSource = null; return; }
