@@ -307,6 +307,8 @@ namespace UI
             UC_QueryButton queryButton = new UC_QueryButton();
             queryButton.Controls[0].Text = "查询";
             queryButton.Controls[1].Text = "清空";
+            queryButton.Controls[1].Width = 60;
+            queryButton.Width = 130;
             queryButton.Location = new Point(rect.Right - queryButton.Width, rect.Y);
             queryButton.queryDelegate = queryDelegate;
             queryButton.clearDelegate = () =>
