@@ -43,7 +43,7 @@ namespace UI
             AddLabel("--------------------------------", 8F, false);
             AddLabel("合计：¥" + CalculateHelper.CalSellSumMoney(rows), 12F, true);
             this.Detail.HeightF = top;
-            this.PageHeight = (int)top;
+            this.PageHeight = (int)top + 30;
         }
 
         private void AddLabel(string text, float fontSize, bool bold)

@@ -41,7 +41,10 @@ namespace UI
             baseEditDictionary["Paid".ToUpper()].EditValue = payable;
             baseEditDictionary["Paid".ToUpper()].EditValueChanged += (sender, e) =>
                 baseEditDictionary["Change".ToUpper()].EditValue = CalculateHelper.ConventToDecimal(baseEditDictionary["Paid".ToUpper()].EditValue) - payable;
-            baseEditDictionary["Tel".ToUpper()].EditValueChanged += (sender, e) => FindMember();
+            baseEditDictionary["Tel".ToUpper()].EditValueChanged += (sender, e) =>
+            {
+                if (RegexHelper.IsMobilePhone((baseEditDictionary["Tel".ToUpper()].EditValue + "").Trim())) FindMember();
+            };
             baseEditDictionary["Paid".ToUpper()].Focus();
             baseEditDictionary["Paid".ToUpper()].SelectAll();
         }
