@@ -66,7 +66,8 @@ namespace UI
             if (!GridHelper.ValidateGridEditor(grid)) return false;
             DataRow[] rows = dtMaster.Select("", "", DataViewRowState.ModifiedCurrent);
             if (rows.Length == 0) return true;
-            bool priceChanged = rows.Any(r => CalculateHelper.ConventToDecimal(r["SellPrice".ToUpper(), DataRowVersion.Original]) != CalculateHelper.ConventToDecimal(r["SellPrice".ToUpper()]));
+            // 改了销售价格或还没有价格记录时用ModifyPrice，只改折扣时用ModifyDiscount
+            bool priceChanged = rows.Any(r => r["SellPrice".ToUpper()] is DBNull || CalculateHelper.ConventToDecimal(r["SellPrice".ToUpper(), DataRowVersion.Original]) != CalculateHelper.ConventToDecimal(r["SellPrice".ToUpper()]));
             DataTable dtPrice = priceChanged ? ModifyPrice(true, rows) : ModifyDiscount(rows);
             dtMaster.AcceptChanges();
             bool result = Action_Save2(true, dtPrice);
