@@ -1,5 +1,5 @@
 // Stand-in for DevExpress.XtraEditors (DevExpress WinForms 16.1): forms, buttons, panels and the data editors,
-// each a thin control around its Windows Forms counterpart (TextBox, ComboBox, DateTimePicker, NumericUpDown, CheckBox,
+// each a thin control around its Windows Forms counterpart (TextBox, ComboBox, MonthCalendar, CheckBox,
 // PictureBox, radio buttons), plus DevExpress.XtraEditors.DXErrorProvider on ErrorProvider.
 using System;
 using System.ComponentModel;
@@ -279,15 +279,38 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    /// <summary>A text box taking a date typed in the display format, and a button dropping down a month calendar.</summary>
     public class DateEdit : ButtonEdit
     {
+        public DateEdit()
+        {
+            var b = new Label { Text = "▼", Dock = DockStyle.Right, Width = 20, BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleCenter, Cursor = Cursors.Hand };
+            var c = new MonthCalendar { MaxSelectionCount = 1 };
+            var drop = new ToolStripDropDown { Padding = Padding.Empty };
+            drop.Items.Add(new ToolStripControlHost(c));
+            c.DateSelected += (s, e) => { drop.Close(); UserChanged(c.SelectionStart.Date); };
+            b.Click += (s, e) =>
+            {
+                if (Properties.ReadOnly) return;
+                if (EditValue is DateTime d) c.SetDate(d);
+                drop.Show(this, 0, Height);
+            };
+            Disposed += (s, e) => drop.Dispose();
+            Controls.Add(b);
+        }
         protected override RepositoryItem CreateProperties() { return new RepositoryItemDateEdit(); }
         public new RepositoryItemDateEdit Properties { get { return (RepositoryItemDateEdit)base.Properties; } }
         protected override Control CreateEditorControl()
         {
-            var p = new DateTimePicker { Format = DateTimePickerFormat.Custom };
-            p.ValueChanged += (s, e) => UserChanged(p.Value.Date);
-            return p;
+            var t = new TextBox { BorderStyle = BorderStyle.FixedSingle };
+            // Text that is not yet a whole date leaves the value alone; leaving the box shows the value again.
+            t.TextChanged += (s, e) =>
+            {
+                if (t.Text.Length == 0) UserChanged(null);
+                else if (DateTime.TryParseExact(t.Text, Format, null, System.Globalization.DateTimeStyles.None, out DateTime d)) UserChanged(d);
+            };
+            t.Leave += (s, e) => ShowValue();
+            return t;
         }
         protected override object ConvertValue(object value)
         {
@@ -297,14 +320,10 @@ namespace DevExpress.XtraEditors
         private string Format { get { return Properties.DisplayFormat.FormatString.Length > 0 ? Properties.DisplayFormat.FormatString : "yyyy-MM-dd"; } }
         protected override string DisplayText { get { return EditValue is DateTime d ? d.ToString(Format) : ""; } }
         protected override void ApplyProperties() { base.ApplyProperties(); ShowValue(); }
-        protected override void Show(object value)
-        {
-            var p = (DateTimePicker)editor;
-            p.CustomFormat = value is DateTime ? Format : " ";
-            if (value is DateTime d && p.Value != d) p.Value = d;
-        }
+        protected override void Show(object value) { base.Show(value is DateTime d ? d.ToString(Format) : null); }
     }
 
+    /// <summary>A right-aligned text box whose text, when it is a number, is the decimal value; leaving the box shows the value again.</summary>
     public class SpinEdit : ButtonEdit
     {
         public SpinEdit() { EditValue = 0m; }
@@ -313,26 +332,15 @@ namespace DevExpress.XtraEditors
         public decimal Value { get { return EditValue is decimal d ? d : 0m; } set { EditValue = value; } }
         protected override Control CreateEditorControl()
         {
-            var n = new NumericUpDown { TextAlign = HorizontalAlignment.Right, Minimum = decimal.MinValue, Maximum = decimal.MaxValue, DecimalPlaces = 2 };
-            n.ValueChanged += (s, e) => UserChanged(n.Value);
-            return n;
+            var t = new TextBox { BorderStyle = BorderStyle.FixedSingle, TextAlign = HorizontalAlignment.Right };
+            t.TextChanged += (s, e) => { if (decimal.TryParse(t.Text, out decimal d)) UserChanged(d); };
+            t.Leave += (s, e) => ShowValue();
+            return t;
         }
         protected override object ConvertValue(object value)
         {
             if (value == null || value is DBNull) return 0m;
             return value is string s ? (decimal.TryParse(s, out decimal d) ? d : 0m) : Convert.ToDecimal(value);
-        }
-        protected override void ApplyProperties()
-        {
-            var n = (NumericUpDown)editor;
-            n.ReadOnly = Properties.ReadOnly;
-            Properties.Appearance.ApplyTo(n);
-        }
-        protected override void Show(object value)
-        {
-            var n = (NumericUpDown)editor;
-            decimal d = value is decimal v ? v : 0m;
-            n.Value = Math.Max(n.Minimum, Math.Min(n.Maximum, d));
         }
     }
 
