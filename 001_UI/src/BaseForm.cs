@@ -89,6 +89,8 @@ namespace UI
             btnYes = create("确定");
             btnNo = create("取消");
             btnClose = create("关闭");
+            //还没有要保存的修改
+            btnSave.Enabled = false;
             btnPrint.Glyph = Properties.Resources.Action_Print;
             btnClose.Glyph = Properties.Resources.Close;
             barManager.ItemClick += (sender, e) => ClickBarButtonItem(e);
@@ -156,6 +158,17 @@ namespace UI
         public void ShowMessageAutoHide(string message = "操作成功", int during = 1000)
         {
             if (MainForm.mainForm != null) MainForm.mainForm.ShowMessageAutoHide(message, during);
+        }
+
+        /// <summary>
+        /// 提示后选中有误的编辑控件，返回false
+        /// </summary>
+        protected bool Refuse(string field, string message)
+        {
+            ShowMessageAutoHide(message, 1000);
+            baseEditDictionary[field.ToUpper()].Focus();
+            baseEditDictionary[field.ToUpper()].SelectAll();
+            return false;
         }
         #endregion
 
@@ -281,7 +294,7 @@ namespace UI
         }
 
         //下拉列表为已登记的值，也可输入新值
-        private void CreateProductComboBoxEdit(string field, string caption, Control panel, DataTable dt, bool readOnly)
+        protected void CreateProductComboBoxEdit(string field, string caption, Control panel, DataTable dt, bool readOnly)
         {
             ComboBoxEdit edit = EditorCreateHelper.CreateComboBoxEdit(field, caption, GetSizeLocation(1, 1, false), panel, baseEditDictionary, readOnly);
             edit.Properties.TextEditStyle = TextEditStyles.Standard;

@@ -1,6 +1,4 @@
-using System;
 using System.Data;
-using System.Windows.Forms;
 using Utility;
 using DBUtility;
 using DevExpress.XtraEditors;
@@ -17,8 +15,6 @@ namespace UI
 
         public decimal payable;
         public DataTable dtMember;
-
-        private System.ComponentModel.IContainer components = null;
 
         public ST_CashierDialog()
         {
@@ -72,14 +68,6 @@ namespace UI
             return base.ValidateControlValue();
         }
 
-        private bool Refuse(string field, string message)
-        {
-            ShowMessageAutoHide(message, 1000);
-            baseEditDictionary[field.ToUpper()].Focus();
-            baseEditDictionary[field.ToUpper()].SelectAll();
-            return false;
-        }
-
         private void RegisterEvent()
         {
             this.Load += (sender, e) =>
@@ -91,15 +79,6 @@ namespace UI
         }
 
         #region 窗体控件
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
             this.scrollPanel = new DevExpress.XtraEditors.XtraScrollableControl();

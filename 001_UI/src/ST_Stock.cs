@@ -2,33 +2,22 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Linq;
-using System.Windows.Forms;
 using Utility;
 using DBUtility;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
-using DevExpress.XtraEditors;
-using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Grid;
 
 namespace UI
 {
     /// <summary>
     /// 库存：查询库存，修改销售价格和折扣
     /// </summary>
-    public class ST_Stock : BaseForm1
+    public class ST_Stock : BaseGridForm
     {
-        public GridControl grd;
-        public GridView grv;
-        public XtraScrollableControl scrollPanel;
-
-        private System.ComponentModel.IContainer components = null;
-
         public ST_Stock()
         {
-            InitializeComponent();
             RegisterEvent();
         }
 
@@ -82,7 +71,6 @@ namespace UI
             this.Load += (sender, e) =>
             {
                 InitBarButtonItem(new BarButtonItem[] { btnSave, btnRefresh, btnExport, btnClose });
-                btnSave.Enabled = false;
                 InitData();
                 GridHelper.InitGridView(grv, GridType.Select, true, EditorShowMode.Default, "", false, false);
                 InitGridControl(grd);
@@ -102,50 +90,6 @@ namespace UI
                 if (e.Column.FieldName.ToUpper() == "Discount".ToUpper())
                     e.Appearance.ForeColor = CalculateHelper.ConventToDecimal(e.CellValue) == 1 ? Color.Empty : Color.Red;
             };
-        }
-        #endregion
-
-        #region 窗体控件
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            this.grd = new DevExpress.XtraGrid.GridControl();
-            this.grv = new DevExpress.XtraGrid.Views.Grid.GridView();
-            this.scrollPanel = new DevExpress.XtraEditors.XtraScrollableControl();
-            ((System.ComponentModel.ISupportInitialize)(this.dxErrorProvider)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grd)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grv)).BeginInit();
-            this.SuspendLayout();
-            this.grd.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.grd.MainView = this.grv;
-            this.grd.Name = "grd";
-            this.grd.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] { this.grv });
-            this.grv.GridControl = this.grd;
-            this.grv.Name = "grv";
-            this.scrollPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.scrollPanel.Name = "scrollPanel";
-            this.scrollPanel.Size = new System.Drawing.Size(776, 30);
-            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 14F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(776, 535);
-            this.Controls.Add(this.grd);
-            this.Controls.Add(this.scrollPanel);
-            this.Name = "ST_Stock";
-            this.Controls.SetChildIndex(this.scrollPanel, 0);
-            this.Controls.SetChildIndex(this.grd, 0);
-            ((System.ComponentModel.ISupportInitialize)(this.dxErrorProvider)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grd)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grv)).EndInit();
-            this.ResumeLayout(false);
-            this.PerformLayout();
         }
         #endregion
     }

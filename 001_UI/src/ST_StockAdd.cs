@@ -8,33 +8,26 @@ using DBUtility;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
-using DevExpress.XtraEditors;
-using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Grid;
 
 namespace UI
 {
     /// <summary>
     /// 新商品入库（采购、盘盈）：逐行录入，确定后加入调用方的dtMaster
     /// </summary>
-    public class ST_StockAdd : BaseForm1
+    public class ST_StockAdd : BaseGridForm
     {
-        public GridControl grd;
-        public GridView grv;
-        public XtraScrollableControl scrollPanel;
-
         #region 域值类
         public DataTable dtSelect;
         public DataRow[] rows;
         public StockType stockType = StockType.Other;
         #endregion
 
-        private System.ComponentModel.IContainer components = null;
-
         public ST_StockAdd()
         {
-            InitializeComponent();
+            this.Text = "增加库存";
+            this.WindowState = FormWindowState.Maximized;
+            grv.OptionsView.ShowGroupPanel = false;
             RegisterEvent();
         }
 
@@ -81,14 +74,6 @@ namespace UI
         {
             if (CalculateHelper.ConventToDecimal(baseEditDictionary[field.ToUpper()].EditValue) > 0) return true;
             return Refuse(field, caption + "不能小于等于0");
-        }
-
-        private bool Refuse(string field, string message)
-        {
-            ShowMessageAutoHide(message, 1000);
-            baseEditDictionary[field.ToUpper()].Focus();
-            baseEditDictionary[field.ToUpper()].SelectAll();
-            return false;
         }
 
         private static bool Same(object value, object cell)
@@ -175,53 +160,6 @@ namespace UI
                 if (row != null && e.IsGetData && e.Column.FieldName == "Money".ToUpper())
                     e.Value = Math.Round(CalculateHelper.ConventToDecimal(row["PurchasePrice".ToUpper()]) * CalculateHelper.ConvertToInt(row["Quantity".ToUpper()]), 2);
             };
-        }
-        #endregion
-
-        #region 窗体控件
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            this.grd = new DevExpress.XtraGrid.GridControl();
-            this.grv = new DevExpress.XtraGrid.Views.Grid.GridView();
-            this.scrollPanel = new DevExpress.XtraEditors.XtraScrollableControl();
-            ((System.ComponentModel.ISupportInitialize)(this.dxErrorProvider)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grd)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grv)).BeginInit();
-            this.SuspendLayout();
-            this.grd.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.grd.MainView = this.grv;
-            this.grd.Name = "grd";
-            this.grd.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] { this.grv });
-            this.grv.GridControl = this.grd;
-            this.grv.Name = "grv";
-            this.grv.OptionsView.ShowGroupPanel = false;
-            this.scrollPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.scrollPanel.Name = "scrollPanel";
-            this.scrollPanel.Size = new System.Drawing.Size(984, 90);
-            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 14F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(984, 662);
-            this.Controls.Add(this.grd);
-            this.Controls.Add(this.scrollPanel);
-            this.Name = "ST_StockAdd";
-            this.Text = "增加库存";
-            this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Controls.SetChildIndex(this.scrollPanel, 0);
-            this.Controls.SetChildIndex(this.grd, 0);
-            ((System.ComponentModel.ISupportInitialize)(this.dxErrorProvider)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grd)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grv)).EndInit();
-            this.ResumeLayout(false);
-            this.PerformLayout();
         }
         #endregion
     }
