@@ -1,184 +1,36 @@
-using System;
-using System.Collections.Generic;
 using System.Data;
 using DBUtility;
 using Utility;
 using DevExpress.XtraBars;
-using DevExpress.XtraEditors;
-using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Views.Grid;
 
 namespace UI
 {
     /// <summary>
     /// 店员
     /// </summary>
-    public class BD_User : BaseForm1
+    public class BD_User : BD_Person
     {
-        public GridControl grd;
-        public GridView grv;
-        public XtraScrollableControl scrollPanel;
-
-        #region 构造
-
-        private System.ComponentModel.IContainer components = null;
-
-        public BD_User()
-        {
-            InitializeComponent();
-            masterID = "UserID".ToUpper();
-            RegisterEvent();
-        }
-        #endregion
-
-        #region 初始化
-
         /// <summary>
-        /// 初始化数据
+        /// 新增店员默认非管理员；登录还要求密码6位或6位以上
         /// </summary>
-        private void InitData()
+        public BD_User() : base("UserName", "IsAdmin", "手机不正确或重复，或密码不足6位", DataManager.shardedInstance.GetUser)
         {
-            //查询条件初始化
-            EditorCreateHelper.CreateTextEdit("UserName", "姓名", GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary);
-            EditorCreateHelper.CreateTextEdit("Tel", "手机", GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary);
-            CreateQueryButtonEdit(scrollPanel, null);
+            masterID = "UserID".ToUpper();
+        }
 
-            //数据列初始化：手机、密码、管理员(1是 0否)是登录读取的列
-            GridColumnHelper.CreateColumn(grv, "UserName", "姓名", 100, true);
-            GridColumnHelper.CreateColumn(grv, "Tel", "手机", 120, true);
+        protected override void InitData()
+        {
+            InitBarButtonItem(new BarButtonItem[] { btnNew, btnDelete, btnSave, btnRefresh, btnOpen, btnExport, btnClose });
+            base.InitData();
+            //手机、密码、管理员(1是 0否)是登录读取的列
             GridColumnHelper.CreateColumn(grv, "PassWord", "密码", 100, true);
             EditorCreateHelper.CreateRepositoryItemSpinEdit(GridColumnHelper.CreateColumn(grv, "IsAdmin", "管理员", 60, true));
             EditorCreateHelper.CreateRepositoryItemMemoEdit(GridColumnHelper.CreateColumn(grv, "Remark", "备注", 300, true));
         }
-        #endregion
 
-        #region 重载增存导查
-
-        /// <summary>
-        /// 新增店员，默认非管理员
-        /// </summary>
-        protected override void Action_New()
+        protected override bool ValidateRow(DataRow dr)
         {
-            DataRow dr = dtMaster.NewRow();
-            dr[masterID] = Guid.NewGuid();
-            dr["ShopID".ToUpper()] = DataManager.userModel.ShopID;
-            dr["IsAdmin".ToUpper()] = 0;
-            dtMaster.Rows.Add(dr);
-            btnSave.Enabled = true;
+            return base.ValidateRow(dr) && string.Concat(dr["PassWord".ToUpper()]).Length >= 6;
         }
-
-        /// <summary>
-        /// 导入Excel，店铺为当前店铺
-        /// </summary>
-        protected override void Action_Open()
-        {
-            ImportExcel(new Dictionary<string, object> { { "ShopID", DataManager.userModel.ShopID } });
-        }
-
-        /// <summary>
-        /// 保存：登录要求手机正确且店内唯一，密码6位或6位以上
-        /// </summary>
-        protected override bool Action_Save()
-        {
-            if (!GridHelper.ValidateGridEditor(grid)) return false;
-            foreach (DataRow dr in dtMaster.Select())
-            {
-                string tel = string.Concat(dr["Tel".ToUpper()]);
-                if (!RegexHelper.IsMobilePhone(tel) || dtMaster.Select(string.Format("Tel='{0}'", tel)).Length > 1 || string.Concat(dr["PassWord".ToUpper()]).Length < 6)
-                {
-                    ShowMessageAutoHide(string.Format("{0}：手机不正确或重复，或密码不足6位", dr["UserName".ToUpper()]));
-                    return false;
-                }
-            }
-            return base.Action_Save();
-        }
-
-        /// <summary>
-        /// 获取数据
-        /// </summary>
-        protected override void GetData()
-        {
-            dtMaster = DataManager.shardedInstance.GetUser(string.Concat(baseEditDictionary["UserName".ToUpper()].EditValue), string.Concat(baseEditDictionary["Tel".ToUpper()].EditValue));
-        }
-        #endregion
-
-        #region 事件
-
-        /// <summary>
-        /// 注册事件
-        /// </summary>
-        private void RegisterEvent()
-        {
-            this.Load += (sender, e) =>
-            {
-                InitBarButtonItem(new BarButtonItem[] { btnNew, btnDelete, btnSave, btnRefresh, btnOpen, btnExport, btnClose });
-                btnSave.Enabled = false;
-                InitData();
-                InitGridControl(grd);
-            };
-
-            this.Shown += (sender, e) => Action_Refresh();
-        }
-        #endregion
-
-        #region 窗体控件
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        private void InitializeComponent()
-        {
-            this.grd = new DevExpress.XtraGrid.GridControl();
-            this.grv = new DevExpress.XtraGrid.Views.Grid.GridView();
-            this.scrollPanel = new DevExpress.XtraEditors.XtraScrollableControl();
-            ((System.ComponentModel.ISupportInitialize)(this.dxErrorProvider)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grd)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grv)).BeginInit();
-            this.SuspendLayout();
-            // 
-            // grd
-            // 
-            this.grd.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.grd.MainView = this.grv;
-            this.grd.Name = "grd";
-            this.grd.TabIndex = 101;
-            this.grd.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
-            this.grv});
-            // 
-            // grv
-            // 
-            this.grv.GridControl = this.grd;
-            this.grv.Name = "grv";
-            // 
-            // scrollPanel
-            // 
-            this.scrollPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.scrollPanel.Name = "scrollPanel";
-            this.scrollPanel.Size = new System.Drawing.Size(776, 30);
-            this.scrollPanel.TabIndex = 100;
-            // 
-            // BD_User
-            // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 14F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(776, 535);
-            this.Controls.Add(this.grd);
-            this.Controls.Add(this.scrollPanel);
-            this.Name = "BD_User";
-            this.Controls.SetChildIndex(this.scrollPanel, 0);
-            this.Controls.SetChildIndex(this.grd, 0);
-            ((System.ComponentModel.ISupportInitialize)(this.dxErrorProvider)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grd)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.grv)).EndInit();
-            this.ResumeLayout(false);
-            this.PerformLayout();
-        }
-        #endregion
     }
 }
