@@ -21,21 +21,11 @@ namespace UI
 
         #region 设计器生成的代码
 
-        private System.ComponentModel.Container components = null;
         private DevExpress.XtraReports.UI.DetailBand Detail;
         private DevExpress.XtraReports.UI.TopMarginBand topMarginBand1;
         private DevExpress.XtraReports.UI.BottomMarginBand bottomMarginBand1;
         private DevExpress.XtraReports.UI.XRLabel textName;
         private DevExpress.XtraReports.UI.XRBarCode barCodeWeChat;
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
         private void InitializeComponent()
         {

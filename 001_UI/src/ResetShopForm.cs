@@ -17,8 +17,6 @@ namespace UI
         private DataTable dtShop;
 
         #region 构造
-        private System.ComponentModel.IContainer components = null;
-
         public ResetShopForm()
         {
             InitializeComponent();
@@ -89,15 +87,6 @@ namespace UI
         #endregion
 
         #region 窗体控件
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
         private void InitializeComponent()
         {
