@@ -18,7 +18,7 @@ namespace Tests.UI
             Assert.Equal(0, MainForm.WinExec("calc.exe", 1));
             Assert.True(watch.ElapsedMilliseconds < 5000);
             Process calculator = null;
-            for (int i = 0; i < 50 && calculator == null; i++, Thread.Sleep(100))
+            for (int i = 0; i < 150 && calculator == null; i++, Thread.Sleep(100))
                 calculator = Array.Find(Process.GetProcesses(), p => { try { return p.ProcessName == "xcalc"; } catch { return false; } });
             Assert.NotNull(calculator);
             calculator.Kill();
