@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraSplashScreen and DevExpress.XtraWaitForm (DevExpress WinForms 16.1): wait forms shown as
-// modeless top-most windows over the parent form; calls from other threads are carried out on the thread that made the manager.
+// modeless top-most windows over the parent form; calls from other threads are queued (BeginInvoke) to the thread that made the
+// manager, so a caller never waits on a UI thread that has stopped (program closing) and a closed parent gets no new wait form.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -30,7 +31,8 @@ namespace DevExpress.XtraSplashScreen
         private readonly Form parent;
         private readonly Type waitFormType;
         private readonly Control marshal = new Control();
-        private volatile WaitForm form;
+        private WaitForm form; // touched on the manager's thread only
+        private volatile bool visible; // as the callers asked: set at once, while the form itself follows on the UI thread
 
         public SplashScreenManager(Form parent, Type waitFormType, bool useFadeIn, bool useFadeOut)
         {
@@ -41,18 +43,19 @@ namespace DevExpress.XtraSplashScreen
 
         /// <summary>Milliseconds the wait form stays after CloseWaitForm.</summary>
         public int ClosingDelay { get; set; }
-        public bool IsSplashFormVisible { get { return form != null; } }
+        public bool IsSplashFormVisible { get { return visible; } }
 
         private void OnUiThread(Action action)
         {
-            if (marshal.InvokeRequired) marshal.Invoke(action); else action();
+            if (marshal.InvokeRequired) marshal.BeginInvoke(action); else action();
         }
 
         public void ShowWaitForm()
         {
+            visible = true;
             OnUiThread(() =>
             {
-                if (form != null) return;
+                if (form != null || parent.IsDisposed) return;
                 var f = (WaitForm)Activator.CreateInstance(waitFormType);
                 f.StartPosition = FormStartPosition.Manual;
                 f.Show();
@@ -64,7 +67,7 @@ namespace DevExpress.XtraSplashScreen
         /// <summary>Centres the wait form over the parent, or the screen while the parent is not seen.</summary>
         private void Place(Form f)
         {
-            Rectangle area = parent != null && parent.Visible && parent.Opacity > 0 && parent.Width > 0
+            Rectangle area = parent.Visible && parent.Opacity > 0 && parent.Width > 0
                 ? parent.Bounds : Screen.PrimaryScreen.WorkingArea;
             f.Location = new Point(area.X + (area.Width - f.Width) / 2, area.Y + (area.Height - f.Height) / 2);
             f.BringToFront();
@@ -72,6 +75,7 @@ namespace DevExpress.XtraSplashScreen
 
         public void CloseWaitForm()
         {
+            visible = false;
             OnUiThread(() =>
             {
                 WaitForm f = form;
