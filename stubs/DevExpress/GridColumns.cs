@@ -19,14 +19,14 @@ namespace DevExpress.XtraGrid.Columns
 
     public class GridColumn
     {
-        private static long seq = 1 << 20;
+        private static long seq;
         private string fieldName = "", caption = "";
         private bool visible;
         private int width = 75;
         private RepositoryItem columnEdit;
         private UnboundColumnType unboundType;
         private FixedStyle fixedStyle;
-        /// <summary>Sort key of the visible columns (VisibleIndex order).</summary>
+        /// <summary>Sort key of the visible columns: the order they were made visible in.</summary>
         internal long order;
 
         public GridColumn()
@@ -51,19 +51,6 @@ namespace DevExpress.XtraGrid.Columns
             set { if (visible == value) return; visible = value; if (value) order = ++seq; Changed(); }
         }
 
-        public int VisibleIndex
-        {
-            get { return !visible ? -1 : View == null ? 0 : View.VisibleColumns.IndexOf(this); }
-            set
-            {
-                if (value < 0) { Visible = false; return; }
-                visible = true;
-                order = value;
-                View?.MoveColumn(this, value);
-                Changed();
-            }
-        }
-
         internal void Changed() { View?.LayoutChanged(); }
     }
 
@@ -84,39 +71,10 @@ namespace DevExpress.XtraGrid.Columns
             return c;
         }
 
-        public GridColumn AddField(string fieldName)
-        {
-            GridColumn c = Add();
-            c.FieldName = fieldName;
-            return c;
-        }
-
-        public GridColumn AddVisible(string fieldName, string caption)
-        {
-            GridColumn c = AddField(fieldName);
-            c.Caption = caption;
-            c.Visible = true;
-            return c;
-        }
-
         protected override void InsertItem(int index, GridColumn item)
         {
             item.View = view;
             base.InsertItem(index, item);
-            view.LayoutChanged();
-        }
-
-        protected override void RemoveItem(int index)
-        {
-            this[index].View = null;
-            base.RemoveItem(index);
-            view.LayoutChanged();
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (GridColumn c in this) c.View = null;
-            base.ClearItems();
             view.LayoutChanged();
         }
     }

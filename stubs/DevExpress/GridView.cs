@@ -27,27 +27,15 @@ namespace DevExpress.XtraGrid.Views.Base
         void ISupportInitialize.EndInit() { }
     }
 
-    public class FocusedRowChangedEventArgs : EventArgs
-    {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
-        public int PrevFocusedRowHandle { get; private set; }
-        public int FocusedRowHandle { get; private set; }
-    }
+    public class FocusedRowChangedEventArgs : EventArgs { }
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
-    public class CellValueChangedEventArgs : EventArgs
-    {
-        public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
-        public int RowHandle { get; private set; }
-        public GridColumn Column { get; private set; }
-        public object Value { get; private set; }
-    }
+    public class CellValueChangedEventArgs : EventArgs { }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 
     public class RowCellCustomDrawEventArgs : EventArgs
     {
-        public RowCellCustomDrawEventArgs(int rowHandle, GridColumn column, object cellValue) { RowHandle = rowHandle; Column = column; CellValue = cellValue; Appearance = new AppearanceObject(); }
-        public int RowHandle { get; private set; }
+        public RowCellCustomDrawEventArgs(GridColumn column, object cellValue) { Column = column; CellValue = cellValue; Appearance = new AppearanceObject(); }
         public GridColumn Column { get; private set; }
         public object CellValue { get; private set; }
         public AppearanceObject Appearance { get; private set; }
@@ -56,13 +44,12 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class CustomColumnDataEventArgs : EventArgs
     {
-        public CustomColumnDataEventArgs(GridColumn column, int listSourceRowIndex, object row, bool isGetData) { Column = column; ListSourceRowIndex = listSourceRowIndex; Row = row; IsGetData = isGetData; }
+        public CustomColumnDataEventArgs(GridColumn column, object row) { Column = column; Row = row; }
         public GridColumn Column { get; private set; }
-        public int ListSourceRowIndex { get; private set; }
         /// <summary>The DataRowView of the row.</summary>
         public object Row { get; private set; }
-        public bool IsGetData { get; private set; }
-        public bool IsSetData { get { return !IsGetData; } }
+        /// <summary>Always true: unbound cells are only read here (they are worked out, not edited).</summary>
+        public bool IsGetData { get { return true; } }
         public object Value { get; set; }
     }
     public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
@@ -171,7 +158,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public object GetRowCellValue(int rowHandle, string fieldName) { GridColumn c = Columns[fieldName]; return c == null ? RowView(rowHandle)?[fieldName] : GetRowCellValue(rowHandle, c); }
-        public object GetRowCellValue(int rowHandle, GridColumn column) { return Value(RowView(rowHandle), rowHandle, column); }
+        public object GetRowCellValue(int rowHandle, GridColumn column) { return Value(RowView(rowHandle), column); }
 
         /// <summary>Puts the open cell editor's value into the row and ends the row's edit.</summary>
         public bool PostEditor()
@@ -196,11 +183,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private DataRowView RowView(int handle) { return Data != null && handle >= 0 && handle < Data.Count ? Data[handle] : null; }
 
-        private object Value(DataRowView row, int handle, GridColumn c)
+        private object Value(DataRowView row, GridColumn c)
         {
             if (c == null || row == null) return null;
             if (c.UnboundType == UnboundColumnType.Bound) return row.Row.Table.Columns.Contains(c.FieldName) ? row[c.FieldName] : null;
-            CustomColumnDataEventArgs e = new CustomColumnDataEventArgs(c, handle, row, true);
+            CustomColumnDataEventArgs e = new CustomColumnDataEventArgs(c, row);
             CustomUnboundColumnData?.Invoke(this, e);
             return e.Value;
         }
@@ -211,7 +198,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             decimal sum = 0;
             for (int i = 0; i < Data.Count; i++)
             {
-                object v = Value(Data[i], i, c);
+                object v = Value(Data[i], c);
                 if (v != null && !(v is DBNull)) sum += Convert.ToDecimal(v);
             }
             return sum;
@@ -219,14 +206,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal string CaptionOf(GridColumn c) { return string.IsNullOrEmpty(c.Caption) ? c.FieldName : c.Caption; }
         internal static bool IsButton(GridColumn c) { return c.ColumnEdit != null && c.ColumnEdit.GetType() == typeof(RepositoryItemButtonEdit); }
-
-        internal void MoveColumn(GridColumn column, int index)
-        {
-            List<GridColumn> list = VisibleColumns;
-            list.Remove(column);
-            list.Insert(Math.Min(index, list.Count), column);
-            for (int i = 0; i < list.Count; i++) list[i].order = i;
-        }
 
         internal void Attach(GridControl grid)
         {
@@ -246,9 +225,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 int now = FocusedRowHandle;
                 if (!Shown || now == lastFocused) return;
-                int prev = lastFocused;
                 lastFocused = now;
-                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prev, now));
+                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs());
             };
             d.SelectionChanged += (s, e) => { if (Shown) SelectionChanged?.Invoke(this, new SelectionChangedEventArgs()); };
             d.CellDoubleClick += (s, e) => { if (Shown && e.RowIndex >= 0 && !IsButton((GridColumn)d.Columns[e.ColumnIndex].Tag)) RaiseDoubleClick(); }; // a button cell takes its own clicks
@@ -264,7 +242,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             DataGridViewCell cell = Dgv?.CurrentCell;
             if (!Shown || sender != Dgv.EditingControl || cell == null || ((Control)sender).Text == Convert.ToString(cell.FormattedValue)) return;
             Dgv.NotifyCurrentCellDirty(true);
-            CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(cell.RowIndex, (GridColumn)cell.OwningColumn.Tag, ((Control)sender).Text));
+            CellValueChanging?.Invoke(this, new CellValueChangedEventArgs());
         }
 
         private bool Shown { get { return shownBy != null && shownBy.MainView == this; } }
@@ -274,7 +252,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             DataView data = Data;
             if (data != null && Columns.Count == 0)
-                foreach (DataColumn dc in data.Table.Columns) Columns.AddVisible(dc.ColumnName, dc.Caption);
+                foreach (DataColumn dc in data.Table.Columns) Columns.Add(new GridColumn { FieldName = dc.ColumnName, Caption = dc.Caption, Visible = true });
             if (data != null)
             {
                 data.RowFilter = activeFilterString;
@@ -342,12 +320,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             object value = e.Value;
             if (c.UnboundType != UnboundColumnType.Bound)
             {
-                value = Value(RowView(e.RowIndex), e.RowIndex, c);
+                value = Value(RowView(e.RowIndex), c);
                 e.Value = Convert.ToString(value);
                 e.FormattingApplied = true;
             }
             if (CustomDrawCell == null) return;
-            RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(e.RowIndex, c, value);
+            RowCellCustomDrawEventArgs args = new RowCellCustomDrawEventArgs(c, value);
             CustomDrawCell(this, args);
             if (!args.Appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = e.CellStyle.SelectionForeColor = args.Appearance.ForeColor;
             if (!args.Appearance.BackColor.IsEmpty) e.CellStyle.BackColor = args.Appearance.BackColor;
