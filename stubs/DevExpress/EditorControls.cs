@@ -11,22 +11,11 @@ namespace DevExpress.XtraEditors.Controls
     public enum BorderStyles { Default, NoBorder }
     public enum CameraMenuItemVisibility { Auto }
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
-    public enum PictureSizeMode { Clip, Stretch, Zoom }
+    public enum PictureSizeMode { Clip, Zoom }
 
-    public class ChangingEventArgs : CancelEventArgs
-    {
-        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-        public object OldValue { get; private set; }
-        public object NewValue { get; set; }
-    }
+    /// <summary>Raised before an editor takes a new value (no caller cancels or reads it).</summary>
+    public class ChangingEventArgs : CancelEventArgs { }
     public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
-
-    public class ButtonPressedEventArgs : EventArgs
-    {
-        public ButtonPressedEventArgs(EditorButton button) { Button = button; }
-        public EditorButton Button { get; private set; }
-    }
-    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
 
     public class EditorButton
     {
@@ -81,22 +70,14 @@ namespace DevExpress.XtraEditors.Controls
         protected void OnChanged() { Changed?.Invoke(this, EventArgs.Empty); }
         public void AddRange(IEnumerable<T> items) { foreach (var i in items) Add(i); }
         protected override void InsertItem(int index, T item) { base.InsertItem(index, item); OnChanged(); }
-        protected override void RemoveItem(int index) { base.RemoveItem(index); OnChanged(); }
-        protected override void SetItem(int index, T item) { base.SetItem(index, item); OnChanged(); }
-        protected override void ClearItems() { base.ClearItems(); OnChanged(); }
     }
 
     public class EditorButtonCollection : NotifyingCollection<EditorButton>
     {
-        private void Relay(object s, EventArgs e) { OnChanged(); }
-        protected override void InsertItem(int index, EditorButton item) { item.Changed += Relay; base.InsertItem(index, item); }
-        protected override void RemoveItem(int index) { this[index].Changed -= Relay; base.RemoveItem(index); }
+        protected override void InsertItem(int index, EditorButton item) { item.Changed += (s, e) => OnChanged(); base.InsertItem(index, item); }
     }
 
-    public class ComboBoxItemCollection : NotifyingCollection<object>
-    {
-        public new int Add(object item) { base.Add(item); return Count - 1; }
-    }
+    public class ComboBoxItemCollection : NotifyingCollection<object> { }
 
     public class RadioGroupItem
     {

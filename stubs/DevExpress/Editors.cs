@@ -116,22 +116,19 @@ namespace DevExpress.XtraEditors
         protected virtual string DisplayText { get { return editor.Text; } }
         protected virtual object ConvertValue(object value) { return value; }
 
-        /// <summary>Called when the value changes in code or by the user; a cancelled EditValueChanging keeps the old value.</summary>
-        protected bool SetValue(object value, bool byUser)
+        /// <summary>Called when the value changes in code or by the user.</summary>
+        private void SetValue(object value, bool byUser)
         {
             if (Equals(value, editValue) || (value is string s && s.Length == 0 && editValue == null && byUser))
             {
                 if (!byUser) ShowValue();
-                return true;
+                return;
             }
-            var e = new ChangingEventArgs(editValue, value);
             if (!byUser) Display(value); // as when typed: the editor shows the new value while it is asked
-            EditValueChanging?.Invoke(this, e);
-            if (e.Cancel) { ShowValue(); return false; }
-            editValue = e.NewValue;
+            EditValueChanging?.Invoke(this, new ChangingEventArgs());
+            editValue = value;
             ShowValue();
             EditValueChanged?.Invoke(this, EventArgs.Empty);
-            return true;
         }
 
         /// <summary>Takes a value the user entered in the inner control.</summary>
@@ -214,7 +211,6 @@ namespace DevExpress.XtraEditors
                 t.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;
             }
             var list = Properties.Buttons;
-            while (buttons.Count > list.Count) { var b = buttons[buttons.Count - 1]; buttons.Remove(b); Controls.Remove(b); b.Dispose(); }
             while (buttons.Count < list.Count)
             {
                 int index = buttons.Count;
@@ -224,7 +220,7 @@ namespace DevExpress.XtraEditors
                 {
                     var eb = Properties.Buttons[index];
                     eb.RaiseClick();
-                    Properties.RaiseButtonClick(this, eb);
+                    Properties.RaiseButtonClick(this);
                 };
                 buttons.Add(b);
                 Controls.Add(b);
@@ -370,9 +366,7 @@ namespace DevExpress.XtraEditors
         protected override void ApplyProperties()
         {
             base.ApplyProperties();
-            var m = Properties.SizeMode;
-            ((PictureBox)editor).SizeMode = m == PictureSizeMode.Clip ? PictureBoxSizeMode.Normal
-                : m == PictureSizeMode.Zoom ? PictureBoxSizeMode.Zoom : PictureBoxSizeMode.StretchImage;
+            ((PictureBox)editor).SizeMode = Properties.SizeMode == PictureSizeMode.Zoom ? PictureBoxSizeMode.Zoom : PictureBoxSizeMode.Normal;
         }
         protected override void Show(object value) { ((PictureBox)editor).Image = value as Image; }
     }
@@ -417,7 +411,6 @@ namespace DevExpress.XtraEditors.DXErrorProvider
     {
         private readonly ErrorProvider provider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
         private readonly List<Control> controls = new List<Control>();
-        public DXErrorProvider() { }
         public DXErrorProvider(IContainer container) { container?.Add(this); }
         public ContainerControl ContainerControl { get { return provider.ContainerControl; } set { provider.ContainerControl = value; } }
         public void SetError(Control control, string errorText)

@@ -337,7 +337,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             GridColumn c = (GridColumn)dc.Tag;
             if (!IsButton(c) || !OptionsBehavior.Editable || !c.OptionsColumn.AllowEdit) return;
             RepositoryItemButtonEdit be = (RepositoryItemButtonEdit)c.ColumnEdit;
-            Dgv.BeginInvoke((Action)(() => be.RaiseButtonClick(this, be.Buttons.Count > 0 ? be.Buttons[0] : null)));
+            Dgv.BeginInvoke((Action)(() => be.RaiseButtonClick(this)));
         }
 
         internal void PaintFooter(Graphics g)

@@ -40,8 +40,8 @@ namespace DevExpress.XtraEditors.Repository
         }
         public EditorButtonCollection Buttons { get; private set; }
         public TextEditStyles TextEditStyle { get { return textEditStyle; } set { textEditStyle = value; OnChanged(); } }
-        public event ButtonPressedEventHandler ButtonClick;
-        protected internal void RaiseButtonClick(object sender, EditorButton button) { ButtonClick?.Invoke(sender, new ButtonPressedEventArgs(button)); }
+        public event EventHandler ButtonClick;
+        protected internal void RaiseButtonClick(object sender) { ButtonClick?.Invoke(sender, EventArgs.Empty); }
     }
 
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit
