@@ -11,7 +11,7 @@ using DevExpress.XtraBars.Ribbon;
 namespace DevExpress.XtraBars
 {
     public enum BarItemVisibility { Always, Never }
-    public enum BarDockStyle { Top, Bottom }
+    public enum BarDockStyle { Top }
 
     public class ItemClickEventArgs : EventArgs
     {
@@ -94,19 +94,16 @@ namespace DevExpress.XtraBars
     public class Bar : Component
     {
         internal readonly ToolStrip Strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = System.Windows.Forms.DockStyle.Top };
-        public Bar()
+        public Bar(BarManager manager, string name)
         {
             ItemLinks = new BarItemLinkCollection();
             ItemLinks.Changed += (s, e) => Strip.Items.Add(ItemLinks[ItemLinks.Count - 1].CreateLink(false));
+            manager.Attach(this);
         }
-        public Bar(BarManager manager, string name) : this() { manager?.Attach(this); }
         public BarItemLinkCollection ItemLinks { get; private set; }
         public bool Visible { get { return Strip.Visible; } set { Strip.Visible = value; } }
-        public BarDockStyle DockStyle
-        {
-            get { return Strip.Dock == System.Windows.Forms.DockStyle.Bottom ? BarDockStyle.Bottom : BarDockStyle.Top; }
-            set { Strip.Dock = value == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom : System.Windows.Forms.DockStyle.Top; }
-        }
+        /// <summary>Top, the only place a bar is put (its strip is docked at the top).</summary>
+        public BarDockStyle DockStyle { get; set; }
         protected override void Dispose(bool disposing) { if (disposing) Strip.Dispose(); base.Dispose(disposing); }
     }
 
@@ -115,8 +112,7 @@ namespace DevExpress.XtraBars
     {
         private Control form;
         private readonly List<Bar> bars = new List<Bar>();
-        public BarManager() { Items = new BarItems(this); }
-        public BarManager(IContainer container) : this() { container?.Add(this); }
+        public BarManager(IContainer container) { Items = new BarItems(this); container?.Add(this); }
         public BarItems Items { get; private set; }
         public event ItemClickEventHandler ItemClick;
         internal void RaiseItemClick(ItemClickEventArgs e) { ItemClick?.Invoke(this, e); }
@@ -192,9 +188,9 @@ namespace DevExpress.XtraBars.Helpers
         public static void InitSkinGallery(SkinRibbonGalleryBarItem item, bool useDefaultCustomization)
         {
             var group = new GalleryItemGroup { Caption = "Skins" };
-            foreach (string name in SkinManager.SkinNames)
+            foreach (Skin s in SkinManager.Skins)
             {
-                Skin s = SkinManager.Find(name);
+                string name = s.Name;
                 var bmp = new Bitmap(16, 16);
                 using (var g = Graphics.FromImage(bmp))
                 {

@@ -2,9 +2,9 @@
 namespace DevExpress.Data
 {
     /// <summary>Bound: the value is the data field; otherwise the view asks CustomUnboundColumnData (pivot: the field's values read as this type).</summary>
-    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
+    public enum UnboundColumnType { Bound, Decimal, Object }
 
-    public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
+    public enum SummaryItemType { None, Sum }
 
     public class SelectionChangedEventArgs : System.EventArgs { }
 

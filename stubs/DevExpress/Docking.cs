@@ -15,8 +15,7 @@ namespace DevExpress.XtraBars.Docking2010
     {
         private Form mdiParent;
         private BaseView view;
-        public DocumentManager() { ViewCollection = new List<BaseView>(); }
-        public DocumentManager(IContainer container) : this() { container?.Add(this); }
+        public DocumentManager(IContainer container) { ViewCollection = new List<BaseView>(); container?.Add(this); }
         public object MenuManager { get; set; }
         public List<BaseView> ViewCollection { get; private set; }
         public Form MdiParent { get { return mdiParent; } set { mdiParent = value; Attach(); } }
@@ -94,7 +93,6 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         private readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
         private readonly List<BaseDocument> documents = new List<BaseDocument>();
 
-        public TabbedView() : this(null) { }
         public TabbedView(IContainer container)
         {
             container?.Add(this);

@@ -120,7 +120,7 @@ namespace DevExpress.XtraGrid
     /// <summary>A column's footer summary; SummaryValue is worked out over the rows the view shows.</summary>
     public class GridColumnSummaryItem
     {
-        private SummaryItemType summaryType = SummaryItemType.None;
+        private SummaryItemType summaryType;
         internal GridColumn column;
         public SummaryItemType SummaryType { get { return summaryType; } set { summaryType = value; column?.Changed(); } }
         public object SummaryValue { get { return column?.View?.Summary(column); } }

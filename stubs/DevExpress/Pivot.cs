@@ -13,7 +13,7 @@ using DevExpress.XtraGrid;
 
 namespace DevExpress.XtraPivotGrid
 {
-    public enum PivotArea { RowArea, ColumnArea, FilterArea, DataArea }
+    public enum PivotArea { RowArea, ColumnArea, DataArea }
 
     public class PivotGridField
     {

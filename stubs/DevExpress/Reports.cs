@@ -23,8 +23,7 @@ namespace DevExpress.Utils
 
 namespace DevExpress.XtraPrinting
 {
-    [Flags]
-    public enum BorderSide { None = 0, Left = 1, Top = 2, Right = 4, Bottom = 8, All = 15 }
+    public enum BorderSide { None, All = 15 }
 
     public enum TextAlignment { TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight }
 
@@ -41,7 +40,7 @@ namespace DevExpress.XtraPrinting
 
 namespace DevExpress.XtraPrinting.BarCode
 {
-    public enum QRCodeCompactionMode { AlphaNumeric, Numeric, Byte }
+    public enum QRCodeCompactionMode { AlphaNumeric, Byte }
 
     public abstract class BarCodeGeneratorBase { }
 
@@ -88,8 +87,9 @@ namespace DevExpress.XtraReports.UI
 
     public class XRLabel : XRControl
     {
+        /// <summary>No border is drawn: the labels that set Borders give them BorderWidth 0, the others no Borders.</summary>
         public BorderSide Borders { get; set; }
-        public float BorderWidth { get; set; } = 1;
+        public float BorderWidth { get; set; }
         public TextAlignment TextAlignment { get; set; }
 
         internal override void Draw(Graphics g, RectangleF bounds, Font font, float scale)
@@ -204,15 +204,6 @@ namespace DevExpress.XtraReports.UI
                         Font f = c.Font ?? Font;
                         using (Font font = new Font(f.FontFamily, f.SizeInPoints * PixelsPerInch / 72, f.Style, GraphicsUnit.Pixel))
                             c.Draw(g, bounds, font, scale);
-                        XRLabel label = c as XRLabel;
-                        if (label != null && label.BorderWidth > 0)
-                            using (Pen pen = new Pen(Color.Black, label.BorderWidth * scale))
-                            {
-                                if ((label.Borders & BorderSide.Left) != 0) g.DrawLine(pen, outer.Left, outer.Top, outer.Left, outer.Bottom);
-                                if ((label.Borders & BorderSide.Top) != 0) g.DrawLine(pen, outer.Left, outer.Top, outer.Right, outer.Top);
-                                if ((label.Borders & BorderSide.Right) != 0) g.DrawLine(pen, outer.Right, outer.Top, outer.Right, outer.Bottom);
-                                if ((label.Borders & BorderSide.Bottom) != 0) g.DrawLine(pen, outer.Left, outer.Bottom, outer.Right, outer.Bottom);
-                            }
                     }
                 }
             }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DevExpress.Skins
@@ -27,7 +28,6 @@ namespace DevExpress.Skins
         };
         /// <summary>Forms take the skin's colours anyway (there are no skinned title bars to switch on).</summary>
         public static void EnableFormSkins() { }
-        public static IEnumerable<string> SkinNames { get { foreach (var s in Skins) yield return s.Name; } }
         internal static Skin Find(string name) { return Skins.Find(s => s.Name == name); }
         internal static void Register(Skin skin) { if (Find(skin.Name) == null) Skins.Add(skin); }
     }
@@ -64,7 +64,7 @@ namespace DevExpress.LookAndFeel
         {
             if (SkinManager.Find(name) == null) return;
             skinName = name;
-            foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 if (f.InvokeRequired) f.BeginInvoke((Action)(() => Apply(f))); else Apply(f);
         }
 
@@ -93,10 +93,5 @@ namespace DevExpress.LookAndFeel
         {
             using (var b = new SolidBrush(back)) e.Graphics.FillRectangle(b, e.AffectedBounds);
         }
-    }
-
-    static class FormListExtensions
-    {
-        public static IEnumerable<Form> Cast(this FormCollection forms) { foreach (Form f in forms) yield return f; }
     }
 }
