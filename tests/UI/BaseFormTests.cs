@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using DBUtility;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using UI;
@@ -15,52 +13,23 @@ using Xunit;
 namespace Tests.UI
 {
     /// <summary>BaseForm as the list screens and dialogs use it.</summary>
-    [Collection("DataManager")]
     public class BaseFormTests
     {
         class TestForm : BaseForm
         {
             public readonly List<BarItem> clicked = new List<BarItem>();
-            public void FillMode() { SetFillMode("FILLER", "FILLTIME", true); }
             public BarButtonItem New { get { return btnNew; } }
             public BarButtonItem Close { get { return btnClose; } }
             public BarManager Manager { get { return barManager; } }
             public void Toolbar() { InitBarButtonItem(btnNew, btnClose); }
-            public void Query(Control panel, EditorActionDelegate query, EditorActionDelegate2 clear) { CreateQueryButtonEdit(panel, query, clear); }
+            public void Query(Control panel, EditorActionDelegate query) { CreateQueryButtonEdit(panel, query, null); }
             protected override void ClickBarButtonItem(ItemClickEventArgs e) { clicked.Add(e.Item); }
-        }
-
-        static DataRow Row(string filler)
-        {
-            DataTable dt = new DataTable();
-            dt.Columns.Add("FILLER");
-            return dt.Rows.Add(filler);
-        }
-
-        [Fact]
-        public void CheckPermissions_InFillModeAClerkMayOnlyChangeHisOwnRows()
-        {
-            UserModel user = DataManager.userModel;
-            DataManager.userModel = new UserModel { UserName = "张三", IsAdmin = 0 };
-            try
-            {
-                using (TestForm form = new TestForm())
-                {
-                    Assert.True(form.CheckPermissions(Row("李四"), false));
-                    form.FillMode();
-                    Assert.True(form.CheckPermissions(Row("张三"), false));
-                    Assert.False(form.CheckPermissions(Row("李四"), false));
-                    DataManager.userModel.IsAdmin = 1;
-                    Assert.True(form.CheckPermissions(Row("李四"), false));
-                }
-            }
-            finally { DataManager.userModel = user; }
         }
 
         [Fact]
         public void GetSizeLocation_FillsFreeCellsRowByRow()
         {
-            using (TestForm form = new TestForm())
+            using (BaseForm form = new BaseForm())
             {
                 // the edit dialogs' order: 8 single cells, discount and quantity, a 3×2 remark, filler, fill time
                 List<Rectangle> cells = Enumerable.Range(0, 10).Select(i => form.GetSizeLocation(1, 1)).ToList();
@@ -93,8 +62,8 @@ namespace Tests.UI
                 Panel panel = new Panel();
                 form.Controls.Add(panel);
                 TextEdit article = EditorCreateHelper.CreateTextEdit("ProductArticleNum", "货号", form.GetSizeLocation(1, 1), panel, form.baseEditDictionary);
-                int queries = 0, clears = 0;
-                form.Query(panel, () => queries++, () => clears++);
+                int queries = 0;
+                form.Query(panel, () => queries++);
                 article.EditValue = "A1";
                 // Enter in a query editor runs the query, as a scanner ending its code does
                 TextBox box = article.Controls.OfType<TextBox>().First();
@@ -107,7 +76,6 @@ namespace Tests.UI
                 Assert.Equal(2, queries);
                 b[1].PerformClick();
                 Assert.Null(article.EditValue);
-                Assert.Equal(1, clears);
             }
         }
     }

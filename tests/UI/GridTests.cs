@@ -1,9 +1,7 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DBUtility;
 using DevExpress.XtraBars;
@@ -12,11 +10,12 @@ using MiniExcelLibs;
 using UI;
 using Utility;
 using Xunit;
+using static Tests.UI.Fixture;
 
 namespace Tests.UI
 {
     /// <summary>
-    /// The list screens' grids and the day report's pivot, on purchases, sales and brands of a shop of its own,
+    /// The list screens' grids, on purchases, sales and brands of a shop of its own,
     /// seen by a clerk (张三) who is no admin.
     /// </summary>
     [Collection("DataManager")]
@@ -27,8 +26,7 @@ namespace Tests.UI
 
         static GridTests()
         {
-            SqlServerHelper.defaultConnectionString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
-            DataManager.userModel = new UserModel { ShopID = shopID, UserName = "张三", IsAdmin = 0 };
+            Connect();
             DataTable purchase = SqlServerHelper.GetDataTable("select * from ST_Purchase where 1=2", "ST_Purchase");
             Add(purchase, "张三", day, "A1", 3, 100m, 1m, 150m);
             Add(purchase, "李四", day.AddHours(1), "B2", 2, 80.5m, 0.9m, 120m);
@@ -58,24 +56,19 @@ namespace Tests.UI
             dt.Rows.Add(row);
         }
 
-        /// <summary>Opens the screen as the menu does and queries the test days.</summary>
-        static T Open<T>(bool query = true) where T : BaseForm1, new()
+        public GridTests()
         {
-            DataManager.userModel = new UserModel { ShopID = shopID, UserName = "张三", IsAdmin = 0 };
-            T form = new T();
-            form.Show();
-            Application.DoEvents();
-            if (!query) return form;
-            form.baseEditDictionary["STARTDATE"].EditValue = day;
-            form.baseEditDictionary["ENDDATE"].EditValue = day.AddDays(1);
-            typeof(BaseForm1).GetMethod("Action_Refresh", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
-            Application.DoEvents();
-            return form;
+            SignIn(shopID, "张三", 0);
+        }
+
+        static T Open<T>() where T : BaseForm1, new()
+        {
+            return Fixture.Open<T>("STARTDATE", day, "ENDDATE", day.AddDays(1));
         }
 
         static bool Enabled(BaseForm form, string button)
         {
-            return ((BarButtonItem)typeof(BaseForm).GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Enabled;
+            return Get<BarButtonItem>(form, button).Enabled;
         }
 
         static DataGridView Shown(Control grid)
@@ -125,13 +118,16 @@ namespace Tests.UI
                 Assert.Equal(new[] { "张三 A1", "李四 A1", "李四 B2" }, form.GetSelectedRows(form.grv, false).Select(r => r["FILLER"] + " " + r["PRODUCTARTICLENUM"]));
                 // with the permission check only the clerk's own row stays
                 Assert.Equal("张三 A1", string.Join(";", form.GetSelectedRows(form.grv, true).Select(r => r["FILLER"] + " " + r["PRODUCTARTICLENUM"])));
+                // an admin may change every row
+                DataManager.userModel.IsAdmin = 1;
+                Assert.Equal(3, form.GetSelectedRows(form.grv, true).Length);
             }
         }
 
         [Fact]
         public void EditingACell_EnablesSaveAndChangesTheRow()
         {
-            using (BD_ProductBrand form = Open<BD_ProductBrand>(false))
+            using (BD_ProductBrand form = Fixture.Open<BD_ProductBrand>())
             {
                 DataGridView dgv = Shown(form.grd);
                 Assert.False(Enabled(form, "btnSave"));
@@ -143,27 +139,6 @@ namespace Tests.UI
                 DataRow row = form.dtMaster.Rows[0];
                 Assert.Equal(DataRowState.Modified, row.RowState);
                 Assert.Equal("安踏", row["PRODUCTBRAND"]);
-            }
-        }
-
-        [Fact]
-        public void DayReport_PivotsDaysAgainstClerksWithSums()
-        {
-            using (AC_SellReprot form = Open<AC_SellReprot>())
-            {
-                Control pivot = (Control)typeof(AC_SellReprot).GetField("grd", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                DataTable shown = (DataTable)Shown(pivot).DataSource;
-                Func<string, string, string> cell = (rowLabel, clerk) =>
-                {
-                    DataRow r = shown.Rows.Cast<DataRow>().Single(x => (string)x[0] == rowLabel);
-                    return string.Join(" ", new[] { "销售数量", "销售额(元)", "利润(元)" }.Select(d => string.Format("{0:0.##}", r[clerk + " | " + d])));
-                };
-                Assert.Equal(new[] { "2023-05-10", "2023-05-11", "总计" }, shown.Rows.Cast<DataRow>().Select(r => (string)r[0]));
-                Assert.Equal("3 240 100", cell("2023-05-10", "张三"));
-                Assert.Equal("  ", cell("2023-05-11", "张三"));
-                Assert.Equal("3 270 90", cell("2023-05-10", "李四"));
-                Assert.Equal("4 320 120", cell("总计", "李四"));
-                Assert.Equal("7 560 220", cell("总计", "总计"));
             }
         }
     }

@@ -1,16 +1,14 @@
 using System;
-using System.Configuration;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DBUtility;
 using UI;
 using Utility;
 using Xunit;
 using ZedGraph;
+using static Tests.UI.Fixture;
 
 namespace Tests.UI
 {
@@ -24,7 +22,7 @@ namespace Tests.UI
 
         static ReportTests()
         {
-            SqlServerHelper.defaultConnectionString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
+            Connect();
             DataTable sell = SqlServerHelper.GetDataTable("select * from ST_Sell where 1=2", "ST_Sell");
             AddSell(sell, "张三", "2023-03-10 09:00:00", "李宁", "跑鞋", "A1", 2, 100m, 1m, 60m);
             AddSell(sell, "张三", "2023-04-11 11:00:00", "安踏", "T恤", "B2", 3, 50m, 0.8m, 20m);
@@ -39,8 +37,7 @@ namespace Tests.UI
 
         public ReportTests()
         {
-            SqlServerHelper.defaultConnectionString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
-            DataManager.userModel = new UserModel { ShopID = shopID, UserName = "张三", IsAdmin = 1 };
+            SignIn(shopID);
         }
 
         static DataRow Product(DataTable dt, string brand, string name, string article)
@@ -74,22 +71,9 @@ namespace Tests.UI
             Product(dt, brand, name, article)["QUANTITY"] = quantity;
         }
 
-        /// <summary>Opens the screen as the menu does, sets its query editors and queries.</summary>
-        static T Query<T>(params object[] editValues) where T : BaseForm1, new()
-        {
-            T form = new T();
-            form.Show();
-            Application.DoEvents();
-            for (int i = 0; i < editValues.Length; i += 2)
-                form.baseEditDictionary[(string)editValues[i]].EditValue = editValues[i + 1];
-            typeof(BaseForm1).GetMethod("Action_Refresh", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
-            return form;
-        }
-
         static GraphPane Chart(Form form)
         {
-            Control chart = (Control)form.GetType().GetField("chartControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-            return ((ZedGraphControl)chart.Controls[0]).GraphPane;
+            return ((ZedGraphControl)Get<Control>(form, "chartControl1").Controls[0]).GraphPane;
         }
 
         static string Row(DataTable dt, string filler, string time)
@@ -102,7 +86,7 @@ namespace Tests.UI
         public void PrintedCard_QrCodeHoldsTheRowText()
         {
             DataTable dt = SqlServerHelper.GetDataTable("select * from ST_Purchase where 1=2", "ST_Purchase");
-            DataRow row = Product(dt, "李宁", "跑鞋", "A-1");
+            DataRow row = Product(dt, "李宁,Pro", "跑鞋", "A-1");
             row["SELLPRICE"] = 299m;
             row["DISCOUNT"] = 0.8m;
             string printer = "test-" + Guid.NewGuid().ToString("N");
@@ -113,30 +97,39 @@ namespace Tests.UI
             }
             string[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "printed", printer), "*.png");
             Assert.Equal(2, files.Length);
-            Process zbar = Process.Start(new ProcessStartInfo("zbarimg", "-q --raw \"" + files[0] + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            string[] parts = zbar.StandardOutput.ReadToEnd().Trim().Split(',');
-            zbar.WaitForExit();
-            Assert.Equal(new[] { "李宁", "A-1", "红", "L", "B1" }, parts.Select(EncodingHelper.UTF8ToString).ToArray());
+            // the brand's comma is encoded: ST_StockDel splits the scanned text at commas
+            string[] parts = Scan(files[0]).Split(',');
+            Assert.Equal(new[] { "李宁,Pro", "A-1", "红", "L", "B1" }, parts.Select(EncodingHelper.UTF8ToString).ToArray());
         }
 
         [Fact]
         public void SellReports_SumPerDayMonthAndYear()
         {
-            using (var day = Query<AC_SellReprot>("STARTDATE", new DateTime(2023, 3, 10), "ENDDATE", new DateTime(2023, 3, 11)))
+            // the day report pivots days against clerks, with totals
+            using (var day = Open<AC_SellReprot>("STARTDATE", new DateTime(2023, 3, 10), "ENDDATE", new DateTime(2023, 3, 11)))
             {
                 Assert.Equal(2, day.dtMaster.Rows.Count);
-                Assert.Equal("2 200.00 80.00", Row(day.dtMaster, "张三", "2023-03-10"));
-                Assert.Equal("6 300.00 140.00", Row(day.dtMaster, "李四", "2023-03-11"));
+                DataTable shown = (DataTable)Get<Control>(day, "grd").Controls.OfType<DataGridView>().Single().DataSource;
+                Func<string, string, string> cell = (rowLabel, clerk) =>
+                {
+                    DataRow r = shown.Rows.Cast<DataRow>().Single(x => (string)x[0] == rowLabel);
+                    return string.Join(" ", new[] { "销售数量", "销售额(元)", "利润(元)" }.Select(d => string.Format("{0:0.##}", r[clerk + " | " + d])));
+                };
+                Assert.Equal(new[] { "2023-03-10", "2023-03-11", "总计" }, shown.Rows.Cast<DataRow>().Select(r => (string)r[0]));
+                Assert.Equal("2 200 80", cell("2023-03-10", "张三"));
+                Assert.Equal("  ", cell("2023-03-11", "张三"));
+                Assert.Equal("6 300 140", cell("2023-03-11", "李四"));
+                Assert.Equal("8 500 220", cell("总计", "总计"));
             }
             // a range inside two months widens to both whole months
-            using (var month = Query<AC_SellMonth>("STARTDATE", new DateTime(2023, 3, 15), "ENDDATE", new DateTime(2023, 4, 1)))
+            using (var month = Open<AC_SellMonth>("STARTDATE", new DateTime(2023, 3, 15), "ENDDATE", new DateTime(2023, 4, 1)))
             {
                 Assert.Equal(3, month.dtMaster.Rows.Count);
                 Assert.Equal("2 200.00 80.00", Row(month.dtMaster, "张三", "2023-03"));
                 Assert.Equal("3 120.00 60.00", Row(month.dtMaster, "张三", "2023-04"));
                 Assert.Equal("6 300.00 140.00", Row(month.dtMaster, "李四", "2023-03"));
             }
-            using (var year = Query<AC_SellYear>("STARTDATE", new DateTime(2023, 6, 1), "ENDDATE", new DateTime(2023, 6, 1)))
+            using (var year = Open<AC_SellYear>("STARTDATE", new DateTime(2023, 6, 1), "ENDDATE", new DateTime(2023, 6, 1)))
             {
                 Assert.Equal(2, year.dtMaster.Rows.Count);
                 Assert.Equal("5 320.00 140.00", Row(year.dtMaster, "张三", "2023"));
@@ -147,7 +140,7 @@ namespace Tests.UI
         [Fact]
         public void SellGraph_OneLinePerClerkPlusTotal_OnePointPerRow()
         {
-            using (var day = Query<AC_SellReprot>("STARTDATE", new DateTime(2023, 3, 1), "ENDDATE", new DateTime(2023, 4, 30)))
+            using (var day = Open<AC_SellReprot>("STARTDATE", new DateTime(2023, 3, 1), "ENDDATE", new DateTime(2023, 4, 30)))
             using (AC_SellGraph graph = new AC_SellGraph { dtMaster = day.dtMaster })
             {
                 graph.Show();
@@ -168,26 +161,26 @@ namespace Tests.UI
         [Fact]
         public void Ranking_OrdersProductsByQuantitySoldInRange()
         {
-            using (var ranking = Query<AC_Ranking>("STARTDATE", new DateTime(2023, 3, 10), "ENDDATE", new DateTime(2023, 3, 11)))
+            using (var ranking = Open<AC_Ranking>("STARTDATE", new DateTime(2023, 3, 10), "ENDDATE", new DateTime(2023, 3, 11)))
             {
                 Assert.Equal(new[] { "安踏T恤B2", "李宁跑鞋A1" }, ranking.dtMaster.AsEnumerable().Select(r => r.Field<string>("PRODUCT")));
                 IPointList bars = Chart(ranking).CurveList.Single().Points;
                 Assert.Equal(new double[] { 5, 3 }, Enumerable.Range(0, bars.Count).Select(i => bars[i].Y));
             }
             // a sale outside the range is left out
-            using (var ranking = Query<AC_Ranking>("STARTDATE", new DateTime(2023, 4, 1), "ENDDATE", new DateTime(2023, 4, 30)))
+            using (var ranking = Open<AC_Ranking>("STARTDATE", new DateTime(2023, 4, 1), "ENDDATE", new DateTime(2023, 4, 30)))
                 Assert.Equal("安踏T恤B2 3", string.Join(";", ranking.dtMaster.AsEnumerable().Select(r => r["PRODUCT"] + " " + r["QUANTITY"])));
         }
 
         [Fact]
         public void Proportion_SlicesTheStockOfTheChosenBrand()
         {
-            using (var proportion = Query<AC_Proportion>("PRODUCTBRAND", "李宁"))
+            using (var proportion = Open<AC_Proportion>("PRODUCTBRAND", "李宁"))
             {
                 var slices = Chart(proportion).CurveList.Cast<PieItem>().Select(p => p.Label.Text + " " + p.Value);
                 Assert.Equal(new[] { "李宁跑鞋A1 6", "李宁外套C3 4" }, slices);
             }
-            using (var proportion = Query<AC_Proportion>())
+            using (var proportion = Open<AC_Proportion>())
                 Assert.Equal(3, Chart(proportion).CurveList.Count);
         }
     }

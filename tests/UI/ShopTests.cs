@@ -1,117 +1,53 @@
 using System;
-using System.Configuration;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DBUtility;
 using DevExpress.XtraEditors;
 using UI;
 using Utility;
 using Xunit;
+using static Tests.UI.Fixture;
 
 namespace Tests.UI
 {
     /// <summary>
-    /// Staff, members, product lists, password, shop and login code through their screens, each test in a shop of its own
-    /// (SQL Server stand-in: bash stubs/SqlServer/start.sh; GUI: under Xvfb).
+    /// Registration, staff, members, product lists, password, shop and login code through their screens, each test in a shop of its own.
     /// </summary>
     [Collection("DataManager")]
     public class ShopTests
     {
-        static readonly DataManager dm = DataManager.shardedInstance;
-        static readonly string outbox = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["SmsOutbox"]);
-
-        static string NewTel() => "13" + (Math.Abs((long)Guid.NewGuid().GetHashCode()) % 1000000000).ToString("D9");
-
-        // A new shop whose admin (password admin123) is logged in; balance is this test's own SMS credit.
-        static string Login(int balance = 0)
+        [Fact]
+        public void Register_ThroughTheLoginWindow_BySmsCode_SeedsTheListsAndLogsIn()
         {
-            SqlServerHelper.defaultConnectionString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
+            Connect();
             string tel = NewTel();
-            DataTable shop = dm.GetShopByTel(tel);
-            DataRow s = shop.NewRow();
-            s["SHOPID"] = Guid.NewGuid(); s["TEL"] = tel; s["SHOPNAME"] = "测试店"; s["SHORTMESSAGE"] = balance;
-            shop.Rows.Add(s);
-            DataTable user = dm.GetUserByShopIDAndTel(s["SHOPID"].ToString(), tel);
-            DataRow u = AddUser(user, s["SHOPID"], tel, 1);
-            DataHelper.UpdateDataTable(shop, user);
-            DataManager.shopModel = ShopModel.ConvertDataRowToModel(s);
-            DataManager.userModel = UserModel.ConvertDataRowToModel(u);
-            return tel;
-        }
-
-        static DataRow AddUser(DataTable user, object shopID, string tel, int isAdmin)
-        {
-            DataRow u = user.NewRow();
-            u["USERID"] = Guid.NewGuid(); u["SHOPID"] = shopID; u["USERNAME"] = "管理员"; u["TEL"] = tel; u["PASSWORD"] = "admin123"; u["ISADMIN"] = isAdmin;
-            user.Rows.Add(u);
-            return u;
-        }
-
-        static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); ; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (m != null) return m.Invoke(o, args);
-            }
-        }
-
-        static T Get<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); ; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(o);
-            }
-        }
-
-        // Opens a list screen as the menu does (Load builds it, Shown queries) and adds a row through its New button.
-        static DataRow OpenAndAdd(BaseForm1 form)
-        {
-            form.Show();
-            Application.DoEvents();
-            Call(form, "Action_New");
-            return form.dtMaster.Rows[form.dtMaster.Rows.Count - 1];
-        }
-
-        // The login window with the text typed (or scanned) into its shop phone box and Enter pressed.
-        static DialogResult LoginWith(string text)
-        {
             using (LoginForm form = new LoginForm())
             {
-                ButtonEdit shopTel = Get<ButtonEdit>(form, "textShopTel");
-                shopTel.Text = text;
-                Call(shopTel, "OnKeyDown", new KeyEventArgs(Keys.Return));
-                return form.DialogResult;
+                Get<RadioGroup>(form, "radioLoginRegister").SelectedIndex = 1;
+                ButtonEdit code = Get<ButtonEdit>(form, "textUserTel");
+                Get<ButtonEdit>(form, "textShopTel").Text = tel;
+                Call(code.Properties.Buttons[2], "RaiseClick");
+                code.Text = SentCode(tel);
+                Get<ButtonEdit>(form, "textPassword").Text = "secret1";
+                Call(form, "OKClick");
+                Assert.Equal(DialogResult.Yes, form.DialogResult);
             }
-        }
-
-        // Runs act on the dialog of type T once it is open (for screens that open one modally).
-        static void WhenOpen<T>(Action<T> act) where T : Form
-        {
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (form == null) return;
-                timer.Dispose();
-                act(form);
-            };
-            timer.Start();
+            Assert.Equal(0, DataManager.shopModel.ShortMessage);
+            Assert.Equal(1, DataManager.userModel.IsAdmin);
+            Assert.Equal(new object[] { "阿迪达斯", "耐克", "李宁" }, dm.GetProductBrand().Rows.Cast<DataRow>().Select(r => r["PRODUCTBRAND"]));
+            Assert.Equal(DialogResult.Yes, LoginWith(tel + "," + tel + ",secret1"));
         }
 
         [Fact]
         public void Staff_AddedByAdmin_LogsInAsClerk_NeedsSixCharacterPassword()
         {
-            string shopTel = Login(), tel = NewTel();
-            using (BD_User form = new BD_User())
+            string shopTel = NewShop(), tel = NewTel();
+            using (BD_User form = Open<BD_User>())
             {
-                DataRow row = OpenAndAdd(form);
+                Call(form, "Action_New");
+                DataRow row = form.dtMaster.Rows[form.dtMaster.Rows.Count - 1];
                 row["USERNAME"] = "店员"; row["TEL"] = tel; row["PASSWORD"] = "12345";
                 Assert.False((bool)Call(form, "Action_Save"));
                 row["PASSWORD"] = "123456";
@@ -125,22 +61,22 @@ namespace Tests.UI
         [Fact]
         public void Member_GetsSms_OnlyWhileTheShopHasBalance()
         {
-            Login(1);
+            NewShop(1);
             string tel = NewTel();
-            using (BD_Member form = new BD_Member())
+            using (BD_Member form = Open<BD_Member>())
             {
-                DataRow row = OpenAndAdd(form);
+                Call(form, "Action_New");
+                DataRow row = form.dtMaster.Rows[form.dtMaster.Rows.Count - 1];
                 row["MEMBERNAME"] = "会员"; row["TEL"] = tel;
                 Assert.True((bool)Call(form, "Action_Save"));
                 for (int i = 0; i < 2; i++)
                 {
-                    WhenOpen<BD_SMSDialog>(dialog =>
+                    WithDialogs(() => Call(form, "Action_Submit"), dialog =>
                     {
                         Get<MemoEdit>(dialog, "memoContent").Text = "新品八折";
                         Call(dialog, "OKClick");
                         if (dialog.DialogResult != DialogResult.Yes) dialog.DialogResult = DialogResult.No;
                     });
-                    Call(form, "Action_Submit");
                 }
             }
             // the first message is sent and paid, the second refused for want of balance
@@ -151,10 +87,11 @@ namespace Tests.UI
         [Fact]
         public void Colour_AddedToTheList_IsOfferedInThePurchaseDialog()
         {
-            Login();
-            using (BD_ProductColor form = new BD_ProductColor())
+            NewShop();
+            using (BD_ProductColor form = Open<BD_ProductColor>())
             {
-                OpenAndAdd(form)["PRODUCTCOLOR"] = "藏青";
+                Call(form, "Action_New");
+                form.dtMaster.Rows[0]["PRODUCTCOLOR"] = "藏青";
                 Call(form, "Action_New");
                 Assert.False((bool)Call(form, "Action_Save"));
                 form.dtMaster.Rows[1]["PRODUCTCOLOR"] = "米白";
@@ -171,7 +108,7 @@ namespace Tests.UI
         [Fact]
         public void PasswordChange_IsTheNextLogin_ShortOrWrongRefused()
         {
-            string tel = Login();
+            string tel = NewShop();
             using (ResetPasswordForm form = new ResetPasswordForm())
             {
                 form.Show();
@@ -197,7 +134,7 @@ namespace Tests.UI
         [Fact]
         public void ShopChange_IsSavedAndUsed_PhoneAndBalanceKept()
         {
-            string tel = Login(3);
+            string tel = NewShop(3);
             using (ResetShopForm form = new ResetShopForm())
             {
                 form.Show();
@@ -214,13 +151,11 @@ namespace Tests.UI
         [Fact]
         public void LoginCode_DecodesToShopUserPassword_AndLogsInWhenTyped()
         {
-            string tel = Login(), code = tel + "," + tel + ",admin123", printer = "ShopTests" + tel;
+            string tel = NewShop(), code = tel + "," + tel + ",admin123", printer = "ShopTests" + tel;
             using (RP_WeChat report = new RP_WeChat { name = "管理员的登录码", weChat = code })
                 report.Print(printer);
             string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "printed", printer);
-            Process zbar = Process.Start(new ProcessStartInfo("zbarimg", "-q --raw \"" + Directory.GetFiles(dir).Single() + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            string text = zbar.StandardOutput.ReadToEnd().Trim();
-            zbar.WaitForExit();
+            string text = Scan(Directory.GetFiles(dir).Single());
             Directory.Delete(dir, true);
             Assert.Equal(code, text);
             Assert.Equal(DialogResult.Yes, LoginWith(text));
@@ -229,7 +164,7 @@ namespace Tests.UI
         [Fact]
         public void ForgottenPassword_ResetBySmsCode_FlagsEachErrorOnItsBox()
         {
-            string tel = Login(), clerk = NewTel();
+            string tel = NewShop(), clerk = NewTel();
             DataTable user = dm.GetUserByShopIDAndTel(DataManager.shopModel.ShopID, clerk);
             AddUser(user, DataManager.shopModel.ShopID, clerk, 0);
             DataHelper.UpdateDataTable(user);
@@ -238,7 +173,7 @@ namespace Tests.UI
                 form.Show();
                 ButtonEdit userTel = Get<ButtonEdit>(form, "textUserTel"), code = Get<ButtonEdit>(form, "textVerificationCode");
                 Call(code.Properties.Buttons[2], "RaiseClick");
-                string sent = Regex.Match(File.ReadAllLines(outbox).Last(line => line.Contains(tel)), @"(?<!\d)\d{6}(?!\d)").Value;
+                string sent = SentCode(tel);
                 Get<ButtonEdit>(form, "textPassword").Text = "reset12";
                 code.Text = sent == "000000" ? "111111" : "000000";
                 Call(form, "BtnOKClick");

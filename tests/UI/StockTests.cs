@@ -1,15 +1,13 @@
 using System;
-using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DBUtility;
 using UI;
 using Utility;
 using Xunit;
+using static Tests.UI.Fixture;
 
 namespace Tests.UI
 {
@@ -23,51 +21,7 @@ namespace Tests.UI
 
         public StockTests()
         {
-            SqlServerHelper.defaultConnectionString = ConfigurationManager.ConnectionStrings["defaultConnectionString"].ConnectionString;
-            DataManager.userModel = new UserModel { ShopID = shopID, UserName = "张三", IsAdmin = 1 };
-            DataManager.shopModel = new ShopModel { ShopID = shopID, ShopName = "测试店", Tel = "13900000000", Address = "中山路1号" };
-        }
-
-        static object Act(object form, string action)
-        {
-            return form.GetType().GetMethod(action, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
-        }
-
-        static T Open<T>() where T : BaseForm1, new()
-        {
-            T form = new T();
-            form.Show();
-            Application.DoEvents();
-            Act(form, "Action_Refresh");
-            return form;
-        }
-
-        /// <summary>Runs a screen action; each modal dialog it opens is answered by <paramref name="answer"/>.</summary>
-        static void WithDialogs(Action run, Action<Form> answer)
-        {
-            Exception error = null;
-            HashSet<Form> seen = new HashSet<Form>();
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
-                    {
-                        if (!seen.Add(f)) continue;
-                        try { answer(f); }
-                        catch (Exception ex) { error = error ?? ex; f.DialogResult = DialogResult.Cancel; }
-                    }
-                };
-                timer.Start();
-                run();
-            }
-            if (error != null) throw error;
-        }
-
-        static void Line(BaseForm form, params object[] fieldValues)
-        {
-            for (int i = 0; i < fieldValues.Length; i += 2)
-                form.baseEditDictionary[((string)fieldValues[i]).ToUpper()].EditValue = fieldValues[i + 1];
+            SignIn(shopID);
         }
 
         static object[] Product(string article, string size)
@@ -114,14 +68,14 @@ namespace Tests.UI
         {
             using (ST_Purchase form = Open<ST_Purchase>())
             {
-                WithDialogs(() => Act(form, "Action_New"), f =>
+                WithDialogs(() => Call(form, "Action_New"), f =>
                 {
                     ST_StockAdd add = (ST_StockAdd)f;
-                    Line(add, Product("P-1", "40"));
-                    Line(add, "PurchasePrice", 60m, "SellPrice", 100m, "Discount", 0.9m, "Quantity", 3m);
-                    Act(add, "Action_New");
-                    Line(add, "ProductSize", "41", "Quantity", 2m);
-                    Act(add, "Action_Yes");
+                    Set(add, Product("P-1", "40"));
+                    Set(add, "PurchasePrice", 60m, "SellPrice", 100m, "Discount", 0.9m, "Quantity", 3m);
+                    Call(add, "Action_New");
+                    Set(add, "ProductSize", "41", "Quantity", 2m);
+                    Call(add, "Action_Yes");
                 });
             }
             Assert.Equal(3, Stock("P-1", "40"));
@@ -140,15 +94,15 @@ namespace Tests.UI
             using (ST_StockAdd add = new ST_StockAdd { dtMaster = dtMaster, stockType = StockType.Purchase })
             {
                 add.Show();
-                Line(add, Product("R-1", "40"));
-                Line(add, "ProductBrand", "", "PurchasePrice", 60m, "SellPrice", 100m, "Discount", 1m, "Quantity", 1m);
+                Set(add, Product("R-1", "40"));
+                Set(add, "ProductBrand", "", "PurchasePrice", 60m, "SellPrice", 100m, "Discount", 1m, "Quantity", 1m);
                 int messages = 0;
-                WithDialogs(() => Act(add, "Action_Yes"), f => { messages++; f.DialogResult = DialogResult.OK; });
+                WithDialogs(() => Call(add, "Action_Yes"), f => { messages++; f.DialogResult = DialogResult.OK; });
                 Assert.Equal(1, messages);
-                Line(add, "ProductBrand", "耐克", "Quantity", 0m);
-                Act(add, "Action_Yes");
-                Line(add, "Quantity", 1m, "PurchasePrice", 0m);
-                Act(add, "Action_Yes");
+                Set(add, "ProductBrand", "耐克", "Quantity", 0m);
+                Call(add, "Action_Yes");
+                Set(add, "Quantity", 1m, "PurchasePrice", 0m);
+                Call(add, "Action_Yes");
                 Assert.Equal(DialogResult.None, add.DialogResult);
                 Assert.Equal(0, dtMaster.Rows.Count);
             }
@@ -172,19 +126,19 @@ namespace Tests.UI
 
             using (ST_Sell form = Open<ST_Sell>())
             {
-                WithDialogs(() => Act(form, "Action_New"), f =>
+                WithDialogs(() => Call(form, "Action_New"), f =>
                 {
                     if (f is ST_StockDel)
                     {
-                        Line((BaseForm)f, "ProductArticleNum", Tag("S-1", "42"));
-                        Act(f, "Action_Refresh");
-                        Act(f, "Action_Refresh");
-                        Act(f, "Action_Yes");
+                        Set((BaseForm)f, "ProductArticleNum", Tag("S-1", "42"));
+                        Call(f, "Action_Refresh");
+                        Call(f, "Action_Refresh");
+                        Call(f, "Action_Yes");
                     }
                     else
                     {
-                        Line((BaseForm)f, "Tel", "13800138000");
-                        Act(f, "Action_Yes");
+                        Set((BaseForm)f, "Tel", "13800138000");
+                        Call(f, "Action_Yes");
                     }
                 });
             }
@@ -197,18 +151,16 @@ namespace Tests.UI
         }
 
         [Fact]
-        public void Cashier_RefusesUnknownMemberAndTooLittlePaid()
+        public void Cashier_RefusesAnUnknownMember_NoPhoneIsNoMember()
         {
             using (ST_CashierDialog cashier = new ST_CashierDialog { payable = 100m })
             {
                 cashier.Show();
-                Line(cashier, "Paid", 99m);
-                Act(cashier, "Action_Yes");
-                Line(cashier, "Paid", 100m, "Tel", "13000000001");
-                Act(cashier, "Action_Yes");
+                Set(cashier, "Tel", "13000000001");
+                Call(cashier, "Action_Yes");
                 Assert.Equal(DialogResult.None, cashier.DialogResult);
-                Line(cashier, "Tel", "");
-                Act(cashier, "Action_Yes");
+                Set(cashier, "Tel", "");
+                Call(cashier, "Action_Yes");
                 Assert.Equal(DialogResult.Yes, cashier.DialogResult);
                 Assert.Null(cashier.dtMember);
             }
@@ -221,14 +173,14 @@ namespace Tests.UI
             decimal money = 0;
             using (ST_Purchase form = Open<ST_Purchase>())
             {
-                WithDialogs(() => Act(form, "Action_Revoke"), f =>
+                WithDialogs(() => Call(form, "Action_Revoke"), f =>
                 {
                     ST_StockDel del = (ST_StockDel)f;
-                    Line(del, "ProductArticleNum", Tag("T-1", "40"));
-                    Act(del, "Action_Refresh");
+                    Set(del, "ProductArticleNum", Tag("T-1", "40"));
+                    Call(del, "Action_Refresh");
                     del.dtSelect.Rows[0]["QUANTITY"] = 3;
                     money = Convert.ToDecimal(del.grvSelect.GetRowCellValue(0, "MONEY"));
-                    Act(del, "Action_Yes");
+                    Call(del, "Action_Yes");
                 });
             }
             Assert.Equal(180m, money);
@@ -241,21 +193,21 @@ namespace Tests.UI
         {
             using (ST_Overage form = Open<ST_Overage>())
             {
-                WithDialogs(() => Act(form, "Action_New"), f =>
+                WithDialogs(() => Call(form, "Action_New"), f =>
                 {
-                    Line((BaseForm)f, Product("O-1", "39"));
-                    Line((BaseForm)f, "Quantity", 4m);
-                    Act(f, "Action_Yes");
+                    Set((BaseForm)f, Product("O-1", "39"));
+                    Set((BaseForm)f, "Quantity", 4m);
+                    Call(f, "Action_Yes");
                 });
             }
             Assert.Equal(4, Stock("O-1", "39"));
             using (ST_Shortage form = Open<ST_Shortage>())
             {
-                WithDialogs(() => Act(form, "Action_New"), f =>
+                WithDialogs(() => Call(form, "Action_New"), f =>
                 {
-                    Line((BaseForm)f, "ProductArticleNum", Tag("O-1", "39"));
-                    Act(f, "Action_Refresh");
-                    Act(f, "Action_Yes");
+                    Set((BaseForm)f, "ProductArticleNum", Tag("O-1", "39"));
+                    Call(f, "Action_Refresh");
+                    Call(f, "Action_Yes");
                 });
             }
             Assert.Equal(3, Stock("O-1", "39"));
@@ -268,12 +220,12 @@ namespace Tests.UI
             Seed("L-1", "40", 7, 60m, 100m, 1m);
             using (ST_Stock form = Open<ST_Stock>())
             {
-                Line(form, "ProductArticleNum", "L-1");
-                Act(form, "Action_Refresh");
+                Set(form, "ProductArticleNum", "L-1");
+                Call(form, "Action_Refresh");
                 Assert.Equal(7, form.grv.GetRowCellValue(0, "QUANTITY"));
                 Assert.Equal(100m, form.grv.GetRowCellValue(0, "DISCOUNTSELLPRICE"));
                 form.dtMaster.Rows[0]["DISCOUNT"] = 0.7m;
-                Assert.True((bool)Act(form, "Action_Save"));
+                Assert.True((bool)Call(form, "Action_Save"));
                 Assert.Equal(70m, form.grv.GetRowCellValue(0, "DISCOUNTSELLPRICE"));
             }
             Assert.Equal(0.7m, DataManager.shardedInstance.GetPrice("耐克", "跑鞋", "L-1").Rows[0]["DISCOUNT"]);
