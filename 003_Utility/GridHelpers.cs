@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.Utils;
@@ -119,18 +118,11 @@ namespace Utility
 
     public static class ExcelExportHelper
     {
-        static string AskFileName(string fileName)
-        {
-            using (SaveFileDialog dialog = new SaveFileDialog { Filter = "Excel 文件(*.xlsx)|*.xlsx", FileName = fileName ?? "" })
-                return dialog.ShowDialog() == DialogResult.OK ? dialog.FileName : null;
-        }
-
+        /// <summary>Asks where, then writes the .xlsx.</summary>
         static void Export(string fileName, Action<string> export)
         {
-            string path = AskFileName(fileName);
-            if (path == null) return;
-            try { export(path); }
-            catch (IOException ex) { MessageBoxHelper.ShowInformation(ex.Message, "消息"); }
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = "Excel 文件(*.xlsx)|*.xlsx", FileName = fileName ?? "" })
+                if (dialog.ShowDialog() == DialogResult.OK) export(dialog.FileName);
         }
 
         public static void ExportToExcel(GridControl grid, string fileName)

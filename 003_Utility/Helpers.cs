@@ -118,8 +118,7 @@ namespace Utility
         /// <summary>Sends a new 6-digit code to tel: (code, failed, reason).</summary>
         public static Tuple<string, bool, string> SendSMSVerificationCode(string tel)
         {
-            string code;
-            lock (random) code = random.Next(1000000).ToString("D6");
+            string code = random.Next(1000000).ToString("D6");
             string error = SmsGateway.SmsClient.Send(string.Format("您的验证码是{0}，请勿告诉他人。", code), tel);
             return Tuple.Create(error == null ? code : null, error != null, error);
         }

@@ -324,11 +324,7 @@ namespace UI
             queryButton.Width = 130;
             queryButton.Location = new Point(rect.Right - queryButton.Width, rect.Y);
             queryButton.queryDelegate = queryDelegate;
-            queryButton.clearDelegate = () =>
-            {
-                foreach (BaseEdit edit in edits) edit.EditValue = null;
-                if (clearDelegate != null) clearDelegate();
-            };
+            queryButton.clearDelegate = () => edits.ForEach(edit => edit.EditValue = null);
             panel.Controls.Add(queryButton);
             SetPanelHeight(panel, 0);
         }

@@ -46,11 +46,10 @@ namespace UI
 
         #region 重载确定
         /// <summary>
-        /// 店铺名称必填；保存店铺并刷新当前店铺（短信、小票、登录码读取）
+        /// 保存店铺并刷新当前店铺（短信、小票、登录码读取）
         /// </summary>
         protected override void Action_Yes()
         {
-            if (ValidateHelper.ValidateEditNull(baseEditDictionary["ShopName".ToUpper()])) return;
             base.Action_Yes();
             if (DialogResult != DialogResult.Yes) return;
             try

@@ -60,8 +60,6 @@ namespace UI
 
         protected override bool ValidateControlValue()
         {
-            if (CalculateHelper.ConventToDecimal(baseEditDictionary["Paid".ToUpper()].EditValue) < payable)
-                return Refuse("Paid", "实收不能小于应收");
             FindMember();
             if (dtMember != null && dtMember.Rows.Count == 0)
                 return Refuse("Tel", "会员不存在");

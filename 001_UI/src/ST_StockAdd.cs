@@ -25,7 +25,6 @@ namespace UI
 
         public ST_StockAdd()
         {
-            this.Text = "增加库存";
             this.WindowState = FormWindowState.Maximized;
             grv.OptionsView.ShowGroupPanel = false;
             RegisterEvent();
