@@ -195,7 +195,7 @@ class Session
             Error(2812, "Could not find stored procedure '" + proc + "'.");
         else
             ok = Exec((string)args[0].Value, args.Skip(2).ToList(), 0xFF);
-        Token(0x79, null, BitConverter.GetBytes(ok ? 0 : -6));
+        w.Write((byte)0x79); w.Write(ok ? 0 : -6); // RETURNSTATUS
         Done(0xFE, (ushort)(ok ? 0 : 2), 0xE0, 0);
     }
 
@@ -477,10 +477,9 @@ class Session
         });
     }
 
-    void Token(byte type, Action<BinaryWriter> body, byte[] fixedBody = null)
+    void Token(byte type, Action<BinaryWriter> body)
     {
         w.Write(type);
-        if (fixedBody != null) { w.Write(fixedBody); return; }
         var ms = new MemoryStream();
         body(new BinaryWriter(ms, Encoding.Unicode));
         w.Write((ushort)ms.Length); w.Write(ms.ToArray());

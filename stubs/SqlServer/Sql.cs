@@ -24,7 +24,7 @@ static class Sql
     public static List<string> Split(string text)
     {
         var lits = new List<string>();
-        text = Literal.Replace(text, m => { lits.Add(m.Value); return "\u0001" + (lits.Count - 1) + "\u0002"; });
+        text = Mask(text, lits);
         text = Regex.Replace(text, @"--[^\n]*|^\s*GO\s*$", "", RegexOptions.Multiline | I);
         return text.Split(';').Select(s => Restore(s, lits).Trim()).Where(s => s.Length > 0).ToList();
     }
@@ -32,7 +32,7 @@ static class Sql
     public static string Rewrite(string s)
     {
         var lits = new List<string>();
-        s = Literal.Replace(s, m => { lits.Add(m.Value); return "\u0001" + (lits.Count - 1) + "\u0002"; });
+        s = Mask(s, lits);
         s = Regex.Replace(s, @"\[([^\]]*)\]", m => "\"" + m.Groups[1].Value.ToLowerInvariant() + "\"");
         s = Regex.Replace(s, @"\bconvert\s*\(\s*n?varchar\s*\(\s*(\d+)\s*\)\s*,\s*([^,()]+?)\s*,\s*120\s*\)", m =>
             m.Groups[2].Value.StartsWith('\u0001')
@@ -70,6 +70,10 @@ static class Sql
             else if (s[i] == ')' && depth-- == 0) return i;
         return s.Length;
     }
+
+    // string literals out of the way of the rewriting as \u0001n\u0002, n their index in lits
+    static string Mask(string s, List<string> lits) =>
+        Literal.Replace(s, m => { lits.Add(m.Value); return "\u0001" + (lits.Count - 1) + "\u0002"; });
 
     static string Restore(string s, List<string> lits) =>
         Regex.Replace(s, "\u0001(\\d+)\u0002", m => lits[int.Parse(m.Groups[1].Value)]);
