@@ -1,6 +1,8 @@
 // Stand-in for DevExpress.XtraSplashScreen and DevExpress.XtraWaitForm (DevExpress WinForms 16.1): wait forms shown as
 // modeless top-most windows over the parent form; calls from other threads are queued (BeginInvoke) to the thread that made the
-// manager, so a caller never waits on a UI thread that has stopped (program closing) and a closed parent gets no new wait form.
+// manager, and a show from another thread returns once the form is up, or after ShowTimeout when that thread has stopped
+// (program closing); a closed parent gets no new wait form. A wait form is disposed, not closed: Mono ignores Close on a
+// window that a modal dialog opened meanwhile has disabled.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -45,15 +47,19 @@ namespace DevExpress.XtraSplashScreen
         public int ClosingDelay { get; set; }
         public bool IsSplashFormVisible { get { return visible; } }
 
-        private void OnUiThread(Action action)
+        private const int ShowTimeout = 3000;
+
+        private IAsyncResult OnUiThread(Action action)
         {
-            if (marshal.InvokeRequired) marshal.BeginInvoke(action); else action();
+            if (marshal.InvokeRequired) return marshal.BeginInvoke(action);
+            action();
+            return null;
         }
 
         public void ShowWaitForm()
         {
             visible = true;
-            OnUiThread(() =>
+            IAsyncResult shown = OnUiThread(() =>
             {
                 if (form != null || parent.IsDisposed) return;
                 var f = (WaitForm)Activator.CreateInstance(waitFormType);
@@ -62,6 +68,7 @@ namespace DevExpress.XtraSplashScreen
                 Place(f);
                 form = f;
             });
+            if (shown != null) shown.AsyncWaitHandle.WaitOne(ShowTimeout);
         }
 
         /// <summary>Centres the wait form over the parent, or the screen while the parent is not seen.</summary>
@@ -81,9 +88,9 @@ namespace DevExpress.XtraSplashScreen
                 WaitForm f = form;
                 form = null;
                 if (f == null) return;
-                if (ClosingDelay <= 0) { f.Close(); return; }
+                if (ClosingDelay <= 0) { f.Dispose(); return; }
                 var t = new Timer { Interval = ClosingDelay };
-                t.Tick += (s, e) => { t.Dispose(); f.Close(); };
+                t.Tick += (s, e) => { t.Dispose(); f.Dispose(); };
                 t.Start();
             });
         }
