@@ -7,23 +7,22 @@ using Utility;
 namespace UI
 {
     /// <summary>
-    /// 店员、会员列表的共同基类：按姓名、手机查询，手机须正确且店内唯一（登录、查找会员、发短信都按手机）
+    /// 店员、会员列表的共同基类：按姓名、手机查询
     /// </summary>
     public class BD_Person : BaseGridForm
     {
-        private string nameField, defaultField, error;
+        private string nameField, defaultField;
         private Func<string, string, DataTable> getList;
 
         #region 构造
 
         /// <summary>
-        /// 新增行的defaultField为0；保存时有行不合格则提示“姓名：error”
+        /// 新增行的defaultField为0
         /// </summary>
-        protected BD_Person(string nameField, string defaultField, string error, Func<string, string, DataTable> getList)
+        protected BD_Person(string nameField, string defaultField, Func<string, string, DataTable> getList)
         {
             this.nameField = nameField;
             this.defaultField = defaultField;
-            this.error = error;
             this.getList = getList;
             this.Load += (sender, e) =>
             {
@@ -71,29 +70,6 @@ namespace UI
         protected override void Action_Open()
         {
             ImportExcel(new Dictionary<string, object> { { "ShopID", DataManager.userModel.ShopID } });
-        }
-
-        /// <summary>
-        /// 一行是否可保存：手机正确且店内唯一
-        /// </summary>
-        protected virtual bool ValidateRow(DataRow dr)
-        {
-            string tel = string.Concat(dr["Tel".ToUpper()]);
-            return RegexHelper.IsMobilePhone(tel) && dtMaster.Select(string.Format("Tel='{0}'", tel)).Length == 1;
-        }
-
-        protected override bool Action_Save()
-        {
-            if (!GridHelper.ValidateGridEditor(grid)) return false;
-            foreach (DataRow dr in dtMaster.Select())
-            {
-                if (!ValidateRow(dr))
-                {
-                    ShowMessageAutoHide(string.Format("{0}：{1}", dr[nameField.ToUpper()], error));
-                    return false;
-                }
-            }
-            return base.Action_Save();
         }
 
         protected override void GetData()

@@ -13,7 +13,7 @@ namespace UI
         /// <summary>
         /// 新增店员默认非管理员；登录还要求密码6位或6位以上
         /// </summary>
-        public BD_User() : base("UserName", "IsAdmin", "手机不正确或重复，或密码不足6位", DataManager.shardedInstance.GetUser)
+        public BD_User() : base("UserName", "IsAdmin", DataManager.shardedInstance.GetUser)
         {
             masterID = "UserID".ToUpper();
         }
@@ -28,9 +28,22 @@ namespace UI
             EditorCreateHelper.CreateRepositoryItemMemoEdit(GridColumnHelper.CreateColumn(grv, "Remark", "备注", 300, true));
         }
 
-        protected override bool ValidateRow(DataRow dr)
+        /// <summary>
+        /// 登录按手机和密码：有行手机不正确或店内重复，或密码不足6位，则提示“姓名：…”，不保存
+        /// </summary>
+        protected override bool Action_Save()
         {
-            return base.ValidateRow(dr) && string.Concat(dr["PassWord".ToUpper()]).Length >= 6;
+            if (!GridHelper.ValidateGridEditor(grid)) return false;
+            foreach (DataRow dr in dtMaster.Select())
+            {
+                string tel = string.Concat(dr["Tel".ToUpper()]);
+                if (!RegexHelper.IsMobilePhone(tel) || dtMaster.Select(string.Format("Tel='{0}'", tel)).Length != 1 || string.Concat(dr["PassWord".ToUpper()]).Length < 6)
+                {
+                    ShowMessageAutoHide(string.Format("{0}：手机不正确或重复，或密码不足6位", dr["UserName".ToUpper()]));
+                    return false;
+                }
+            }
+            return base.Action_Save();
         }
     }
 }

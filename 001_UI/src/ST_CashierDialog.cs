@@ -52,18 +52,10 @@ namespace UI
         private void FindMember()
         {
             string tel = (baseEditDictionary["Tel".ToUpper()].EditValue + "").Trim();
-            dtMember = tel == "" ? null : DataManager.shardedInstance.GetMemberByTel(tel);
-            bool found = dtMember != null && dtMember.Rows.Count > 0;
+            dtMember = DataManager.shardedInstance.GetMemberByTel(tel);
+            bool found = dtMember.Rows.Count > 0;
             baseEditDictionary["MemberName".ToUpper()].EditValue = found ? dtMember.Rows[0]["MemberName".ToUpper()] : "";
             baseEditDictionary["Score".ToUpper()].EditValue = found ? dtMember.Rows[0]["Score".ToUpper()] : 0;
-        }
-
-        protected override bool ValidateControlValue()
-        {
-            FindMember();
-            if (dtMember != null && dtMember.Rows.Count == 0)
-                return Refuse("Tel", "会员不存在");
-            return base.ValidateControlValue();
         }
 
         private void RegisterEvent()

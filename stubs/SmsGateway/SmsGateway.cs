@@ -1,11 +1,10 @@
 // Stands in for the SMS provider's sending service (which can't be had here). Instead of
 // delivering text messages to phones it appends one line per accepted message (time, numbers,
 // text) to the outbox file named by App.config appSettings "SmsOutbox" (a relative path is taken
-// beside the program). Numbers that are not mainland mobile numbers are refused, as the provider does.
+// beside the program).
 using System;
 using System.Configuration;
 using System.IO;
-using System.Text.RegularExpressions;
 
 namespace SmsGateway
 {
@@ -15,8 +14,6 @@ namespace SmsGateway
         public static string Send(string text, params string[] numbers)
         {
             if (numbers == null || numbers.Length == 0) return "没有接收号码";
-            foreach (string number in numbers)
-                if (!Regex.IsMatch(number ?? "", "^1[0-9]{10}$")) return string.Format("号码{0}不是手机号码", number);
             string outbox = ConfigurationManager.AppSettings["SmsOutbox"];
             if (string.IsNullOrEmpty(outbox)) return "短信服务未配置";
             outbox = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, outbox);

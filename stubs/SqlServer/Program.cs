@@ -1,7 +1,7 @@
 // Stand-in for the SQL Server database server. It answers Microsoft SQL Server's TDS protocol (the part that
 // System.Data.SqlClient uses: pre-login without encryption, login, SQL batches, RPC sp_executesql, transaction requests,
 // attention, browse-mode key information) on 127.0.0.1 and runs each statement on PostgreSQL through Npgsql after
-// rewriting it from T-SQL (see Sql.cs). Usage: SqlServerStandIn <port> <schema.sql> [npgsql connection string]
+// rewriting it from T-SQL (see Sql.cs). Usage: SqlServerStandIn <port> <schema.sql>
 using System.Data;
 using System.Net;
 using System.Net.Sockets;
@@ -17,7 +17,7 @@ static class Program
     static void Main(string[] args)
     {
         // getdate() gives the machine's local time, as SQL Server does
-        Pg = NpgsqlDataSource.Create((args.Length > 2 ? args[2] : "Host=127.0.0.1;Database=shop;Username=shop;Password=shop;Include Error Detail=true")
+        Pg = NpgsqlDataSource.Create("Host=127.0.0.1;Database=shop;Username=shop;Password=shop;Include Error Detail=true"
             + ";Timezone=" + TimeZoneInfo.Local.Id);
         using (var c = Pg.OpenConnection())
         {

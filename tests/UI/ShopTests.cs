@@ -66,9 +66,13 @@ namespace Tests.UI
             using (BD_Member form = Open<BD_Member>())
             {
                 Call(form, "Action_New");
-                DataRow row = form.dtMaster.Rows[form.dtMaster.Rows.Count - 1];
+                DataRow row = form.dtMaster.Rows[0];
                 row["MEMBERNAME"] = "会员"; row["TEL"] = tel;
+                // a member known only by WeChat saves as well
+                Call(form, "Action_New");
+                form.dtMaster.Rows[1]["MEMBERNAME"] = "微信会员"; form.dtMaster.Rows[1]["WECHAT"] = "wx" + tel;
                 Assert.True((bool)Call(form, "Action_Save"));
+                Assert.Single(dm.GetMemberByWeChat("wx" + tel).Rows);
                 for (int i = 0; i < 2; i++)
                 {
                     WithDialogs(() => Call(form, "Action_Submit"), dialog =>

@@ -151,18 +151,15 @@ namespace Tests.UI
         }
 
         [Fact]
-        public void Cashier_RefusesAnUnknownMember_NoPhoneIsNoMember()
+        public void Cashier_APhoneOfNoMember_PaysWithoutPoints()
         {
             using (ST_CashierDialog cashier = new ST_CashierDialog { payable = 100m })
             {
                 cashier.Show();
                 Set(cashier, "Tel", "13000000001");
                 Call(cashier, "Action_Yes");
-                Assert.Equal(DialogResult.None, cashier.DialogResult);
-                Set(cashier, "Tel", "");
-                Call(cashier, "Action_Yes");
                 Assert.Equal(DialogResult.Yes, cashier.DialogResult);
-                Assert.Null(cashier.dtMember);
+                Assert.Empty(cashier.dtMember.Rows);
             }
         }
 
