@@ -87,8 +87,13 @@ namespace Tests.UI
                 Assert.Equal(461m, form.grv.Columns["MONEY"].SummaryItem.SummaryValue);
                 Assert.Equal(5m, form.grv.Columns["QUANTITY"].SummaryItem.SummaryValue);
 
+                // 导出 asks where to save: the file name is typed and 保存 pressed
                 string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
-                form.grd.ExportToXlsx(path);
+                WithDialogs(() => Call(form, "Action_Export"), dialog =>
+                {
+                    dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                    ((Button)dialog.AcceptButton).PerformClick();
+                });
                 DataTable back = MiniExcel.QueryAsDataTable(path, true);
                 File.Delete(path);
                 Assert.Equal(2, back.Rows.Count);

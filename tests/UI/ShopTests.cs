@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DBUtility;
+using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using UI;
 using Utility;
@@ -153,15 +154,17 @@ namespace Tests.UI
         }
 
         [Fact]
-        public void LoginCode_DecodesToShopUserPassword_AndLogsInWhenTyped()
+        public void LoginCode_PrintedFromTheMainWindow_LogsInWhenScanned()
         {
-            string tel = NewShop(), code = tel + "," + tel + ",admin123", printer = "ShopTests" + tel;
-            using (RP_WeChat report = new RP_WeChat { name = "管理员的登录码", weChat = code })
-                report.Print(printer);
-            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "printed", printer);
-            string text = Scan(Directory.GetFiles(dir).Single());
-            Directory.Delete(dir, true);
-            Assert.Equal(code, text);
+            string tel = NewShop(), dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "printed", HardWareHelper.GetCardPrinter());
+            MainForm main = null;
+            Assert.Equal(DialogResult.Yes, LogIn(() => main = new MainForm(), tel));
+            string[] before = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
+            using (main)
+                Get<BarButtonItem>(main, "btnPrintLoginCode").PerformClick();
+            string file = Directory.GetFiles(dir).Except(before).Single();
+            string text = Scan(file);
+            File.Delete(file);
             Assert.Equal(DialogResult.Yes, LoginWith(text));
         }
 

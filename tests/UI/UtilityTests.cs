@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using DBUtility;
 using Utility;
 using Xunit;
@@ -26,7 +27,7 @@ namespace Tests.UI
             badUser["SHOPID"] = shop["SHOPID"];
             badUser["TEL"] = tel;
             dtUser.Rows.Add(badUser);
-            Assert.ThrowsAny<Exception>(() => DataHelper.UpdateDataTable(dtShop, dtUser));
+            Assert.Throws<SqlException>(() => DataHelper.UpdateDataTable(dtShop, dtUser));
             Assert.Empty(dm.GetShopByTel(tel).Rows);
             Assert.Equal(DataRowState.Added, badUser.RowState);
 
