@@ -16,7 +16,9 @@ namespace Tests.UI
     {
         static int[] Calculators()
         {
-            return Process.GetProcesses().Where(p => { try { return p.ProcessName == "xcalc"; } catch { return false; } }).Select(p => p.Id).ToArray();
+            // read from /proc: Mono's Process.GetProcesses loses sight of some processes for good
+            return Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(d => d.All(char.IsDigit))
+                .Where(d => { try { return File.ReadAllText("/proc/" + d + "/comm").Trim() == "xcalc"; } catch { return false; } }).Select(int.Parse).ToArray();
         }
 
         [Fact]
@@ -37,7 +39,7 @@ namespace Tests.UI
                 for (int i = 0; i < 150 && started.Length == 0; i++, Thread.Sleep(100))
                     started = Calculators().Except(before).ToArray();
                 Assert.NotEmpty(started);
-                foreach (int id in started) Process.GetProcessById(id).Kill();
+                Process.Start("kill", string.Join(" ", started)).WaitForExit();
             }
         }
     }
