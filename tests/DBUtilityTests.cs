@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using DBUtility;
 using Xunit;
 
@@ -43,5 +45,24 @@ public class DBUtilityTests
         dt.Rows[0].Delete();
         SqlServerHelper.UpdateDataTable(dt);
         Assert.Empty(dm.GetPurchaseByID(id).Rows);
+    }
+
+    [Fact]
+    public void InString_AppendsToAWhereClause()
+    {
+        Assert.Equal(" and ID in ('a','b''c')", SqlStringHelper.GetInString("ID", new List<string> { "a", "b'c" }));
+    }
+
+    [Fact]
+    public void Weeks_FollowTheYearsFirstWeek_WithoutOverlap()
+    {
+        DateTime first, last;
+        // 2025 starts on a Wednesday, 2027 on a Friday
+        CalculateHelper.GetDaysOfWeeks(2025, 2, CalendarWeekRule.FirstFullWeek, out first, out last);
+        Assert.Equal(new DateTime(2025, 1, 13), first);
+        CalculateHelper.GetDaysOfWeeks(2027, 2, CalendarWeekRule.FirstFourDayWeek, out first, out last);
+        Assert.Equal(new DateTime(2027, 1, 11), first);
+        CalculateHelper.GetDaysOfWeeks(2025, 1, CalendarWeekRule.FirstDay, out first, out last);
+        Assert.Equal(new DateTime(2025, 1, 6).AddSeconds(-1), last);
     }
 }

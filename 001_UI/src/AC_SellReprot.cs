@@ -153,6 +153,7 @@ namespace UI
             frm.Opacity = 0;
             frm.dtMaster = dtMaster;
             DialogResult dlgResult= frm.ShowDialog();
+            frm.Dispose();
         }
 
         protected override void Action_Export()

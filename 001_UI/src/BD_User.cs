@@ -43,6 +43,12 @@ namespace UI
                     return false;
                 }
             }
+            //新填或改过的密码存为散列
+            foreach (DataRow dr in dtMaster.Select(null, null, DataViewRowState.Added | DataViewRowState.ModifiedCurrent))
+            {
+                if (dr.RowState == DataRowState.Added || !Equals(dr["PassWord".ToUpper(), DataRowVersion.Original], dr["PassWord".ToUpper()]))
+                    dr["PassWord".ToUpper()] = UserModel.HashPassWord(string.Concat(dr["PassWord".ToUpper()]));
+            }
             return base.Action_Save();
         }
     }

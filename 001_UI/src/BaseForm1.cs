@@ -245,7 +245,7 @@ namespace UI
                             Tuple<DataTable, string, string, bool> t = columnDictionary[gridColumn.FieldName];
                             if (t.Item4)
                             {
-                                DataRow[] rows = t.Item1.Select(string.Format("{0}='{1}'", t.Item2, caption));
+                                DataRow[] rows = t.Item1.Select(string.Format("{0}='{1}'", t.Item2, EscapeFilterValue(caption)));
                                 if (rows.Length != 0) dr[gridColumn.FieldName] = rows[0][t.Item3];
                                 else dr[gridColumn.FieldName] = caption;
                             }
@@ -256,7 +256,7 @@ namespace UI
                                 bool find = false;
                                 foreach (string caption2 in strings)
                                 {
-                                    DataRow[] rows = t.Item1.Select(string.Format("{0}='{1}'", t.Item2, caption2.Trim()));
+                                    DataRow[] rows = t.Item1.Select(string.Format("{0}='{1}'", t.Item2, EscapeFilterValue(caption2.Trim())));
                                     if (rows.Length != 0)
                                     {
                                         captions += string.Format("{0},", rows[0][t.Item3]);
@@ -611,12 +611,17 @@ namespace UI
             return true;
         }
 
+        protected static string EscapeFilterValue(object value)
+        {
+            return (value + "").Replace("'", "''");
+        }
+
         public void AddStock(bool refreshStock, params DataRow[] rows)
         {
             if (refreshStock) dtStock = DataManager.shardedInstance.GetStock(rows);
             foreach (DataRow dr in rows)
             {
-                DataRow[] drs = dtStock.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}' and ProductSize='{4}' and Batch='{5}'", dr[("ProductBrand").ToUpper()], dr["ProductName".ToUpper()], dr["ProductArticleNum".ToUpper()], dr["ProductColor".ToUpper()], dr["ProductSize".ToUpper()], dr["Batch".ToUpper()]));
+                DataRow[] drs = dtStock.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}' and ProductSize='{4}' and Batch='{5}'", EscapeFilterValue(dr[("ProductBrand").ToUpper()]), EscapeFilterValue(dr["ProductName".ToUpper()]), EscapeFilterValue(dr["ProductArticleNum".ToUpper()]), EscapeFilterValue(dr["ProductColor".ToUpper()]), EscapeFilterValue(dr["ProductSize".ToUpper()]), EscapeFilterValue(dr["Batch".ToUpper()])));
                 if (drs.Length == 0)
                 {
                     DataRow dr2 = dtStock.NewRow();
@@ -640,7 +645,7 @@ namespace UI
             if (refreshStock) dtStock = DataManager.shardedInstance.GetStock(rows);
             foreach (DataRow dr in rows)
             {
-                DataRow[] drs = dtStock.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}' and ProductSize='{4}' and Batch='{5}'", dr["ProductBrand".ToUpper()], dr["ProductName".ToUpper()], dr["ProductArticleNum".ToUpper()], dr["ProductColor".ToUpper()], dr["ProductSize".ToUpper()], dr["Batch".ToUpper()]));
+                DataRow[] drs = dtStock.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}' and ProductSize='{4}' and Batch='{5}'", EscapeFilterValue(dr["ProductBrand".ToUpper()]), EscapeFilterValue(dr["ProductName".ToUpper()]), EscapeFilterValue(dr["ProductArticleNum".ToUpper()]), EscapeFilterValue(dr["ProductColor".ToUpper()]), EscapeFilterValue(dr["ProductSize".ToUpper()]), EscapeFilterValue(dr["Batch".ToUpper()])));
                 if (drs.Length == 0)
                 {
                     DataRow dr2 = dtStock.NewRow();
@@ -667,7 +672,7 @@ namespace UI
             DateTime dtNow = SystemDataManager.shardedInstance.GetSystemDateTime();
             foreach (DataRow dr in rows)
             {
-                DataRow[] drs = dt.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}'", dr[("ProductBrand").ToUpper()], dr["ProductName".ToUpper()], dr["ProductArticleNum".ToUpper()], dr["ProductColor".ToUpper()]));
+                DataRow[] drs = dt.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}'", EscapeFilterValue(dr[("ProductBrand").ToUpper()]), EscapeFilterValue(dr["ProductName".ToUpper()]), EscapeFilterValue(dr["ProductArticleNum".ToUpper()]), EscapeFilterValue(dr["ProductColor".ToUpper()])));
                 if (drs.Length == 0)
                 {
                     DataRow dr2 = dt.NewRow();
@@ -696,7 +701,7 @@ namespace UI
             DateTime dtNow = SystemDataManager.shardedInstance.GetSystemDateTime();
             foreach (DataRow dr in rows)
             {
-                DataRow[] drs = dt.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}'", dr[("ProductBrand").ToUpper()], dr["ProductName".ToUpper()], dr["ProductArticleNum".ToUpper()], dr["ProductColor".ToUpper()]));
+                DataRow[] drs = dt.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}'", EscapeFilterValue(dr[("ProductBrand").ToUpper()]), EscapeFilterValue(dr["ProductName".ToUpper()]), EscapeFilterValue(dr["ProductArticleNum".ToUpper()]), EscapeFilterValue(dr["ProductColor".ToUpper()])));
                 if (drs.Length != 0)
                 {
                     drs[0]["Discount".ToUpper()] = dr["Discount".ToUpper()];

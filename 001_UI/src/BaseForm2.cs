@@ -218,7 +218,7 @@ namespace UI
         {
             if ((panels != null) && (masterRow != null))
                 Utility.EditorHelper.SetPanelEditValue(masterRow, panels);
-            if ((grid != null) && (dtDetail != null))
+            if ((grid != null) && (dtDetail != null) && (masterRow != null))
             {
                 // The grid is bound to the whole DataSet, with the detail table named as its
                 // member.

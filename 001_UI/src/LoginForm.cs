@@ -262,7 +262,7 @@ namespace UI
                     textUserTel.Focus();
                     textUserTel.SelectAll();
                 }
-                else if (textPassword.Text != dt.Rows[0]["PassWord".ToUpper()].ToString())
+                else if (!UserModel.CheckPassWord(textPassword.Text, dt.Rows[0]["PassWord".ToUpper()].ToString()))
                 {
                     dxErrorProvider.SetError(textPassword, "密码不正确");
                     textPassword.Focus();
@@ -273,6 +273,7 @@ namespace UI
                     ShowLoading();
                     DataManager.shopModel = ShopModel.ConvertDataRowToModel(dtShop.Rows[0]);
                     DataManager.userModel = UserModel.ConvertDataRowToModel(dt.Rows[0]);
+                    DataManager.userModel.PassWord = textPassword.Text;
                     StopTimer();
                     HideLoading();
                     this.DialogResult = DialogResult.Yes;
@@ -336,13 +337,14 @@ namespace UI
                     suRow["UserID".ToUpper()] = Guid.NewGuid();
                     suRow["UserName".ToUpper()] = "管理员";
                     suRow["Tel".ToUpper()] = shopTel;
-                    suRow["PassWord".ToUpper()] = password;
+                    suRow["PassWord".ToUpper()] = UserModel.HashPassWord(password);
                     suRow["IsAdmin".ToUpper()] = 1;
                     dtUser.Rows.Add(suRow);
                     DataHelper.UpdateDataTable(dtShop, dtUser);
 
                     DataManager.shopModel = ShopModel.ConvertDataRowToModel(smRow);
                     DataManager.userModel = UserModel.ConvertDataRowToModel(suRow);
+                    DataManager.userModel.PassWord = password;
 
                     //初始化商品品牌
                     var dtBrand = DataManager.shardedInstance.GetProductBrand();

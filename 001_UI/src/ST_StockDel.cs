@@ -130,11 +130,6 @@ namespace UI
             AddByRow(drStock);
         }
 
-        private static string EscapeFilterValue(object value)
-        {
-            return (value + "").Replace("'", "''");
-        }
-
         private void AddByRow(DataRow drStock)
         {
             // Two rows count as the same selection only when brand, name, article number, colour,

@@ -131,6 +131,7 @@ namespace DBUtility
             List<string> list = new List<string>();
             foreach (DataRow row in dataRows)
             {
+                if (row.RowState == DataRowState.Deleted) continue;
                 string value = Convert.ToString(row[filedName.ToUpper()]);
                 if (!string.IsNullOrEmpty(value) && !list.Contains(value))
                     list.Add(value);
@@ -218,16 +219,16 @@ namespace DBUtility
 
             firstDay = baseDay.AddDays((week - 1) * 7 - firstDayOfWeek + 1);
 
-            if (firstDay.Year < year)
+            if (firstDayOfWeek != 1)
             {
                 switch (weekrule)
                 {
                     case CalendarWeekRule.FirstDay:
-                        firstDay = baseDay; break;
+                        if (week == 1) firstDay = baseDay; break;
                     case CalendarWeekRule.FirstFullWeek:
                         firstDay = firstDay.AddDays(7); break;
                     case CalendarWeekRule.FirstFourDayWeek:
-                        if (baseDay.Subtract(firstDay).Days > 3)
+                        if (firstDayOfWeek > 4)
                         {
                             firstDay = firstDay.AddDays(7);
                         }
@@ -236,7 +237,7 @@ namespace DBUtility
                 }
             }
 
-            lastDay = firstDay.AddDays(7).AddSeconds(-1);
+            lastDay = firstDay.AddDays(7 - ((int)firstDay.DayOfWeek + 6) % 7).AddSeconds(-1);
 
             if (lastDay.Year > year)
             {

@@ -94,7 +94,7 @@ namespace DBUtility
 
         public void UpdateUserPassWord(string userID, string passWord)
         {
-            SqlServerHelper.ExecuteNonQuery(CommandType.Text, string.Format("update BD_User set PassWord='{0}' where UserID='{1}'", SqlSafe(passWord), SqlSafe(userID)));
+            SqlServerHelper.ExecuteNonQuery(CommandType.Text, string.Format("update BD_User set PassWord='{0}' where UserID='{1}'", SqlSafe(UserModel.HashPassWord(passWord)), SqlSafe(userID)));
         }
 
         #endregion

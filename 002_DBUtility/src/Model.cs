@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Security.Cryptography;
 
 namespace DBUtility
 {
@@ -57,6 +58,26 @@ namespace DBUtility
             model.IsAdmin = Convert.ToString(row["IsAdmin".ToUpper()]) == "" ? 0 : Convert.ToInt32(row["IsAdmin".ToUpper()]);
             model.Remark = Convert.ToString(row["Remark".ToUpper()]);
             return model;
+        }
+
+        /// <summary>
+        /// 密码存为“盐:散列”(PBKDF2)，45个字符
+        /// </summary>
+        public static string HashPassWord(string passWord, string salt = null)
+        {
+            byte[] saltBytes = salt == null ? new byte[12] : Convert.FromBase64String(salt);
+            if (salt == null) RandomNumberGenerator.Create().GetBytes(saltBytes);
+            using (Rfc2898DeriveBytes hash = new Rfc2898DeriveBytes(passWord, saltBytes, 10000))
+                return Convert.ToBase64String(saltBytes) + ":" + Convert.ToBase64String(hash.GetBytes(20));
+        }
+
+        /// <summary>
+        /// 比对输入的密码与存的密码；未散列的旧密码按原文比对
+        /// </summary>
+        public static bool CheckPassWord(string passWord, string stored)
+        {
+            if (stored.Length != 45 || stored[16] != ':') return passWord == stored;
+            return HashPassWord(passWord, stored.Substring(0, 16)) == stored;
         }
     }
 

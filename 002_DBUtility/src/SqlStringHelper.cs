@@ -215,7 +215,7 @@ namespace DBUtility
         {
             if (values == null || values.Count == 0)
                 return " and 1=2";
-            string returnString = string.Format(" where {0} in (",column);
+            string returnString = string.Format(" and {0} in (",column);
 
             for (int i = 0; i < values.Count; i++)
                 returnString += string.Format("'{0}',", EscapeValue(values[i]));

@@ -38,6 +38,7 @@ namespace Tests.UI
             Assert.Equal(0, DataManager.shopModel.ShortMessage);
             Assert.Equal(1, DataManager.userModel.IsAdmin);
             Assert.Equal(new object[] { "阿迪达斯", "耐克", "李宁" }, dm.GetProductBrand().Rows.Cast<DataRow>().Select(r => r["PRODUCTBRAND"]));
+            Assert.NotEqual("secret1", dm.GetUserByShopIDAndTel(DataManager.shopModel.ShopID, tel).Rows[0]["PASSWORD"]);
             Assert.Equal(DialogResult.Yes, LoginWith(tel + "," + tel + ",secret1"));
         }
 
@@ -57,6 +58,7 @@ namespace Tests.UI
             Assert.Equal(DialogResult.Yes, LoginWith(shopTel + "," + tel + ",123456"));
             Assert.Equal(tel, DataManager.userModel.Tel);
             Assert.Equal(0, DataManager.userModel.IsAdmin);
+            Assert.NotEqual("123456", dm.GetUserByShopIDAndTel(DataManager.shopModel.ShopID, tel).Rows[0]["PASSWORD"]);
         }
 
         [Fact]
@@ -193,7 +195,8 @@ namespace Tests.UI
                 Call(form, "BtnOKClick");
                 Assert.Equal(DialogResult.Yes, form.DialogResult);
             }
-            Assert.Equal("reset12", dm.GetUserByShopIDAndTel(DataManager.shopModel.ShopID, tel).Rows[0]["PASSWORD"]);
+            Assert.NotEqual("reset12", dm.GetUserByShopIDAndTel(DataManager.shopModel.ShopID, tel).Rows[0]["PASSWORD"]);
+            Assert.Equal(DialogResult.Yes, LoginWith(tel + "," + tel + ",reset12"));
         }
     }
 }

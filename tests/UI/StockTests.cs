@@ -71,18 +71,18 @@ namespace Tests.UI
                 WithDialogs(() => Call(form, "Action_New"), f =>
                 {
                     ST_StockAdd add = (ST_StockAdd)f;
-                    Set(add, Product("P-1", "40"));
+                    Set(add, Product("P'1", "40"));
                     Set(add, "PurchasePrice", 60m, "SellPrice", 100m, "Discount", 0.9m, "Quantity", 3m);
                     Call(add, "Action_New");
                     Set(add, "ProductSize", "41", "Quantity", 2m);
                     Call(add, "Action_Yes");
                 });
             }
-            Assert.Equal(3, Stock("P-1", "40"));
-            Assert.Equal(2, Stock("P-1", "41"));
-            DataTable purchase = DataManager.shardedInstance.GetPurchase("", "", "耐克", "", "P-1", "", "", "");
+            Assert.Equal(3, Stock("P'1", "40"));
+            Assert.Equal(2, Stock("P'1", "41"));
+            DataTable purchase = DataManager.shardedInstance.GetPurchase("", "", "耐克", "", "P'1", "", "", "");
             Assert.Equal(new[] { "张三", "张三" }, purchase.Rows.Cast<DataRow>().Select(r => r["FILLER"]));
-            DataRow price = DataManager.shardedInstance.GetPrice("耐克", "跑鞋", "P-1").Rows[0];
+            DataRow price = DataManager.shardedInstance.GetPrice("耐克", "跑鞋", "P'1").Rows[0];
             Assert.Equal(100m, price["SELLPRICE"]);
             Assert.Equal(0.9m, price["DISCOUNT"]);
         }
@@ -166,14 +166,14 @@ namespace Tests.UI
         [Fact]
         public void PurchaseReturn_LowersStockAtPurchasePrice()
         {
-            Seed("T-1", "40", 4, 60m, 100m, 0.5m);
+            Seed("T'1", "40", 4, 60m, 100m, 0.5m);
             decimal money = 0;
             using (ST_Purchase form = Open<ST_Purchase>())
             {
                 WithDialogs(() => Call(form, "Action_Revoke"), f =>
                 {
                     ST_StockDel del = (ST_StockDel)f;
-                    Set(del, "ProductArticleNum", Tag("T-1", "40"));
+                    Set(del, "ProductArticleNum", Tag("T'1", "40"));
                     Call(del, "Action_Refresh");
                     del.dtSelect.Rows[0]["QUANTITY"] = 3;
                     money = Convert.ToDecimal(del.grvSelect.GetRowCellValue(0, "MONEY"));
@@ -181,8 +181,8 @@ namespace Tests.UI
                 });
             }
             Assert.Equal(180m, money);
-            Assert.Equal(1, Stock("T-1", "40"));
-            Assert.Contains(-3, DataManager.shardedInstance.GetPurchase("", "", "", "", "T-1", "", "", "").Rows.Cast<DataRow>().Select(r => r["QUANTITY"]));
+            Assert.Equal(1, Stock("T'1", "40"));
+            Assert.Contains(-3, DataManager.shardedInstance.GetPurchase("", "", "", "", "T'1", "", "", "").Rows.Cast<DataRow>().Select(r => r["QUANTITY"]));
         }
 
         [Fact]
@@ -214,10 +214,10 @@ namespace Tests.UI
         [Fact]
         public void StockList_ShowsStockAndSavesANewDiscount()
         {
-            Seed("L-1", "40", 7, 60m, 100m, 1m);
+            Seed("L'1", "40", 7, 60m, 100m, 1m);
             using (ST_Stock form = Open<ST_Stock>())
             {
-                Set(form, "ProductArticleNum", "L-1");
+                Set(form, "ProductArticleNum", "L'1");
                 Call(form, "Action_Refresh");
                 Assert.Equal(7, form.grv.GetRowCellValue(0, "QUANTITY"));
                 Assert.Equal(100m, form.grv.GetRowCellValue(0, "DISCOUNTSELLPRICE"));
@@ -225,7 +225,7 @@ namespace Tests.UI
                 Assert.True((bool)Call(form, "Action_Save"));
                 Assert.Equal(70m, form.grv.GetRowCellValue(0, "DISCOUNTSELLPRICE"));
             }
-            Assert.Equal(0.7m, DataManager.shardedInstance.GetPrice("耐克", "跑鞋", "L-1").Rows[0]["DISCOUNT"]);
+            Assert.Equal(0.7m, DataManager.shardedInstance.GetPrice("耐克", "跑鞋", "L'1").Rows[0]["DISCOUNT"]);
         }
     }
 }
