@@ -19,8 +19,8 @@ if [ "$1" = test ]; then
   echo "$((t - f)) passed, $((f + e)) failed"
   [ "$((f + e))" = 0 ] && [ "$t" -gt 0 ]
 else
-  [ -f 001_UI/bin/Debug/net48/UI.exe ] || dotnet build Shop.slnx -nologo -v q
+  [ -f UI/bin/Debug/net48/UI.exe ] || dotnet build Shop.slnx -nologo -v q
   bash stubs/SqlServer/start.sh
-  if [ -z "$DISPLAY" ]; then exec xvfb-run -a -s "-screen 0 1280x1024x24" mono 001_UI/bin/Debug/net48/UI.exe; fi
-  exec mono 001_UI/bin/Debug/net48/UI.exe
+  if [ -z "$DISPLAY" ]; then exec xvfb-run -a -s "-screen 0 1280x1024x24" mono UI/bin/Debug/net48/UI.exe; fi
+  exec mono UI/bin/Debug/net48/UI.exe
 fi

@@ -19,7 +19,7 @@ if ! listening; then
   if [ ! -f "$dll" ] || [ -n "$(find "$here" -name '*.cs' -newer "$dll")" ]; then
     dotnet build "$here/SqlServer.csproj" -c Release -nologo -v q >/tmp/sqlserver-standin-build.log 2>&1 || { cat /tmp/sqlserver-standin-build.log; exit 1; }
   fi
-  setsid nohup dotnet "$dll" $port "$root/002_DBUtility/sql/schema.sql" >>/tmp/sqlserver-standin.log 2>&1 &
+  setsid nohup dotnet "$dll" $port "$root/DBUtility/sql/schema.sql" >>/tmp/sqlserver-standin.log 2>&1 &
   pid=$!
   for i in $(seq 1 120); do listening && break; kill -0 $pid 2>/dev/null || break; sleep 0.5; done
   listening || { echo "SQL Server stand-in did not start; see /tmp/sqlserver-standin.log"; exit 1; }
