@@ -274,7 +274,7 @@ select T.*, P.*, S.*
 
         public DataTable GetPrice(params DataRow[] rows)
         {
-            List<string> prices = new List<string>();
+            List<string> products = new List<string>();
             foreach (DataRow row in rows)
             {
                 string product = string.Format("{0}_{1}_{2}_{3}",
@@ -282,20 +282,20 @@ select T.*, P.*, S.*
                     row["ProductName".ToUpper()],
                     row["ProductArticleNum".ToUpper()],
                     row["ProductColor".ToUpper()]);
-                if (!string.IsNullOrEmpty(product) && !prices.Contains(product))
-                    prices.Add(product);
+                if (!string.IsNullOrEmpty(product) && !products.Contains(product))
+                    products.Add(product);
             }
 
             string sql = string.Format("select * from ST_Price where ShopID='{0}'", userModel.ShopID);
-            if (prices.Count == 0)
+            if (products.Count == 0)
             {
                 sql += " and 1=2";
             }
             else
             {
                 sql += string.Format(" and ProductBrand+'_'+ProductName+'_'+ProductArticleNum+'_'+ProductColor in (");
-                foreach (string price in prices)
-                    sql += string.Format("'{0}',", SqlSafe(price));
+                foreach (string product in products)
+                    sql += string.Format("'{0}',", SqlSafe(product));
                 sql = sql.Substring(0, sql.Length - 1) + ")";
             }
             sql += " order by ProductBrand,ProductName,ProductArticleNum,ProductColor";

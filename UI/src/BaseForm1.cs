@@ -127,11 +127,11 @@ namespace UI
                 DataRow drMaster = (grid.MainView as GridView).GetFocusedDataRow();
                 if (drMaster == null) return;
 
-                DataRow drMater2 = dtMaster.NewRow();
-                foreach (DataColumn dc in dtMaster.Columns) drMater2[dc.ColumnName] = drMaster[dc.ColumnName];
-                SetNewRowValue(drMater2);
-                dtMaster.Rows.Add(drMater2);
-                ShowChildForm(drMater2, btnNew);
+                DataRow drCopy = dtMaster.NewRow();
+                foreach (DataColumn dc in dtMaster.Columns) drCopy[dc.ColumnName] = drMaster[dc.ColumnName];
+                SetNewRowValue(drCopy);
+                dtMaster.Rows.Add(drCopy);
+                ShowChildForm(drCopy, btnNew);
             }
             else
             {
@@ -424,9 +424,9 @@ namespace UI
         #endregion
 
         #region 公共函数
-        public void CreateQueryButtonEdit(Control queryPanel, EditorActionDelegate2 actionDelegate = null)
+        public void CreateQueryButtonEdit(Control queryPanel, EditorActionDelegate2 clearDelegate = null)
         {
-            CreateQueryButtonEdit(queryPanel, new EditorActionDelegate(() => Action_Refresh()), actionDelegate);
+            CreateQueryButtonEdit(queryPanel, new EditorActionDelegate(() => Action_Refresh()), clearDelegate);
         }
         protected void InitGridControl(DevExpress.XtraGrid.GridControl gridControl)
         {

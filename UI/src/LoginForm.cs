@@ -65,15 +65,15 @@ namespace UI
             {
                 if (e.KeyCode == Keys.Return)
                 {
-                    string ss = textShopTel.Text.Trim();
-                    if (ss.Contains(","))
+                    string loginCode = textShopTel.Text.Trim();
+                    if (loginCode.Contains(","))
                     {
-                        string[] s = ss.Split(',');
-                        if (s.Length >= 3)
+                        string[] parts = loginCode.Split(',');
+                        if (parts.Length >= 3)
                         {
-                            textShopTel.Text = s[0];
-                            textUserTel.Text = s[1];
-                            textPassword.Text = s[2];
+                            textShopTel.Text = parts[0];
+                            textUserTel.Text = parts[1];
+                            textPassword.Text = parts[2];
                             OKClick();
                             return;
                         }
@@ -184,15 +184,15 @@ namespace UI
         {
             StartTimer();
 
-            var ress = SMSHelper.SendSMSVerificationCode(tel);
-            verificationCode = ress.Item1;
+            var res = SMSHelper.SendSMSVerificationCode(tel);
+            verificationCode = res.Item1;
             registerTel = tel;
-            if (ress.Item2)
+            if (res.Item2)
             {
                 StopTimer();
                 verificationCode = null;
                 registerTel = null;
-                MessageBoxHelper.ShowInformation(string.Format("{0}。请联系客服。", ress.Item3), "消息");
+                MessageBoxHelper.ShowInformation(string.Format("{0}。请联系客服。", res.Item3), "消息");
             }
         }
         private void StartTimer()

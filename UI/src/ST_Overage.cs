@@ -96,11 +96,11 @@ namespace UI
 
                 if (result == DialogResult.Yes)
                 {
-                    DataTable dta = DBUtility.DataManager.shardedInstance.GetOverageByID(drMaster[this.masterID].ToString());
-                    if (dta.Rows.Count > 0)
+                    DataTable dtOld = DBUtility.DataManager.shardedInstance.GetOverageByID(drMaster[this.masterID].ToString());
+                    if (dtOld.Rows.Count > 0)
                     {
-                        this.dtStock = DBUtility.DataManager.shardedInstance.GetStock(new DataRow[] { drMaster, dta.Rows[0] });
-                        this.DeleteStock(false, new DataRow[] { dta.Rows[0] });
+                        this.dtStock = DBUtility.DataManager.shardedInstance.GetStock(new DataRow[] { drMaster, dtOld.Rows[0] });
+                        this.DeleteStock(false, new DataRow[] { dtOld.Rows[0] });
                     }
                     else
                     {

@@ -200,13 +200,13 @@ namespace UI
             #region 数据查询
             string startDate = string.Concat(baseEditDictionary["StartDate".ToUpper()].EditValue);
             string endDate = string.Concat(baseEditDictionary["EndDate".ToUpper()].EditValue);
-            string customerCode = string.Concat(baseEditDictionary["ProductBrand".ToUpper()].EditValue);
+            string productBrand = string.Concat(baseEditDictionary["ProductBrand".ToUpper()].EditValue);
             string productName = string.Concat(baseEditDictionary["ProductName".ToUpper()].EditValue);
             string productArticleNum = string.Concat(baseEditDictionary["ProductArticleNum".ToUpper()].EditValue);
             string productColor = string.Concat(baseEditDictionary["ProductColor".ToUpper()].EditValue);
             string productSize = string.Concat(baseEditDictionary["ProductSize".ToUpper()].EditValue);
             string batch = string.Concat(baseEditDictionary["Batch".ToUpper()].EditValue);
-            dtMaster = DataManager.shardedInstance.GetPurchase(startDate, endDate, customerCode, productName, productArticleNum, productColor, productSize, batch);
+            dtMaster = DataManager.shardedInstance.GetPurchase(startDate, endDate, productBrand, productName, productArticleNum, productColor, productSize, batch);
             #endregion
         }
         #endregion

@@ -221,11 +221,11 @@ namespace UI
 
             using (childForm)
             {
-                DialogResult dr = childForm.ShowDialog();
+                DialogResult result = childForm.ShowDialog();
                 if (btn.Equals(btnPreview))
                     return;
 
-                if (dr == DialogResult.Yes)
+                if (result == DialogResult.Yes)
                 {
                     DataTable dtMember = null;
                     DataTable dtSell = DBUtility.DataManager.shardedInstance.GetSellByID(

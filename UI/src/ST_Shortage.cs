@@ -93,11 +93,11 @@ namespace UI
 
                 if (result == DialogResult.Yes)
                 {
-                    DataTable dta = DBUtility.DataManager.shardedInstance.GetShortageByID(drMaster[this.masterID].ToString());
-                    if (dta.Rows.Count > 0)
+                    DataTable dtOld = DBUtility.DataManager.shardedInstance.GetShortageByID(drMaster[this.masterID].ToString());
+                    if (dtOld.Rows.Count > 0)
                     {
-                        this.dtStock = DBUtility.DataManager.shardedInstance.GetStock(new DataRow[] { drMaster, dta.Rows[0] });
-                        this.AddStock(false, new DataRow[] { dta.Rows[0] });
+                        this.dtStock = DBUtility.DataManager.shardedInstance.GetStock(new DataRow[] { drMaster, dtOld.Rows[0] });
+                        this.AddStock(false, new DataRow[] { dtOld.Rows[0] });
                     }
                     else
                     {
