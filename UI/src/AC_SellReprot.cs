@@ -152,7 +152,7 @@ namespace UI
             AC_SellGraph frm = new AC_SellGraph();
             frm.Opacity = 0;
             frm.dtMaster = dtMaster;
-            DialogResult dlgResult= frm.ShowDialog();
+            frm.ShowDialog();
             frm.Dispose();
         }
 

@@ -213,19 +213,16 @@ namespace UI
             Dictionary<string, Tuple<DataTable, string, string, bool>> columnDictionary = new Dictionary<string, Tuple<DataTable, string, string, bool>>();
             foreach (GridColumn gridColumn in gridView.Columns)
             {
-                if (gridColumn.ColumnEdit is RepositoryItemLookUpEdit)
+                if (gridColumn.ColumnEdit is RepositoryItemLookUpEdit repositoryItemLookUpEdit)
                 {
-                    RepositoryItemLookUpEdit repositoryItemLookUpEdit = gridColumn.ColumnEdit as RepositoryItemLookUpEdit;
                     columnDictionary.Add(gridColumn.FieldName, new Tuple<DataTable, string, string, bool>(repositoryItemLookUpEdit.DataSource as DataTable, repositoryItemLookUpEdit.DisplayMember, repositoryItemLookUpEdit.ValueMember, true));
                 }
-                else if (gridColumn.ColumnEdit is RepositoryItemSearchLookUpEdit)
+                else if (gridColumn.ColumnEdit is RepositoryItemSearchLookUpEdit repositoryItemSearchLookUpEdit)
                 {
-                    RepositoryItemSearchLookUpEdit repositoryItemSearchLookUpEdit = gridColumn.ColumnEdit as RepositoryItemSearchLookUpEdit;
                     columnDictionary.Add(gridColumn.FieldName, new Tuple<DataTable, string, string, bool>(repositoryItemSearchLookUpEdit.DataSource as DataTable, repositoryItemSearchLookUpEdit.DisplayMember, repositoryItemSearchLookUpEdit.ValueMember, true));
                 }
-                else if (gridColumn.ColumnEdit is RepositoryItemCheckedComboBoxEdit)
+                else if (gridColumn.ColumnEdit is RepositoryItemCheckedComboBoxEdit repositoryItemCheckedComboBoxEdit)
                 {
-                    RepositoryItemCheckedComboBoxEdit repositoryItemCheckedComboBoxEdit = gridColumn.ColumnEdit as RepositoryItemCheckedComboBoxEdit;
                     columnDictionary.Add(gridColumn.FieldName, new Tuple<DataTable, string, string, bool>(repositoryItemCheckedComboBoxEdit.DataSource as DataTable, repositoryItemCheckedComboBoxEdit.DisplayMember, repositoryItemCheckedComboBoxEdit.ValueMember, false));
                 }
             }

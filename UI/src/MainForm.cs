@@ -145,9 +145,8 @@ namespace UI
             {
                 // Only pages derived from BaseForm1 can refuse to close; any other page closes
                 // without being asked.
-                if (e.Document.Control is BaseForm1)
+                if (e.Document.Control is BaseForm1 baseForm)
                 {
-                    BaseForm1 baseForm = e.Document.Control as BaseForm1;
                     if (!baseForm.Closeable())
                         e.Cancel = true;
                 }

@@ -163,7 +163,7 @@ namespace UI
                 }
                 else
                 {
-                    DataHelper.RejectDataChanges(ds, new DataTable[0]);
+                    DataHelper.RejectDataChanges(ds);
                 }
             }
         }

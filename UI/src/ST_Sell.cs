@@ -49,11 +49,11 @@ namespace UI
             DateTime dt = DBUtility.SystemDataManager.shardedInstance.GetSystemDateTime();
 
             //起始日期
-            (EditorCreateHelper.CreateDateEdit("StartDate", "日期",
-                GetSizeLocation(1, 1), scrollPanel, baseEditDictionary) as DateEdit).EditValue = dt;
+            EditorCreateHelper.CreateDateEdit("StartDate", "日期",
+                GetSizeLocation(1, 1), scrollPanel, baseEditDictionary).EditValue = dt;
             //结束日期
-            (EditorCreateHelper.CreateDateEdit("EndDate", "——",
-                GetSizeLocation(1, 1), scrollPanel, baseEditDictionary) as DateEdit).EditValue = dt;
+            EditorCreateHelper.CreateDateEdit("EndDate", "——",
+                GetSizeLocation(1, 1), scrollPanel, baseEditDictionary).EditValue = dt;
             //商品特征值
             CreateProductEigenvalueEdits(scrollPanel, false, false, false);
             //会员手机
@@ -271,8 +271,7 @@ namespace UI
         /// </summary>
         protected override void Action_Print()
         {
-            DataRow[] rows = GetSelectedRows(grv, false);
-            Print(rows);
+            Print(GetSelectedRows(grv, false));
         }
 
         /// <summary>
@@ -319,7 +318,7 @@ namespace UI
                     rs[0]["Score".ToUpper()]) + Math.Round(
                     DBUtility.CalculateHelper.ConventToDecimal(row["SellPrice".ToUpper()]) *
                     DBUtility.CalculateHelper.ConventToDecimal(row["Discount".ToUpper()]) *
-                    (decimal)DBUtility.CalculateHelper.ConvertToInt(row["Quantity".ToUpper()]), 2);
+                    DBUtility.CalculateHelper.ConvertToInt(row["Quantity".ToUpper()]), 2);
         }
 
         /// <summary>
@@ -337,7 +336,7 @@ namespace UI
                     rs[0]["Score".ToUpper()]) - Math.Round(
                     DBUtility.CalculateHelper.ConventToDecimal(row["SellPrice".ToUpper()]) *
                     DBUtility.CalculateHelper.ConventToDecimal(row["Discount".ToUpper()]) *
-                    (decimal)DBUtility.CalculateHelper.ConvertToInt(row["Quantity".ToUpper()]), 2);
+                    DBUtility.CalculateHelper.ConvertToInt(row["Quantity".ToUpper()]), 2);
         }
 
         /// <summary>
@@ -399,7 +398,7 @@ namespace UI
                     e.Value = Math.Round(
                         DBUtility.CalculateHelper.ConventToDecimal(row["SellPrice".ToUpper()]) *
                         DBUtility.CalculateHelper.ConventToDecimal(row["Discount".ToUpper()]) *
-                        (decimal)DBUtility.CalculateHelper.ConvertToInt(row["Quantity".ToUpper()]), 2);
+                        DBUtility.CalculateHelper.ConvertToInt(row["Quantity".ToUpper()]), 2);
             };
 
             //单元格颜色
