@@ -92,7 +92,7 @@ namespace DevExpress.XtraEditors
             {
                 OnKeyDown(e);
                 if (!e.Handled && e.KeyCode == Keys.Enter && EnterMoveNextControl)
-                    ((Control)FindForm() ?? Parent)?.SelectNextControl(Controls[Controls.Count - 1], true, true, true, true);
+                    (FindForm() ?? Parent)?.SelectNextControl(Controls[Controls.Count - 1], true, true, true, true);
             };
             editor.KeyPress += (s, e) => OnKeyPress(e);
             editor.Click += (s, e) => OnClick(e);
@@ -218,8 +218,7 @@ namespace DevExpress.XtraEditors
                 var b = new Label { BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleCenter, Cursor = Cursors.Hand };
                 b.Click += (s, e) =>
                 {
-                    var eb = Properties.Buttons[index];
-                    eb.RaiseClick();
+                    Properties.Buttons[index].RaiseClick();
                     Properties.RaiseButtonClick(this);
                 };
                 buttons.Add(b);

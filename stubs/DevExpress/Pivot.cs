@@ -95,9 +95,9 @@ namespace DevExpress.XtraPivotGrid
                     cells.Add(Tuple.Create(ck, d));
                 }
             var groups = src.Rows.Cast<DataRow>().GroupBy(r => Key(r, rowFields)).OrderBy(g => g.Key, StringComparer.CurrentCulture).ToList();
-            foreach (var g in groups) AddRow(g.ToList(), rowFields.Select(f => (object)Convert.ToString(g.First()[f.FieldName])), colFields, cells);
+            foreach (var g in groups) AddRow(g.ToList(), rowFields.Select(f => Convert.ToString(g.First()[f.FieldName])), colFields, cells);
             if (rowFields.Count > 0)
-                AddRow(src.Rows.Cast<DataRow>().ToList(), rowFields.Select((f, i) => (object)(i == 0 ? Total : "")), colFields, cells);
+                AddRow(src.Rows.Cast<DataRow>().ToList(), rowFields.Select((f, i) => i == 0 ? Total : ""), colFields, cells);
             dgv.DataSource = result;
         }
 

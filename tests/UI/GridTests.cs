@@ -92,7 +92,7 @@ namespace Tests.UI
                 WithDialogs(() => Call(form, "Action_Export"), dialog =>
                 {
                     dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                    ((Button)dialog.AcceptButton).PerformClick();
+                    dialog.AcceptButton.PerformClick();
                 });
                 DataTable back = MiniExcel.QueryAsDataTable(path, true);
                 File.Delete(path);
