@@ -10,7 +10,7 @@ using Xunit;
 [Collection("DataManager")]
 public class DBUtilityTests
 {
-    static readonly DataManager dm = DataManager.shardedInstance;
+    static readonly DataManager dm = DataManager.sharedInstance;
 
     [Fact]
     public void EditAndDeleteGoThroughGeneratedCommands()
@@ -24,7 +24,7 @@ public class DBUtilityTests
         foreach (string c in new[] { "PRODUCTBRAND", "PRODUCTNAME", "PRODUCTARTICLENUM", "PRODUCTCOLOR", "PRODUCTSIZE", "BATCH" }) row[c] = "E-1";
         row["QUANTITY"] = 1;
         row["FILLER"] = DataManager.userModel.UserName;
-        row["FILLTIME"] = SystemDataManager.shardedInstance.GetSystemDateTime();
+        row["FILLTIME"] = SystemDataManager.sharedInstance.GetSystemDateTime();
         dt.Rows.Add(row);
         string id = row["MASTERID"].ToString();
         SqlServerHelper.UpdateDataTable(dt);

@@ -24,7 +24,7 @@ namespace DBUtility
         /// <summary>
         /// 单例对象
         /// </summary>
-        public static DataManager shardedInstance
+        public static DataManager sharedInstance
         {
             get
             {

@@ -19,7 +19,7 @@ namespace DBUtility
         /// <summary>
         /// 系统实例
         /// </summary>
-        public static SystemDataManager shardedInstance
+        public static SystemDataManager sharedInstance
         {
             get
             {

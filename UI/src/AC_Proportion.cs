@@ -16,13 +16,13 @@ namespace UI
         /// </summary>
         protected override void InitData()
         {
-            CreateProductComboBoxEdit("ProductBrand", "品牌", scrollPanel, DataManager.shardedInstance.GetProductBrand(), false);
-            CreateProductComboBoxEdit("ProductName", "名称", scrollPanel, DataManager.shardedInstance.GetProductName(), false);
+            CreateProductComboBoxEdit("ProductBrand", "品牌", scrollPanel, DataManager.sharedInstance.GetProductBrand(), false);
+            CreateProductComboBoxEdit("ProductName", "名称", scrollPanel, DataManager.sharedInstance.GetProductName(), false);
         }
 
         protected override void GetData()
         {
-            this.dtMaster = DataManager.shardedInstance.GetProportion(
+            this.dtMaster = DataManager.sharedInstance.GetProportion(
                 string.Concat(this.baseEditDictionary["ProductBrand".ToUpper()].EditValue),
                 string.Concat(this.baseEditDictionary["ProductName".ToUpper()].EditValue));
         }

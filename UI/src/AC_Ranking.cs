@@ -18,7 +18,7 @@ namespace UI
         /// </summary>
         protected override void InitData()
         {
-            DateTime now = DBUtility.SystemDataManager.shardedInstance.GetSystemDateTime();
+            DateTime now = DBUtility.SystemDataManager.sharedInstance.GetSystemDateTime();
             DateEdit dtStart = EditorCreateHelper.CreateDateEdit("StartDate", "日期", GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary, false);
             dtStart.EditValue = DBUtility.CalculateHelper.FirstDayOfMonth(now);
             DateEdit dtEnd = EditorCreateHelper.CreateDateEdit("EndDate", "——", GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary, false);
@@ -32,7 +32,7 @@ namespace UI
         {
             string startDate = this.baseEditDictionary["StartDate".ToUpper()].EditValue + "";
             string endDate = this.baseEditDictionary["EndDate".ToUpper()].EditValue + "";
-            this.dtMaster = DBUtility.DataManager.shardedInstance.GetRanking(startDate, endDate);
+            this.dtMaster = DBUtility.DataManager.sharedInstance.GetRanking(startDate, endDate);
         }
     }
 }

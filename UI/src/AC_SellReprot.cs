@@ -66,7 +66,7 @@ namespace UI
             }
             // Both ends default to the system time, so the first query covers the current day,
             // month or year.
-            DateTime now = DBUtility.SystemDataManager.shardedInstance.GetSystemDateTime();
+            DateTime now = DBUtility.SystemDataManager.sharedInstance.GetSystemDateTime();
             //输入区
             DateEdit dtStart = EditorCreateHelper.CreateDateEdit("StartDate", dateCaption, GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary, false,formatString);
             dtStart.EditValue = now;
@@ -107,7 +107,7 @@ namespace UI
                     endDate = DBUtility.CalculateHelper.LastDayOfYear(Convert.ToDateTime(endDate)) + "";
             }
             // dtMaster is replaced on every query. The graph form receives this same table.
-            this.dtMaster=DBUtility.DataManager.shardedInstance.GetSellReport(startDate, endDate, formartLength);
+            this.dtMaster=DBUtility.DataManager.sharedInstance.GetSellReport(startDate, endDate, formartLength);
 
             //导出excel文件名称
             excelFileName = "销售";

@@ -13,7 +13,7 @@ namespace UI
         /// <summary>
         /// 新增会员积分为0
         /// </summary>
-        public BD_Member() : base("MemberName", "Score", DataManager.shardedInstance.GetMember)
+        public BD_Member() : base("MemberName", "Score", DataManager.sharedInstance.GetMember)
         {
         }
 

@@ -7,6 +7,6 @@ namespace UI
     /// </summary>
     public class BD_ProductBrand : BD_Product
     {
-        public BD_ProductBrand() : base("ProductBrand", "品牌", DataManager.shardedInstance.GetProductBrand) { }
+        public BD_ProductBrand() : base("ProductBrand", "品牌", DataManager.sharedInstance.GetProductBrand) { }
     }
 }

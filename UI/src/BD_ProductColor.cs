@@ -7,6 +7,6 @@ namespace UI
     /// </summary>
     public class BD_ProductColor : BD_Product
     {
-        public BD_ProductColor() : base("ProductColor", "颜色", DataManager.shardedInstance.GetProductColor) { }
+        public BD_ProductColor() : base("ProductColor", "颜色", DataManager.sharedInstance.GetProductColor) { }
     }
 }

@@ -7,6 +7,6 @@ namespace UI
     /// </summary>
     public class BD_ProductName : BD_Product
     {
-        public BD_ProductName() : base("ProductName", "名称", DataManager.shardedInstance.GetProductName) { }
+        public BD_ProductName() : base("ProductName", "名称", DataManager.sharedInstance.GetProductName) { }
     }
 }

@@ -7,6 +7,6 @@ namespace UI
     /// </summary>
     public class BD_ProductSize : BD_Product
     {
-        public BD_ProductSize() : base("ProductSize", "尺码", DataManager.shardedInstance.GetProductSize) { }
+        public BD_ProductSize() : base("ProductSize", "尺码", DataManager.sharedInstance.GetProductSize) { }
     }
 }

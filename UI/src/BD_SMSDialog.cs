@@ -34,7 +34,7 @@ namespace UI
                 return;
             }
             int shortMessage = 0;
-            DataTable shopDT = DataManager.shardedInstance.GetShopByID(DataManager.shopModel.ShopID);
+            DataTable shopDT = DataManager.sharedInstance.GetShopByID(DataManager.shopModel.ShopID);
             if (shopDT.Rows.Count > 0)
                 shortMessage = CalculateHelper.ConvertToInt(shopDT.Rows[0]["ShortMessage".ToUpper()]);
             else

@@ -13,7 +13,7 @@ namespace UI
         /// <summary>
         /// 新增店员默认非管理员；登录还要求密码6位或6位以上
         /// </summary>
-        public BD_User() : base("UserName", "IsAdmin", DataManager.shardedInstance.GetUser)
+        public BD_User() : base("UserName", "IsAdmin", DataManager.sharedInstance.GetUser)
         {
             masterID = "UserID".ToUpper();
         }

@@ -283,11 +283,11 @@ namespace UI
         /// </summary>
         protected void CreateProductEigenvalueEdits(Control panel, bool purchasePrice, bool sellPrice, bool readOnly)
         {
-            CreateProductComboBoxEdit("ProductBrand", "品牌", panel, DataManager.shardedInstance.GetProductBrand(), readOnly);
-            CreateProductComboBoxEdit("ProductName", "名称", panel, DataManager.shardedInstance.GetProductName(), readOnly);
+            CreateProductComboBoxEdit("ProductBrand", "品牌", panel, DataManager.sharedInstance.GetProductBrand(), readOnly);
+            CreateProductComboBoxEdit("ProductName", "名称", panel, DataManager.sharedInstance.GetProductName(), readOnly);
             EditorCreateHelper.CreateTextEdit("ProductArticleNum", "货号", GetSizeLocation(1, 1, false), panel, baseEditDictionary, readOnly);
-            CreateProductComboBoxEdit("ProductColor", "颜色", panel, DataManager.shardedInstance.GetProductColor(), readOnly);
-            CreateProductComboBoxEdit("ProductSize", "尺码", panel, DataManager.shardedInstance.GetProductSize(), readOnly);
+            CreateProductComboBoxEdit("ProductColor", "颜色", panel, DataManager.sharedInstance.GetProductColor(), readOnly);
+            CreateProductComboBoxEdit("ProductSize", "尺码", panel, DataManager.sharedInstance.GetProductSize(), readOnly);
             EditorCreateHelper.CreateTextEdit("Batch", "批次", GetSizeLocation(1, 1, false), panel, baseEditDictionary, readOnly);
             if (purchasePrice) EditorCreateHelper.CreateSpinEdit("PurchasePrice", "采购价格", GetSizeLocation(1, 1, false), panel, baseEditDictionary, readOnly);
             if (sellPrice) EditorCreateHelper.CreateSpinEdit("SellPrice", "销售价格", GetSizeLocation(1, 1, false), panel, baseEditDictionary, readOnly);

@@ -400,7 +400,7 @@ namespace UI
             }
             else if (MessageBoxHelper.ShowQuestion(string.Format("是否{0}？", btn.Caption), false) == DialogResult.Yes)
             {
-                DateTime dtNow = SystemDataManager.shardedInstance.GetSystemDateTime();
+                DateTime dtNow = SystemDataManager.sharedInstance.GetSystemDateTime();
                 string statusValue = null;
                 if (btn.Equals(btnSubmit)) statusValue = statusNext.ToString();
                 else if (btn.Equals(btnRevoke)) statusValue = status.ToString();
@@ -615,7 +615,7 @@ namespace UI
 
         public void AddStock(bool refreshStock, params DataRow[] rows)
         {
-            if (refreshStock) dtStock = DataManager.shardedInstance.GetStock(rows);
+            if (refreshStock) dtStock = DataManager.sharedInstance.GetStock(rows);
             foreach (DataRow dr in rows)
             {
                 DataRow[] drs = dtStock.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}' and ProductSize='{4}' and Batch='{5}'", EscapeFilterValue(dr[("ProductBrand").ToUpper()]), EscapeFilterValue(dr["ProductName".ToUpper()]), EscapeFilterValue(dr["ProductArticleNum".ToUpper()]), EscapeFilterValue(dr["ProductColor".ToUpper()]), EscapeFilterValue(dr["ProductSize".ToUpper()]), EscapeFilterValue(dr["Batch".ToUpper()])));
@@ -639,7 +639,7 @@ namespace UI
         }
         public void DeleteStock(bool refreshStock, params DataRow[] rows)
         {
-            if (refreshStock) dtStock = DataManager.shardedInstance.GetStock(rows);
+            if (refreshStock) dtStock = DataManager.sharedInstance.GetStock(rows);
             foreach (DataRow dr in rows)
             {
                 DataRow[] drs = dtStock.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}' and ProductSize='{4}' and Batch='{5}'", EscapeFilterValue(dr["ProductBrand".ToUpper()]), EscapeFilterValue(dr["ProductName".ToUpper()]), EscapeFilterValue(dr["ProductArticleNum".ToUpper()]), EscapeFilterValue(dr["ProductColor".ToUpper()]), EscapeFilterValue(dr["ProductSize".ToUpper()]), EscapeFilterValue(dr["Batch".ToUpper()])));
@@ -665,8 +665,8 @@ namespace UI
 
         public DataTable ModifyPrice(bool modifyDiscount,params DataRow[] rows)
         {
-            DataTable dt = DataManager.shardedInstance.GetPrice(rows);
-            DateTime dtNow = SystemDataManager.shardedInstance.GetSystemDateTime();
+            DataTable dt = DataManager.sharedInstance.GetPrice(rows);
+            DateTime dtNow = SystemDataManager.sharedInstance.GetSystemDateTime();
             foreach (DataRow dr in rows)
             {
                 DataRow[] drs = dt.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}'", EscapeFilterValue(dr[("ProductBrand").ToUpper()]), EscapeFilterValue(dr["ProductName".ToUpper()]), EscapeFilterValue(dr["ProductArticleNum".ToUpper()]), EscapeFilterValue(dr["ProductColor".ToUpper()])));
@@ -694,8 +694,8 @@ namespace UI
         }
         public DataTable ModifyDiscount(params DataRow[] rows)
         {
-            DataTable dt = DataManager.shardedInstance.GetPrice(rows);
-            DateTime dtNow = SystemDataManager.shardedInstance.GetSystemDateTime();
+            DataTable dt = DataManager.sharedInstance.GetPrice(rows);
+            DateTime dtNow = SystemDataManager.sharedInstance.GetSystemDateTime();
             foreach (DataRow dr in rows)
             {
                 DataRow[] drs = dt.Select(string.Format("ProductBrand='{0}' and ProductName='{1}' and ProductArticleNum='{2}' and ProductColor='{3}'", EscapeFilterValue(dr[("ProductBrand").ToUpper()]), EscapeFilterValue(dr["ProductName".ToUpper()]), EscapeFilterValue(dr["ProductArticleNum".ToUpper()]), EscapeFilterValue(dr["ProductColor".ToUpper()])));

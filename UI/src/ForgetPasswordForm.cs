@@ -93,7 +93,7 @@ namespace UI
                     textUserTel.SelectAll();
                     return;
                 }
-                var dtUser = DataManager.shardedInstance.GetUserByTel(userTel);
+                var dtUser = DataManager.sharedInstance.GetUserByTel(userTel);
                 if (dtUser.Rows.Count == 0)
                 {
                     dxErrorProvider.SetError(textUserTel, "手机不存在");
@@ -196,7 +196,7 @@ namespace UI
                 return;
             }
             //获取店铺
-            var dtShop = DataManager.shardedInstance.GetShopByTel(shopTel);
+            var dtShop = DataManager.sharedInstance.GetShopByTel(shopTel);
             if (dtShop.Rows.Count == 0)
             {
                 dxErrorProvider.SetError(textShopTel, "手机不存在");
@@ -205,7 +205,7 @@ namespace UI
                 return;
             }
             //获取用户
-            var dtUser = DataManager.shardedInstance.GetUserByShopIDAndTel(dtShop.Rows[0]["ShopID".ToUpper()] + "", userTel);
+            var dtUser = DataManager.sharedInstance.GetUserByShopIDAndTel(dtShop.Rows[0]["ShopID".ToUpper()] + "", userTel);
             if (dtUser.Rows.Count == 0)
             {
                 dxErrorProvider.SetError(textUserTel, "手机不存在");
@@ -220,7 +220,7 @@ namespace UI
                 textUserTel.SelectAll();
                 return;
             }
-            DataManager.shardedInstance.UpdateUserPassWord(dtUser.Rows[0]["UserID".ToUpper()] + "", password);
+            DataManager.sharedInstance.UpdateUserPassWord(dtUser.Rows[0]["UserID".ToUpper()] + "", password);
             DialogResult = DialogResult.Yes;
         }
 

@@ -164,7 +164,7 @@ namespace UI
                     return;
                 }
 
-                var dt = DataManager.shardedInstance.GetShopByTel(shopTel);
+                var dt = DataManager.sharedInstance.GetShopByTel(shopTel);
                 if (dt.Rows.Count > 0)
                 {
                     dxErrorProvider.SetError(textShopTel, "手机已注册");
@@ -247,7 +247,7 @@ namespace UI
                     return;
                 }
 
-                var dtShop = DataManager.shardedInstance.GetShopByTel(shopTel);
+                var dtShop = DataManager.sharedInstance.GetShopByTel(shopTel);
                 if (dtShop.Rows.Count == 0)
                 {
                     dxErrorProvider.SetError(textShopTel, "手机不存在");
@@ -255,7 +255,7 @@ namespace UI
                     textShopTel.SelectAll();
                     return;
                 }
-                var dt = DataManager.shardedInstance.GetUserByShopIDAndTel(dtShop.Rows[0]["ShopID".ToUpper()].ToString(), userTel);
+                var dt = DataManager.sharedInstance.GetUserByShopIDAndTel(dtShop.Rows[0]["ShopID".ToUpper()].ToString(), userTel);
                 if (dt.Rows.Count == 0)
                 {
                     dxErrorProvider.SetError(textUserTel, "手机不存在");
@@ -310,7 +310,7 @@ namespace UI
                     return;
                 }
 
-                var dtShop = DataManager.shardedInstance.GetShopByTel(shopTel);
+                var dtShop = DataManager.sharedInstance.GetShopByTel(shopTel);
                 if (dtShop.Rows.Count > 0)
                 {
                     dxErrorProvider.SetError(textShopTel, "手机已注册");
@@ -331,7 +331,7 @@ namespace UI
                     smRow["ShopID".ToUpper()] = Guid.NewGuid();
                     smRow["Tel".ToUpper()] = shopTel;
                     dtShop.Rows.Add(smRow);
-                    var dtUser = DataManager.shardedInstance.GetUserByShopIDAndTel(smRow["ShopID".ToUpper()].ToString(), shopTel);
+                    var dtUser = DataManager.sharedInstance.GetUserByShopIDAndTel(smRow["ShopID".ToUpper()].ToString(), shopTel);
                     DataRow suRow = dtUser.NewRow();
                     suRow["ShopID".ToUpper()] = smRow["ShopID".ToUpper()];
                     suRow["UserID".ToUpper()] = Guid.NewGuid();
@@ -347,7 +347,7 @@ namespace UI
                     DataManager.userModel.PassWord = password;
 
                     //初始化商品品牌
-                    var dtBrand = DataManager.shardedInstance.GetProductBrand();
+                    var dtBrand = DataManager.sharedInstance.GetProductBrand();
                     var brands = new string[] { "阿迪达斯", "耐克", "李宁" };
                     for (int i = 0; i < brands.Length; i++)
                     {
@@ -359,7 +359,7 @@ namespace UI
                         dtBrand.Rows.Add(row);
                     }
                     //初始化商品名称
-                    var dtName = DataManager.shardedInstance.GetProductName();
+                    var dtName = DataManager.sharedInstance.GetProductName();
                     var names = new string[] { "足球鞋", "篮球鞋", "跑步鞋" };
                     for (int i = 0; i < names.Length; i++)
                     {
@@ -371,7 +371,7 @@ namespace UI
                         dtName.Rows.Add(row);
                     }                    
                     //初始化商品颜色
-                    var dtColor = DataManager.shardedInstance.GetProductColor();
+                    var dtColor = DataManager.sharedInstance.GetProductColor();
                     var colors = new string[] { "黑", "白", "红" };
                     for (int i = 0; i < colors.Length; i++)
                     {
@@ -383,7 +383,7 @@ namespace UI
                         dtColor.Rows.Add(row);
                     }                    
                     //初始化商品尺码
-                    var dtSize = DataManager.shardedInstance.GetProductSize();
+                    var dtSize = DataManager.sharedInstance.GetProductSize();
                     var sizes = new string[] { "34", "35", "36", "37", "38", "39", "40", "41", "42", "43", "44", "45", "46" };
                     for (int i = 0; i < sizes.Length; i++)
                     {

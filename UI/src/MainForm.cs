@@ -85,7 +85,7 @@ namespace UI
                 // The skin is saved per user right away, so SetUserSkinStyle can restore it at the
                 // next login.
                 DataManager.userModel.SkinName = Convert.ToString(e.Item.Tag);
-                DataManager.shardedInstance.UpdateUserSkinName(DataManager.userModel.UserID, DataManager.userModel.SkinName);
+                DataManager.sharedInstance.UpdateUserSkinName(DataManager.userModel.UserID, DataManager.userModel.SkinName);
             };
 
 

@@ -29,7 +29,7 @@ namespace UI
             AddLabel(DataManager.shopModel.ShopName, 12F, true);
             AddLabel("电话：" + DataManager.shopModel.Tel, 8F, false);
             AddLabel("地址：" + DataManager.shopModel.Address, 8F, false);
-            AddLabel("时间：" + SystemDataManager.shardedInstance.GetSystemDateTime().ToString("yyyy-MM-dd HH:mm:ss"), 8F, false);
+            AddLabel("时间：" + SystemDataManager.sharedInstance.GetSystemDateTime().ToString("yyyy-MM-dd HH:mm:ss"), 8F, false);
             AddLabel("店员：" + DataManager.userModel.UserName, 8F, false);
             AddLabel("--------------------------------", 8F, false);
             foreach (DataRow row in rows)

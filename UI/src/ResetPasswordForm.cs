@@ -60,7 +60,7 @@ namespace UI
                 SetError(textPassword2, "两次输入的密码不一致");
                 return;
             }
-            DataManager.shardedInstance.UpdateUserPassWord(DataManager.userModel.UserID, password);
+            DataManager.sharedInstance.UpdateUserPassWord(DataManager.userModel.UserID, password);
             DataManager.userModel.PassWord = password;
             DialogResult = DialogResult.Yes;
         }

@@ -75,7 +75,7 @@ namespace UI
             this.Load += (sender, e) =>
             {
                 InitBarButtonItem(new BarButtonItem[] { btnYes, btnNo });
-                dtShop = DataManager.shardedInstance.GetShopByID(DataManager.shopModel.ShopID);
+                dtShop = DataManager.sharedInstance.GetShopByID(DataManager.shopModel.ShopID);
                 masterRow = dtShop.Rows[0];
 
                 InitData();

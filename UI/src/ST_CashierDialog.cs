@@ -52,7 +52,7 @@ namespace UI
         private void FindMember()
         {
             string tel = (baseEditDictionary["Tel".ToUpper()].EditValue + "").Trim();
-            dtMember = DataManager.shardedInstance.GetMemberByTel(tel);
+            dtMember = DataManager.sharedInstance.GetMemberByTel(tel);
             bool found = dtMember.Rows.Count > 0;
             baseEditDictionary["MemberName".ToUpper()].EditValue = found ? dtMember.Rows[0]["MemberName".ToUpper()] : "";
             baseEditDictionary["Score".ToUpper()].EditValue = found ? dtMember.Rows[0]["Score".ToUpper()] : 0;

@@ -31,7 +31,7 @@ namespace UI
         {
             this.SetFillMode("FILLER", "FILLTIME", true);
 
-            DateTime dtNow = SystemDataManager.shardedInstance.GetSystemDateTime();
+            DateTime dtNow = SystemDataManager.sharedInstance.GetSystemDateTime();
 
             EditorCreateHelper.CreateDateEdit("StartDate", "日期", this.GetSizeLocation(1, 1, false), this.scrollPanel, this.baseEditDictionary, false, "yyyy-MM-dd").EditValue = dtNow;
             EditorCreateHelper.CreateDateEdit("EndDate", "——", this.GetSizeLocation(1, 1, false), this.scrollPanel, this.baseEditDictionary, false, "yyyy-MM-dd").EditValue = dtNow;
@@ -96,15 +96,15 @@ namespace UI
 
                 if (result == DialogResult.Yes)
                 {
-                    DataTable dtOld = DBUtility.DataManager.shardedInstance.GetOverageByID(drMaster[this.masterID].ToString());
+                    DataTable dtOld = DBUtility.DataManager.sharedInstance.GetOverageByID(drMaster[this.masterID].ToString());
                     if (dtOld.Rows.Count > 0)
                     {
-                        this.dtStock = DBUtility.DataManager.shardedInstance.GetStock(new DataRow[] { drMaster, dtOld.Rows[0] });
+                        this.dtStock = DBUtility.DataManager.sharedInstance.GetStock(new DataRow[] { drMaster, dtOld.Rows[0] });
                         this.DeleteStock(false, new DataRow[] { dtOld.Rows[0] });
                     }
                     else
                     {
-                        this.dtStock = DBUtility.DataManager.shardedInstance.GetStock(new DataRow[] { drMaster });
+                        this.dtStock = DBUtility.DataManager.sharedInstance.GetStock(new DataRow[] { drMaster });
                     }
                     this.AddStock(false, new DataRow[] { drMaster });
                     this.Action_Save2(true, new DataTable[] { this.dtStock });
@@ -118,7 +118,7 @@ namespace UI
 
         protected override void GetData()
         {
-            this.dtMaster = DBUtility.DataManager.shardedInstance.GetOverage(this.baseEditDictionary["StartDate".ToUpper()].EditValue + "",
+            this.dtMaster = DBUtility.DataManager.sharedInstance.GetOverage(this.baseEditDictionary["StartDate".ToUpper()].EditValue + "",
                 this.baseEditDictionary["EndDate".ToUpper()].EditValue + "",
                 this.baseEditDictionary["ProductBrand".ToUpper()].EditValue + "",
                 this.baseEditDictionary["ProductName".ToUpper()].EditValue + "",

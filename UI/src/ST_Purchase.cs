@@ -52,7 +52,7 @@ namespace UI
             SetFillMode("FILLER", "FILLTIME", true);
 
             //查询条件初始化
-            DateTime now = SystemDataManager.shardedInstance.GetSystemDateTime();
+            DateTime now = SystemDataManager.sharedInstance.GetSystemDateTime();
             EditorCreateHelper.CreateDateEdit("StartDate", "日期", GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary, false, "yyyy-MM-dd").EditValue = now;
             EditorCreateHelper.CreateDateEdit("EndDate", "——", GetSizeLocation(1, 1, false), scrollPanel, baseEditDictionary, false, "yyyy-MM-dd").EditValue = now;
             CreateProductEigenvalueEdits(scrollPanel, false, false, false);
@@ -147,15 +147,15 @@ namespace UI
                 if (btn.Equals(btnPreview)) return;
                 if (result == DialogResult.Yes)
                 {
-                    DataTable dtOld = DataManager.shardedInstance.GetPurchaseByID(string.Concat(drMaster[masterID]));
+                    DataTable dtOld = DataManager.sharedInstance.GetPurchaseByID(string.Concat(drMaster[masterID]));
                     if (dtOld.Rows.Count > 0)
                     {
-                        dtStock = DataManager.shardedInstance.GetStock(new DataRow[] { drMaster, dtOld.Rows[0] });
+                        dtStock = DataManager.sharedInstance.GetStock(new DataRow[] { drMaster, dtOld.Rows[0] });
                         DeleteStock(false, new DataRow[] { dtOld.Rows[0] });
                     }
                     else
                     {
-                        dtStock = DataManager.shardedInstance.GetStock(new DataRow[] { drMaster });
+                        dtStock = DataManager.sharedInstance.GetStock(new DataRow[] { drMaster });
                     }
                     AddStock(false, new DataRow[] { drMaster });
                     DataTable dtPrice = ModifyPrice(true, new DataRow[] { drMaster });
@@ -206,7 +206,7 @@ namespace UI
             string productColor = string.Concat(baseEditDictionary["ProductColor".ToUpper()].EditValue);
             string productSize = string.Concat(baseEditDictionary["ProductSize".ToUpper()].EditValue);
             string batch = string.Concat(baseEditDictionary["Batch".ToUpper()].EditValue);
-            dtMaster = DataManager.shardedInstance.GetPurchase(startDate, endDate, productBrand, productName, productArticleNum, productColor, productSize, batch);
+            dtMaster = DataManager.sharedInstance.GetPurchase(startDate, endDate, productBrand, productName, productArticleNum, productColor, productSize, batch);
             #endregion
         }
         #endregion

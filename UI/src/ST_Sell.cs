@@ -46,7 +46,7 @@ namespace UI
         {
             SetFillMode("FILLER", "FILLTIME", true);
 
-            DateTime dt = DBUtility.SystemDataManager.shardedInstance.GetSystemDateTime();
+            DateTime dt = DBUtility.SystemDataManager.sharedInstance.GetSystemDateTime();
 
             //起始日期
             EditorCreateHelper.CreateDateEdit("StartDate", "日期",
@@ -152,7 +152,7 @@ namespace UI
             else if (Utility.MessageBoxHelper.ShowQuestion("是否删除？") == DialogResult.Yes)
             {
                 //会员信息
-                DataTable dtMember = DBUtility.DataManager.shardedInstance.GetMember(rows);
+                DataTable dtMember = DBUtility.DataManager.sharedInstance.GetMember(rows);
 
                 //增加库存
                 AddStock(true, rows);
@@ -182,12 +182,12 @@ namespace UI
             else if (Utility.MessageBoxHelper.ShowQuestion("是否退货？") == DialogResult.Yes)
             {
                 //会员信息
-                DataTable dtMember = DBUtility.DataManager.shardedInstance.GetMember(rows);
+                DataTable dtMember = DBUtility.DataManager.sharedInstance.GetMember(rows);
 
                 //增加库存
                 AddStock(true, rows);
 
-                DateTime dt = DBUtility.SystemDataManager.shardedInstance.GetSystemDateTime();
+                DateTime dt = DBUtility.SystemDataManager.sharedInstance.GetSystemDateTime();
 
                 foreach (DataRow row in rows)
                 {
@@ -228,22 +228,22 @@ namespace UI
                 if (result == DialogResult.Yes)
                 {
                     DataTable dtMember = null;
-                    DataTable dtSell = DBUtility.DataManager.shardedInstance.GetSellByID(
+                    DataTable dtSell = DBUtility.DataManager.sharedInstance.GetSellByID(
                         drMaster[masterID].ToString());
                     if (dtSell.Rows.Count > 0)
                     {
                         //增加库存，因为要先增加再删除等于不做
-                        dtStock = DBUtility.DataManager.shardedInstance.GetStock(drMaster, dtSell.Rows[0]);
+                        dtStock = DBUtility.DataManager.sharedInstance.GetStock(drMaster, dtSell.Rows[0]);
                         AddStock(false, dtSell.Rows[0]);
 
                         //会员信息
-                        dtMember = DBUtility.DataManager.shardedInstance.GetMember(drMaster, dtSell.Rows[0]);
+                        dtMember = DBUtility.DataManager.sharedInstance.GetMember(drMaster, dtSell.Rows[0]);
                         DeleteScore(dtMember, dtSell.Rows[0]);
                     }
                     else
                     {
-                        dtStock = DBUtility.DataManager.shardedInstance.GetStock(drMaster);
-                        dtMember = DBUtility.DataManager.shardedInstance.GetMember(drMaster);
+                        dtStock = DBUtility.DataManager.sharedInstance.GetStock(drMaster);
+                        dtMember = DBUtility.DataManager.sharedInstance.GetMember(drMaster);
                     }
 
                     //删除库存
@@ -344,7 +344,7 @@ namespace UI
         /// </summary>
         protected override void GetData()
         {
-            dtMaster = DBUtility.DataManager.shardedInstance.GetSell(
+            dtMaster = DBUtility.DataManager.sharedInstance.GetSell(
                 string.Concat(baseEditDictionary["StartDate".ToUpper()].EditValue),
                 string.Concat(baseEditDictionary["EndDate".ToUpper()].EditValue),
                 string.Concat(baseEditDictionary["ProductBrand".ToUpper()].EditValue),

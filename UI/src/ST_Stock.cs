@@ -39,7 +39,7 @@ namespace UI
         #region 重载
         protected override void GetData()
         {
-            dtMaster = DataManager.shardedInstance.GetStock(string.Concat(baseEditDictionary["ProductBrand".ToUpper()].EditValue)
+            dtMaster = DataManager.sharedInstance.GetStock(string.Concat(baseEditDictionary["ProductBrand".ToUpper()].EditValue)
                 , string.Concat(baseEditDictionary["ProductName".ToUpper()].EditValue)
                 , string.Concat(baseEditDictionary["ProductArticleNum".ToUpper()].EditValue)
                 , string.Concat(baseEditDictionary["ProductColor".ToUpper()].EditValue)

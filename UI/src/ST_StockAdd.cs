@@ -122,7 +122,7 @@ namespace UI
             DataRow last = dtSelect.Rows.Count == 0 ? null : dtSelect.Rows[dtSelect.Rows.Count - 1];
             bool pending = last == null || baseEditDictionary.Any(p => dtSelect.Columns.Contains(p.Key) && !Same(p.Value.EditValue, last[p.Key]));
             if (pending && !AddLine()) return;
-            DateTime serverDateTime = SystemDataManager.shardedInstance.GetSystemDateTime();
+            DateTime serverDateTime = SystemDataManager.sharedInstance.GetSystemDateTime();
             rows = new DataRow[dtSelect.Rows.Count];
             for (int i = 0; i < rows.Length; i++)
             {

@@ -192,7 +192,7 @@ namespace UI
             GridHelper.ValidateGridEditor(grdSelect);
 
             // Server time is read once, so every line added in one confirm gets the same FillTime.
-            DateTime serverDateTime = SystemDataManager.shardedInstance.GetSystemDateTime();
+            DateTime serverDateTime = SystemDataManager.sharedInstance.GetSystemDateTime();
             int index = 0;
             // rows lists the new master rows in selection order for the caller. An empty selection
             // adds nothing, leaves rows empty and still returns Yes.
@@ -229,7 +229,7 @@ namespace UI
             // Plain text searches on all six boxes. A value starting with "%" is instead read as a
             // five-part comma-separated code, and the name box is ignored.
             if (!strArticleNum.StartsWith("%"))
-                dtStock = DataManager.shardedInstance.GetStock(baseEditDictionary["ProductBrand".ToUpper()].EditValue + ""
+                dtStock = DataManager.sharedInstance.GetStock(baseEditDictionary["ProductBrand".ToUpper()].EditValue + ""
                     , baseEditDictionary["ProductName".ToUpper()].EditValue + ""
                     , strArticleNum
                     , baseEditDictionary["ProductColor".ToUpper()].EditValue + ""
@@ -245,7 +245,7 @@ namespace UI
                     ShowMessageAutoHide("格式不正确", 1000);
                     return;
                 }
-                dtStock = DataManager.shardedInstance.GetStock(EncodingHelper.UTF8ToString(strArrayArticleNum[0])
+                dtStock = DataManager.sharedInstance.GetStock(EncodingHelper.UTF8ToString(strArrayArticleNum[0])
                     , ""
                     , strArrayArticleNum[1]
                     , EncodingHelper.UTF8ToString(strArrayArticleNum[2])

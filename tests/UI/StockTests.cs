@@ -37,7 +37,7 @@ namespace Tests.UI
 
         static int Stock(string article, string size)
         {
-            DataTable dt = DataManager.shardedInstance.GetStock("耐克", "跑鞋", article, "黑", size, "B1", false);
+            DataTable dt = DataManager.sharedInstance.GetStock("耐克", "跑鞋", article, "黑", size, "B1", false);
             return dt.Rows.Count == 0 ? 0 : Convert.ToInt32(dt.Rows[0]["QUANTITY"]);
         }
 
@@ -80,9 +80,9 @@ namespace Tests.UI
             }
             Assert.Equal(3, Stock("P'1", "40"));
             Assert.Equal(2, Stock("P'1", "41"));
-            DataTable purchase = DataManager.shardedInstance.GetPurchase("", "", "耐克", "", "P'1", "", "", "");
+            DataTable purchase = DataManager.sharedInstance.GetPurchase("", "", "耐克", "", "P'1", "", "", "");
             Assert.Equal(new[] { "张三", "张三" }, purchase.Rows.Cast<DataRow>().Select(r => r["FILLER"]));
-            DataRow price = DataManager.shardedInstance.GetPrice("耐克", "跑鞋", "P'1").Rows[0];
+            DataRow price = DataManager.sharedInstance.GetPrice("耐克", "跑鞋", "P'1").Rows[0];
             Assert.Equal(100m, price["SELLPRICE"]);
             Assert.Equal(0.9m, price["DISCOUNT"]);
         }
@@ -112,7 +112,7 @@ namespace Tests.UI
         public void Sell_ScannedTagWithMemberAddsScorePrintsReceiptAndLowersStock()
         {
             Seed("S-1", "42", 5, 60m, 200m, 0.8m);
-            DataTable member = DataManager.shardedInstance.GetMemberByTel("13800138000");
+            DataTable member = DataManager.sharedInstance.GetMemberByTel("13800138000");
             DataRow m = member.NewRow();
             m["MASTERID"] = Guid.NewGuid();
             m["SHOPID"] = shopID;
@@ -143,8 +143,8 @@ namespace Tests.UI
                 });
             }
             Assert.Equal(3, Stock("S-1", "42"));
-            Assert.Equal(10m + 320m, DataManager.shardedInstance.GetMemberByTel("13800138000").Rows[0]["SCORE"]);
-            DataRow sell = DataManager.shardedInstance.GetSell("", "", "", "", "S-1", "", "", "", "").Rows[0];
+            Assert.Equal(10m + 320m, DataManager.sharedInstance.GetMemberByTel("13800138000").Rows[0]["SCORE"]);
+            DataRow sell = DataManager.sharedInstance.GetSell("", "", "", "", "S-1", "", "", "", "").Rows[0];
             Assert.Equal("13800138000", sell["TEL"]);
             Assert.Equal(2, sell["QUANTITY"]);
             Assert.Equal(receipts + 1, Directory.GetFiles(printed).Length);
@@ -182,7 +182,7 @@ namespace Tests.UI
             }
             Assert.Equal(180m, money);
             Assert.Equal(1, Stock("T'1", "40"));
-            Assert.Contains(-3, DataManager.shardedInstance.GetPurchase("", "", "", "", "T'1", "", "", "").Rows.Cast<DataRow>().Select(r => r["QUANTITY"]));
+            Assert.Contains(-3, DataManager.sharedInstance.GetPurchase("", "", "", "", "T'1", "", "", "").Rows.Cast<DataRow>().Select(r => r["QUANTITY"]));
         }
 
         [Fact]
@@ -208,7 +208,7 @@ namespace Tests.UI
                 });
             }
             Assert.Equal(3, Stock("O-1", "39"));
-            Assert.Single(DataManager.shardedInstance.GetShortage("", "", "", "", "O-1", "", "", "").Rows);
+            Assert.Single(DataManager.sharedInstance.GetShortage("", "", "", "", "O-1", "", "", "").Rows);
         }
 
         [Fact]
@@ -225,7 +225,7 @@ namespace Tests.UI
                 Assert.True((bool)Call(form, "Action_Save"));
                 Assert.Equal(70m, form.grv.GetRowCellValue(0, "DISCOUNTSELLPRICE"));
             }
-            Assert.Equal(0.7m, DataManager.shardedInstance.GetPrice("耐克", "跑鞋", "L'1").Rows[0]["DISCOUNT"]);
+            Assert.Equal(0.7m, DataManager.sharedInstance.GetPrice("耐克", "跑鞋", "L'1").Rows[0]["DISCOUNT"]);
         }
     }
 }
